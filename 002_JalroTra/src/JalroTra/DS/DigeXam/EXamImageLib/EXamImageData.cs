@@ -1,0 +1,98 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace JalroTra.DS.DigeXam.EXamImageLib
+{
+    /// <summary>
+    /// Wraps a bitmap and its locked BitmapData. Dispose only drops both references and never
+    /// unlocks or disposes the bitmap.
+    /// </summary>
+    public class EXamImageData : EXamImageInfo, IDisposable
+    {
+        private BitmapData myBitmapData;
+        private Bitmap myBitmap;
+
+        private bool myDisposed = false;
+
+        #region Constructors
+        internal EXamImageData(int Width,int Height,int BpP,int Pitch,int Components,EXamImage.ImageType Type,ColorPalette Colors,BitmapData Data,Bitmap Bit)
+            :base(Width,Height,BpP,Pitch,Components,Type,Colors)
+        {
+            myBitmapData = Data;
+            myBitmap = Bit;
+        }
+        #endregion
+
+
+        #region Properties
+        internal BitmapData BitmapData
+        {
+            get {return myBitmapData;}
+        }
+
+        /// <summary>
+        /// Returns null when no locked data is held. The existing German comment says that only the
+        /// top-down layout is returned.
+        /// </summary>
+        public unsafe void* DataPtr
+        {
+            get 
+            {
+                // liefert nur die Top-Down DIB
+                if (myBitmapData == null)
+                    return null;
+                return myBitmapData.Scan0.ToPointer();
+            }
+        }
+        #endregion
+
+        #region Methods
+        public Color GetColor(int x,int y)
+        {
+            return myBitmap.GetPixel(x,y);
+        }
+
+        public unsafe byte* At(int x,int y)
+        {
+            // POTENTIALLY DANGEROUS...handle with care...
+            // returns the address of the byte located at (x,y) coords.
+            IntPtr Scan0 = myBitmapData.Scan0;
+            int Stride = this.Pitch;
+            // x counts bytes, not pixels. For example, with Pitch 1024, (3,2) lies at offset
+            // 2*1024+3 = 2051. The long cast keeps Stride*y from overflowing int on large images.
+            return (byte*)Scan0.ToPointer() + (long)Stride * y + x;
+        }
+
+        public unsafe void Set(int x, int y, int Offset, byte val)
+        {
+            // set the byte at (x,y) to val.
+            ((byte*)DataPtr)[y * Pitch + x] = val;
+        }
+        #endregion
+
+        #region IDisposable
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        private void Dispose(bool disposing)
+        {
+            if (!this.myDisposed) 
+            {
+                if (disposing) // explicit dispose
+                {
+                    myBitmapData = null;
+                    myBitmap = null;
+                }
+            }
+            this.myDisposed = true;
+        }
+        ~EXamImageData()
+        {
+            Dispose(false);
+        }
+        #endregion
+    }
+}
