@@ -157,6 +157,42 @@ namespace AlvaDor
 			}
 		}
 
+		[Test]
+		public void PrinterSettings_KeepTheDialogOpenUntilClose()
+		{
+			dataHandler.QueryData(TWO_PATIENTS);
+			using (DlgPrint dlg = new DlgPrint())
+			using (Timer user = new Timer())
+			{
+				// As the user, a step a tick of the modal loop that runs: printer settings, OK in the
+				// printer dialog, then Close.
+				int step = 0;
+				bool openAfterSettings = false;
+				user.Interval = 200;
+				user.Tick += delegate
+				{
+					switch (step++)
+					{
+						case 0:
+							// Queued, so that the printer dialog's loop runs outside this tick (Mono
+							// does not tick a timer again while its Tick runs).
+							dlg.BeginInvoke(new MethodInvoker(((Button)dlg.Controls["m_btnPrintConfig"]).PerformClick));
+							break;
+						case 1:
+							Application.OpenForms[Application.OpenForms.Count - 1].AcceptButton.PerformClick();
+							break;
+						case 2:
+							openAfterSettings = dlg.Visible;
+							((Button)dlg.Controls["m_btnClose"]).PerformClick();
+							break;
+					}
+				};
+				user.Start();
+				Assert.AreEqual(DialogResult.OK, dlg.ShowDialog());
+				Assert.IsTrue(openAfterSettings);
+			}
+		}
+
 		private static RadioButton Radio(DlgPrint dlg, string name)
 		{
 			return (RadioButton)dlg.Controls[name];

@@ -186,7 +186,7 @@ namespace DraleNor
 			this.m_btnPrintConfig.AccessibleDescription = resources.GetString("m_btnPrintConfig.AccessibleDescription");
 			this.m_btnPrintConfig.AccessibleName = resources.GetString("m_btnPrintConfig.AccessibleName");
 			this.m_btnPrintConfig.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("m_btnPrintConfig.Anchor")));
-			this.m_btnPrintConfig.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.m_btnPrintConfig.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.m_btnPrintConfig.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("m_btnPrintConfig.Dock")));
 			this.m_btnPrintConfig.Enabled = ((bool)(resources.GetObject("m_btnPrintConfig.Enabled")));
 			this.m_btnPrintConfig.FocusBottomRightDistance = new System.Drawing.Point(11, 11);
@@ -386,10 +386,9 @@ namespace DraleNor
 				// One preview row per selected page, e.g. FromPage 2 and ToPage 4 give 3 rows.
 				m_printPreview.Rows = printDocument.PrinterSettings.ToPage - printDocument.PrinterSettings.FromPage + 1;
 			}
-	
-			// The button's DialogResult is OK in the designer; setting None keeps this form open
-			// after the printer dialog.
-			DialogResult = DialogResult.None;
+			// The button has no DialogResult, so this form stays open after the printer dialog
+			// (Mono starts closing a modal form as soon as a button's DialogResult is assigned
+			// to it, before the Click handler runs).
 		}
 
 		/// <summary>
