@@ -104,8 +104,10 @@ namespace DraleNor {
 				return;
 			}
 			// The culture is set before the form is built so its resources load in VixWin's
-			// language.
+			// language. Mono's Application.CurrentCulture sets only the UI culture, so the
+			// thread's culture, which dates and numbers follow, is set as well.
 			Application.CurrentCulture = VixWin.Language;
+			Thread.CurrentThread.CurrentCulture = VixWin.Language;
 			Thread.CurrentThread.CurrentUICulture = Application.CurrentCulture;
 			MainForm mf = new DraleNor.MainForm();
 			if (!mf.IsApplicationRunning()) {

@@ -2,11 +2,13 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 
 using DraleNor;
 using JalroTra.DS.DigeXam.Controls;
 using JalroTra.DS.DigeXam.Controls.ListView;
+using Microsoft.Win32;
 using NUnit.Framework;
 
 namespace DraleNorTests {
@@ -102,6 +104,44 @@ namespace DraleNorTests {
 		public void SelectAll() {
 			Get<Button>("buttonFilterAll").PerformClick();
 			AssertListed(null, "");
+		}
+
+		[Test]
+		public void MainShowsDatesInVixWinsLanguage() {
+			// Main in a domain of its own (its culture and BusinessLogic stay there), as the program
+			// starts, with VixWin's language German.
+			RegistryKey preferences = Registry.CurrentUser.CreateSubKey(@"Software\Caldavo\VixWin32\Preferences");
+			preferences.SetValue("Language", "lnggermn.dll");
+			preferences.Flush();
+			AppDomain program = AppDomain.CreateDomain("DraleNor", null, AppDomain.CurrentDomain.SetupInformation);
+			try {
+				program.DoCallBack(RunMainUntilListed);
+				Assert.AreEqual("de-DE", program.GetData("Culture"));
+				Assert.AreEqual(Bl.MinCreationDate.ToString("dd.MM.yyyy"), program.GetData("From"));
+			} finally {
+				preferences.SetValue("Language", "lngengls.dll");
+				preferences.Close();
+				AppDomain.Unload(program);
+			}
+		}
+
+		/// <summary>
+		/// In the program's domain: Main, until its window lists the images; then the UI thread's
+		/// culture and the From date as shown are kept in the domain's data.
+		/// </summary>
+		private static void RunMainUntilListed() {
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Tick += delegate {
+				MainForm main = (MainForm)Application.OpenForms[0];
+				if (((EXamListView)typeof(MainForm).GetField("eXamList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Items.Count > 0) {
+					timer.Stop();
+					AppDomain.CurrentDomain.SetData("Culture", Thread.CurrentThread.CurrentCulture.Name);
+					AppDomain.CurrentDomain.SetData("From", ((DateTimePicker)typeof(MainForm).GetField("periodLower", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Text);
+					main.Close();
+				}
+			};
+			timer.Start();
+			typeof(MainForm).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 		}
 
 		[Test]
