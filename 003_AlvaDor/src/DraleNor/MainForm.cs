@@ -342,6 +342,8 @@ namespace DraleNor {
 			this.formToolTip.SetToolTip(this.periodUpper, resources.GetString("periodUpper.ToolTip"));
 			this.periodUpper.Validating += new System.ComponentModel.CancelEventHandler(this.period_Validating);
 			this.periodUpper.CloseUp += new System.EventHandler(this.period_CloseUp);
+			this.periodUpper.DropDown += new System.EventHandler(this.period_DropDown);
+			this.periodUpper.GotFocus += new System.EventHandler(this.period_GotFocus);
 			// 
 			// periodLower
 			// 
@@ -351,6 +353,8 @@ namespace DraleNor {
 			this.formToolTip.SetToolTip(this.periodLower, resources.GetString("periodLower.ToolTip"));
 			this.periodLower.Validating += new System.ComponentModel.CancelEventHandler(this.period_Validating);
 			this.periodLower.CloseUp += new System.EventHandler(this.period_CloseUp);
+			this.periodLower.DropDown += new System.EventHandler(this.period_DropDown);
+			this.periodLower.GotFocus += new System.EventHandler(this.period_GotFocus);
 			// 
 			// listTypes
 			// 
@@ -715,7 +719,21 @@ namespace DraleNor {
 			FilterChange();
 		}
 		private void period_CloseUp(object sender, EventArgs e) {
+			periodDroppedDown = false;
 			period_Validating(sender, new CancelEventArgs(false));
+		}
+		/// <summary>
+		/// Mono raises no CloseUp: a date picked in the drop-down calendar gives the picker the
+		/// focus back, which then applies the range as CloseUp does.
+		/// </summary>
+		private bool periodDroppedDown;
+		private void period_DropDown(object sender, EventArgs e) {
+			periodDroppedDown = true;
+		}
+		private void period_GotFocus(object sender, EventArgs e) {
+			if (periodDroppedDown) {
+				period_CloseUp(sender, e);
+			}
 		}
 
 		private void chkFilterPregnant_CheckStateChanged(object sender, System.EventArgs e) {

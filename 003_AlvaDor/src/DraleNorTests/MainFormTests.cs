@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -8,6 +9,7 @@ using System.Windows.Forms;
 using DraleNor;
 using JalroTra.DS.DigeXam.Controls;
 using JalroTra.DS.DigeXam.Controls.ListView;
+using JalroTra.DS.DigeXam.Controls.Tests;
 using Microsoft.Win32;
 using NUnit.Framework;
 
@@ -234,6 +236,26 @@ namespace DraleNorTests {
 			Raise(Get<Label>("m_lblFrom"), "OnClick", EventArgs.Empty);
 			Assert.AreEqual(Bl.MinCreationDate, lower.Value);
 			AssertListed(null, "");
+		}
+
+		[Test]
+		public void DatePickedInTheCalendarAppliesAtOnce() {
+			// The day after the earliest image's, picked with the pointer in From's drop-down
+			// calendar (Mono's is a MonthCalendar that the picker shows).
+			DateTimePicker lower = Get<DateTimePicker>("periodLower");
+			MonthCalendar calendar = (MonthCalendar)typeof(DateTimePicker).GetField("month_calendar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lower);
+			DateTime day = Bl.MinCreationDate.Date.AddDays(1);
+			ControlInput.Click(lower, lower.Width - 8, lower.Height / 2);
+			Point cell = Point.Empty;
+			for (int y = 0; y < calendar.Height && cell.IsEmpty; y++)
+				for (int x = 0; x < calendar.Width && cell.IsEmpty; x++) {
+					MonthCalendar.HitTestInfo hit = calendar.HitTest(x, y);
+					if (hit.HitArea == MonthCalendar.HitArea.Date && hit.Time == day)
+						cell = new Point(x + 3, y + 3);
+				}
+			ControlInput.Click(calendar, cell.X, cell.Y);
+			Assert.AreEqual(day, lower.Value.Date);
+			AssertListed(string.Format("(CreationDate>=#{0}# AND CreationDate<=#{1}#)", day.ToString(@"M\/d\/yyyy 00:00:00"), Bl.MaxCreationDate.ToString(@"M\/d\/yyyy 23:59:59")), string.Format("CreationDate>=#{0}#", day.ToString(@"M\/d\/yyyy")));
 		}
 
 		[Test]
