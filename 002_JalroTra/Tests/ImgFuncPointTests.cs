@@ -389,6 +389,23 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
         }
 
         [Test]
+        public void FormatConverterRgbTo8BitKeepsAWhiteDiscWhite()
+        {
+            // 400 colours, dithered: the quantised palette holds entries no pixel uses.
+            Color[] px = new Color[400];
+            for (int x, y = 0; y < 20; y++)
+                for (x = 0; x < 20; x++)
+                    px[20 * y + x] = (x - 10) * (x - 10) + (y - 10) * (y - 10) < 25 ? Color.White : Color.FromArgb(x * 255 / 19, y * 255 / 19, 128);
+            EXamImage output = new EXamImage();
+            output.Create(20, 20, EXamImage.ImageType.Pal8Bit);
+            EXamImgFuncFormatConverter f = new EXamImgFuncFormatConverter();
+            f.SetInput(0, Rgb(20, 20, px));
+            f.SetOutput(0, output);
+            f.Apply();
+            AreEqual(Color.White, Pixel(output, 10, 10));
+        }
+
+        [Test]
         public void WobbleApplyShiftsThePalette()
         {
             // Amount -0.4 at offset 0 scales every palette entry by 1.4, clamped at 255.

@@ -88,7 +88,7 @@ static void export_indices(MagickWand *wand, void *data, int stride, int bytes)
 static void read_colormap(MagickWand *wand, XSImageInfo *info, int alpha)
 {
 	PixelWand *pw = NewPixelWand();
-	size_t i, n = MagickGetImageColors(wand);
+	size_t i, n = GetImageFromMagickWand(wand)->colors;
 	memset(info->Palette, 0, sizeof(info->Palette));
 	for (i = 0; i < n && i < 256; i++) {
 		MagickGetImageColormapColor(wand, i, pw);
