@@ -222,6 +222,19 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
         }
 
         [Test]
+        public void HistogramGivesEachOfTheTopTwoValuesItsOwnBin()
+        {
+            foreach (EXamImage img in new EXamImage[] { Gray(2, 1, 254, 255), Rgb(2, 1, Color.FromArgb(254, 254, 254), Color.White) })
+            {
+                EXamImgFuncHistogram f = new EXamImgFuncHistogram();
+                f.SetInput(0, img);
+                f.Apply();
+                Assert.AreEqual(0.5, f.Param.Values[254], 1e-9);
+                Assert.AreEqual(0.5, f.Param.Values[255], 1e-9);
+            }
+        }
+
+        [Test]
         public void HistogramDrawsBarsIntoTheOutput()
         {
             EXamImage output = Rgb(256, 10, new Color[2560]);

@@ -59,7 +59,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			roiSize.height = myInputs[0].rect.Height;
 			int i, Levels = Param.Levels;
 
-			histLevels = new int[Levels];
+			// IPP counts nLevels - 1 bins between nLevels boundaries, so Levels bins take Levels + 1.
+			histLevels = new int[Levels + 1];
 			histValues = new int[Levels];
 			try
 			{
@@ -73,7 +74,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						if (Param.UpperLevel == -1)
 							Param.UpperLevel = 256;
 						ippi.ippiHistogramEven_8u_C1R(dataSrc.DataPtr, dataSrc.Pitch, roiSize,
-													  histValues, histLevels, Levels,
+													  histValues, histLevels, Levels + 1,
 													  Param.LowerLevel, Param.UpperLevel);
 						break;
 					case EXamImage.ImageType.Gray16Bit:
@@ -90,7 +91,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						// stay paired.
 						ippi.ippiXorC_16u_C1IR(0x8000, dataSrc.DataPtr, dataSrc.Pitch, roiSize);
 						ippi.ippiHistogramEven_16s_C1R(dataSrc.DataPtr, dataSrc.Pitch, roiSize,
-													   histValues, histLevels, Levels,
+													   histValues, histLevels, Levels + 1,
 													   Param.LowerLevel, Param.UpperLevel);
 						ippi.ippiXorC_16u_C1IR(0x8000, dataSrc.DataPtr, dataSrc.Pitch, roiSize);
 						break;
@@ -111,7 +112,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 								fixed (int* pHV = &histLevels[0])
 								{
 									IntPtr[] pHistValuesARGB = {(IntPtr)pHV, (IntPtr)pHV, (IntPtr)pHV};
-									int[] pHistLevels     = {Levels, Levels, Levels};
+									int[] pHistLevels     = {Levels + 1, Levels + 1, Levels + 1};
 
 									if (Param.LowerLevel == -1) Param.LowerLevel = 0;
 									int[] pLowerLevels = {Param.LowerLevel, Param.LowerLevel, Param.LowerLevel};
