@@ -153,6 +153,19 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
         }
 
         [Test]
+        public void WienerFiltersUpToOneRadiusFromEveryEdge()
+        {
+            // A checkerboard: every 3x3 window has the same variance, so a filtered 0 becomes its window's mean, 400/9.
+            EXamImage img = Grey(8, 8, (x, y) => (x + y) % 2 * 100);
+            EXamImgFuncWiener wiener = new EXamImgFuncWiener();
+            wiener.Param.KernelWidth = wiener.Param.KernelHeight = 3;
+            wiener.SetInput(0, img);
+            wiener.Apply();
+            Assert.AreEqual(44, Get(img, 1, 1));
+            Assert.AreEqual(44, Get(img, 6, 6));
+        }
+
+        [Test]
         public void MMSEOfAClonedFilterLowersTheVarianceOfANoisyFlatImage()
         {
             EXamImage img = Noisy();

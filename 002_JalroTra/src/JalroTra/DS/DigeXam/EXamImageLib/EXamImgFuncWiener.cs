@@ -131,18 +131,18 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			// Anchor at the kernel centre, e.g. 11 × 11 gives (5, 5).
 			IPP.IppiPoint anchor = new IPP.IppiPoint(kernelSize.width / 2, kernelSize.height / 2);
 			// Clips the rectangle so the whole kernel lies inside the image. With width 100 and
-			// kernel 11, X ≥ 5 and Right ≤ 100 − 6 = 94, so a full-width rectangle becomes X 5,
-			// Width 89.
+			// kernel 11, X ≥ 5 and Right ≤ 100 − 5 = 95, so a full-width rectangle becomes X 5,
+			// Width 90.
 			rectInput.X = Math.Max(anchor.x, rectInput.X);
-			rectInput.Width = Math.Min(myInputs[0].image.Info.Width - (kernelSize.width  - anchor.x), rectInput.Right) - rectInput.X;
+			rectInput.Width = Math.Min(myInputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), rectInput.Right) - rectInput.X;
 			rectInput.Y = Math.Max(anchor.y, rectInput.Y);
-			rectInput.Height = Math.Min(myInputs[0].image.Info.Height - (kernelSize.height - anchor.y), rectInput.Bottom) - rectInput.Y;
+			rectInput.Height = Math.Min(myInputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), rectInput.Bottom) - rectInput.Y;
 			// The output is clipped by its own image size, so the ROI taken from it must not
 			// exceed the clipped input.
 			rectOutput.X = Math.Max(anchor.x, rectOutput.X);
-			rectOutput.Width = Math.Min(myOutputs[0].image.Info.Width - (kernelSize.width  - anchor.x), rectOutput.Right) - rectOutput.X;
+			rectOutput.Width = Math.Min(myOutputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), rectOutput.Right) - rectOutput.X;
 			rectOutput.Y = Math.Max(anchor.y, rectOutput.Y);
-			rectOutput.Height = Math.Min(myOutputs[0].image.Info.Height - (kernelSize.height - anchor.y), rectOutput.Bottom) - rectOutput.Y;
+			rectOutput.Height = Math.Min(myOutputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), rectOutput.Bottom) - rectOutput.Y;
 		
 			EXamImageData SourData = myInputs[0].image.LockBits(
 				EXamImage.LockMode.Read,
