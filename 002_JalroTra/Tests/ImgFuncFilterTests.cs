@@ -198,14 +198,35 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
         [Test]
         public void RotateBy90DegreesTurnsTheRectangleAboutItself()
         {
-            // A rectangle not at the origin: (1,3) in it goes to (3, 8-1) counter-clockwise.
+            // A rectangle not at the origin: (1,3) in it goes to (3, 8-1-1) counter-clockwise.
             EXamImage img = Grey(12, 12, (x, y) => x == 3 && y == 5 ? 200 : 10);
             EXamImgFuncRotate rotate = new EXamImgFuncRotate();
             rotate.Param.Type = EXamImgFuncRotate.RotationType.Degree90;
             rotate.SetInput(0, img, new Rectangle(2, 2, 8, 8));
             rotate.Apply();
-            Assert.AreEqual(200, Get(img, 5, 9));
+            Assert.AreEqual(200, Get(img, 5, 8));
             Assert.AreEqual(10, Get(img, 3, 5));
+        }
+
+        [TestCase(EXamImgFuncRotate.RotationType.Degree90)]
+        [TestCase(EXamImgFuncRotate.RotationType.Degree180)]
+        [TestCase(EXamImgFuncRotate.RotationType.Degree270)]
+        public void RotateByQuarterTurnsMapsEveryPixelOntoTheTurnedRectangle(EXamImgFuncRotate.RotationType type)
+        {
+            // Counter-clockwise: (x, y) of the 6x4 image goes to (y, 5-x), (5-x, 3-y) or (3-y, x).
+            EXamImage img = Grey(6, 4, (x, y) => 1 + x + 6 * y), output = new EXamImage();
+            output.Create(type == EXamImgFuncRotate.RotationType.Degree180 ? 6 : 4, type == EXamImgFuncRotate.RotationType.Degree180 ? 4 : 6, EXamImage.ImageType.Pal8Bit);
+            EXamImgFuncRotate rotate = new EXamImgFuncRotate();
+            rotate.Param.Type = type;
+            rotate.SetInput(0, img);
+            rotate.SetOutput(0, output);
+            rotate.Apply();
+            for (int y = 0; y < 4; y++)
+                for (int x = 0; x < 6; x++)
+                {
+                    Point p = type == EXamImgFuncRotate.RotationType.Degree90 ? new Point(y, 5 - x) : type == EXamImgFuncRotate.RotationType.Degree180 ? new Point(5 - x, 3 - y) : new Point(3 - y, x);
+                    Assert.AreEqual(1 + x + 6 * y, Get(output, p.X, p.Y), "(" + x + ", " + y + ")");
+                }
         }
 
         [Test]

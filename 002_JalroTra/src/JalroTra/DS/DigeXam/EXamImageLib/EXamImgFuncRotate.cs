@@ -88,23 +88,24 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 		
 					angle = this.Param.Angle;
 					break;
-				// The shifts move the turned region back into the destination rectangle. For a 300
-				// x 200 output: 90 uses (0, 200), 180 uses (300, 200) and 270 uses (300, 0).
+				// The shifts move the turned region back into the destination rectangle, whose last
+				// pixel is at (Width-1, Height-1). For a 300 x 200 output: 90 uses (0, 199), 180 uses
+				// (299, 199) and 270 uses (299, 0).
 				case RotationType.Degree90:
 					newXShift = 0;
-					newYShift = myOutputs[0].rect.Height;
+					newYShift = myOutputs[0].rect.Height - 1;
 					angle = 90;
 					break;
 				case RotationType.Degree180:
 				{
-					newXShift = myOutputs[0].rect.Width;
-					newYShift = myOutputs[0].rect.Height;
+					newXShift = myOutputs[0].rect.Width - 1;
+					newYShift = myOutputs[0].rect.Height - 1;
 					angle = 180;
 					break;
 				}
 				case RotationType.Degree270:
 				{
-					newXShift = myOutputs[0].rect.Width;
+					newXShift = myOutputs[0].rect.Width - 1;
 					angle = 270;
 					break;
 				}
