@@ -199,8 +199,8 @@ EXPORT void XSFreeLoad(XSImageInfo *info)
 
 EXPORT void XSFreeLoadIJL(XSImageInfo *info) { XSFreeLoad(info); }
 
-/* The pixels of Info as a new wand: Type 1 through its palette (grey stays grey), 2 16-bit grey,
- * 3 B,G,R (alpha left out). */
+/* The pixels of Info as a new wand: Type 1 through its palette (grey stays grey, colour stays
+ * indexed), 2 16-bit grey, 3 B,G,R (alpha left out). */
 static MagickWand *constitute(const XSImageInfo *info)
 {
 	MagickWand *wand = new_wand();
@@ -231,8 +231,8 @@ static MagickWand *constitute(const XSImageInfo *info)
 	}
 	MagickConstituteImage(wand, w, h, map, bytes == 2 ? ShortPixel : CharPixel, px);
 	free(px);
-	if (info->Type == TYPE_IND8 && grey)
-		MagickSetImageType(wand, GrayscaleType);
+	if (info->Type == TYPE_IND8)
+		MagickSetImageType(wand, grey ? GrayscaleType : PaletteType);
 	return wand;
 }
 
