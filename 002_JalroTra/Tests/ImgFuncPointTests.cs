@@ -222,6 +222,19 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
         }
 
         [Test]
+        public void HistogramGivesEachOfTheTopTwoValuesItsOwnBin()
+        {
+            foreach (EXamImage img in new EXamImage[] { Gray(2, 1, 254, 255), Rgb(2, 1, Color.FromArgb(254, 254, 254), Color.White) })
+            {
+                EXamImgFuncHistogram f = new EXamImgFuncHistogram();
+                f.SetInput(0, img);
+                f.Apply();
+                Assert.AreEqual(0.5, f.Param.Values[254], 1e-9);
+                Assert.AreEqual(0.5, f.Param.Values[255], 1e-9);
+            }
+        }
+
+        [Test]
         public void HistogramDrawsBarsIntoTheOutput()
         {
             EXamImage output = Rgb(256, 10, new Color[2560]);
@@ -386,6 +399,23 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
             Assert.AreEqual(EXamImage.ImageType.Pal8Bit, output.Info.Type);
             for (int i = 0; i < 4; i++)
                 AreEqual(colours[i], Pixel(output, i % 2, i / 2));
+        }
+
+        [Test]
+        public void FormatConverterRgbTo8BitKeepsAWhiteDiscWhite()
+        {
+            // 400 colours, dithered: the quantised palette holds entries no pixel uses.
+            Color[] px = new Color[400];
+            for (int x, y = 0; y < 20; y++)
+                for (x = 0; x < 20; x++)
+                    px[20 * y + x] = (x - 10) * (x - 10) + (y - 10) * (y - 10) < 25 ? Color.White : Color.FromArgb(x * 255 / 19, y * 255 / 19, 128);
+            EXamImage output = new EXamImage();
+            output.Create(20, 20, EXamImage.ImageType.Pal8Bit);
+            EXamImgFuncFormatConverter f = new EXamImgFuncFormatConverter();
+            f.SetInput(0, Rgb(20, 20, px));
+            f.SetOutput(0, output);
+            f.Apply();
+            AreEqual(Color.White, Pixel(output, 10, 10));
         }
 
         [Test]
