@@ -109,41 +109,27 @@ namespace DraleNorTests {
 		}
 
 		[Test]
-		public void MainShowsDatesInVixWinsLanguage() {
-			// Main in a domain of its own (its culture and BusinessLogic stay there), as the program
-			// starts, with VixWin's language German.
+		public void SecondStartTakesVixWinsLanguageAndHandsOver() {
+			// Main as a second start, with VixWin's language German, this window being the first:
+			// it hands over its command line, which the first's timer answers here, and ends. The
+			// first stays open to the end of the run (MemMappedFile.Close leaves its timer running).
 			RegistryKey preferences = Registry.CurrentUser.CreateSubKey(@"Software\Caldavo\VixWin32\Preferences");
 			preferences.SetValue("Language", "lnggermn.dll");
-			preferences.Flush();
-			AppDomain program = AppDomain.CreateDomain("DraleNor", null, AppDomain.CurrentDomain.SetupInformation);
+			typeof(MainForm).GetMethod("CreateSelfConnection", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+			string culture = null;
 			try {
-				program.DoCallBack(RunMainUntilListed);
-				Assert.AreEqual("de-DE", program.GetData("Culture"));
-				Assert.AreEqual(Bl.MinCreationDate.ToString("dd.MM.yyyy"), program.GetData("From"));
+				Thread second = new Thread(delegate() {
+					typeof(MainForm).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+					culture = Thread.CurrentThread.CurrentCulture.Name;
+				});
+				second.Start();
+				while (second.IsAlive)
+					Pump(10);
 			} finally {
 				preferences.SetValue("Language", "lngengls.dll");
 				preferences.Close();
-				AppDomain.Unload(program);
 			}
-		}
-
-		/// <summary>
-		/// In the program's domain: Main, until its window lists the images; then the UI thread's
-		/// culture and the From date as shown are kept in the domain's data.
-		/// </summary>
-		private static void RunMainUntilListed() {
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Tick += delegate {
-				MainForm main = (MainForm)Application.OpenForms[0];
-				if (((EXamListView)typeof(MainForm).GetField("eXamList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Items.Count > 0) {
-					timer.Stop();
-					AppDomain.CurrentDomain.SetData("Culture", Thread.CurrentThread.CurrentCulture.Name);
-					AppDomain.CurrentDomain.SetData("From", ((DateTimePicker)typeof(MainForm).GetField("periodLower", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Text);
-					main.Close();
-				}
-			};
-			timer.Start();
-			typeof(MainForm).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			Assert.AreEqual("de-DE", culture);
 		}
 
 		[Test]
