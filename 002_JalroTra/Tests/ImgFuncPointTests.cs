@@ -64,6 +64,18 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
             return img.GetBitmap().GetPixel(x, y);
         }
 
+        // The RGB32 image of w x h holding the colours, converted to a new Pal8Bit image.
+        static EXamImage ToPal8Bit(int w, int h, Color[] px)
+        {
+            EXamImage output = new EXamImage();
+            output.Create(w, h, EXamImage.ImageType.Pal8Bit);
+            EXamImgFuncFormatConverter f = new EXamImgFuncFormatConverter();
+            f.SetInput(0, Rgb(w, h, px));
+            f.SetOutput(0, output);
+            f.Apply();
+            return output;
+        }
+
         static void AreEqual(Color expected, Color actual)
         {
             Assert.AreEqual(expected.ToArgb(), actual.ToArgb(), "expected " + expected + ", got " + actual);
@@ -390,12 +402,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
         public void FormatConverterRgbTo8BitKeepsTheColoursOfAFewColourImage()
         {
             Color[] colours = { Color.FromArgb(255, 0, 0), Color.FromArgb(0, 255, 0), Color.FromArgb(0, 0, 255), Color.FromArgb(255, 255, 255) };
-            EXamImage output = new EXamImage();
-            output.Create(2, 2, EXamImage.ImageType.Pal8Bit);
-            EXamImgFuncFormatConverter f = new EXamImgFuncFormatConverter();
-            f.SetInput(0, Rgb(2, 2, colours));
-            f.SetOutput(0, output);
-            f.Apply();
+            EXamImage output = ToPal8Bit(2, 2, colours);
             Assert.AreEqual(EXamImage.ImageType.Pal8Bit, output.Info.Type);
             for (int i = 0; i < 4; i++)
                 AreEqual(colours[i], Pixel(output, i % 2, i / 2));
@@ -409,13 +416,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
             for (int x, y = 0; y < 20; y++)
                 for (x = 0; x < 20; x++)
                     px[20 * y + x] = (x - 10) * (x - 10) + (y - 10) * (y - 10) < 25 ? Color.White : Color.FromArgb(x * 255 / 19, y * 255 / 19, 128);
-            EXamImage output = new EXamImage();
-            output.Create(20, 20, EXamImage.ImageType.Pal8Bit);
-            EXamImgFuncFormatConverter f = new EXamImgFuncFormatConverter();
-            f.SetInput(0, Rgb(20, 20, px));
-            f.SetOutput(0, output);
-            f.Apply();
-            AreEqual(Color.White, Pixel(output, 10, 10));
+            AreEqual(Color.White, Pixel(ToPal8Bit(20, 20, px), 10, 10));
         }
 
         [Test]
