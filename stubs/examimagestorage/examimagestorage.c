@@ -200,7 +200,8 @@ EXPORT void XSFreeLoad(XSImageInfo *info)
 EXPORT void XSFreeLoadIJL(XSImageInfo *info) { XSFreeLoad(info); }
 
 /* The pixels of Info as a new wand: Type 1 through its palette (grey stays grey, colour stays
- * indexed), 2 16-bit grey, 3 B,G,R (alpha left out). */
+ * indexed; grey is indexed by its levels, so that BMP too writes it 8-bit), 2 16-bit grey, 3 B,G,R
+ * (alpha left out). */
 static MagickWand *constitute(const XSImageInfo *info)
 {
 	MagickWand *wand = new_wand();
@@ -231,8 +232,16 @@ static MagickWand *constitute(const XSImageInfo *info)
 	}
 	MagickConstituteImage(wand, w, h, map, bytes == 2 ? ShortPixel : CharPixel, px);
 	free(px);
-	if (info->Type == TYPE_IND8)
-		MagickSetImageType(wand, grey ? GrayscaleType : PaletteType);
+	if (info->Type == TYPE_IND8 && grey) {
+		MagickWand *ramp = new_wand();
+		unsigned char levels[256];
+		for (x = 0; x < 256; x++)
+			levels[x] = (unsigned char)x;
+		MagickConstituteImage(ramp, 256, 1, "I", CharPixel, levels);
+		MagickRemapImage(wand, ramp, NoDitherMethod);
+		DestroyMagickWand(ramp);
+	} else if (info->Type == TYPE_IND8)
+		MagickSetImageType(wand, PaletteType);
 	return wand;
 }
 
