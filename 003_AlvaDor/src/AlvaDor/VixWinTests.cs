@@ -209,9 +209,7 @@ namespace AlvaDor
 				Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(REGISTRY_PREFERENCES);
 				if (key != null)
 				{
-					// This throws NullReferenceException when the key exists but has no Language
-					// value. It is rethrown, so every language test fails instead of falling back.
-					ret = key.GetValue("Language").ToString();
+					ret = (string)key.GetValue("Language", ret);
 					key.Close();
 				}
 			}
@@ -672,6 +670,24 @@ namespace AlvaDor
 			// A language file name with no mapping is expected to give "en-US", the same culture
 			// as the English file.
 			Assert.AreEqual("en-US", actual.Name);
+		}
+
+		[Test]
+		public void NoStoredLanguage()
+		{
+			// The language tests also run where the Preferences key holds no Language value.
+			string val = GetLanguage();
+			Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(REGISTRY_PREFERENCES);
+			key.DeleteValue("Language", false);
+			key.Close();
+			try
+			{
+				Croatian();
+			}
+			finally
+			{
+				SetLanguage(val);
+			}
 		}
 		#endregion
 		#endregion
