@@ -129,12 +129,12 @@ static handle_t *handle_get(void *handle, enum kind kind)
 	return h;
 }
 
-void *CreateFileMapping(uint32_t hFile, void *lpAttributes, uint32_t flProtect, uint32_t dwMaximumSizeHigh, uint32_t dwMaximumSizeLow, const char *lpName)
+void *CreateFileMapping(void *hFile, void *lpAttributes, uint32_t flProtect, uint32_t dwMaximumSizeHigh, uint32_t dwMaximumSizeLow, const char *lpName)
 {
 	char path[256];
 	int created;
 	/* Only mappings backed by the paging file (no file handle) with a name. */
-	if (hFile != 0xFFFFFFFFu || lpName == NULL)
+	if (hFile != (void *) -1 || lpName == NULL)
 		return NULL;
 	object_path(path, sizeof(path), lpName);
 	int fd = object_open(path, 1, &created);

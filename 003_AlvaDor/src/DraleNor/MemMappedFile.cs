@@ -23,7 +23,7 @@ namespace DraleNor
             [DllImport("kernel32.dll")]
             public static extern bool SetEvent(IntPtr hEvent);
             [DllImport("kernel32.dll")]
-            public static extern IntPtr CreateFileMapping(UInt32 hFile, IntPtr lpAttributes, UInt32 flProtect, UInt32 dwMaximumSizeHigh, UInt32 dwMaximumSizeLow, string lpName);
+            public static extern IntPtr CreateFileMapping(IntPtr hFile, IntPtr lpAttributes, UInt32 flProtect, UInt32 dwMaximumSizeHigh, UInt32 dwMaximumSizeLow, string lpName);
 
             public const UInt32 FILE_MAP_WRITE = 0x00000002;
             public const UInt32 WAIT_OBJECT_0 = 0x00000000;
@@ -93,9 +93,9 @@ namespace DraleNor
 
         public void Create(string FileName)
         {
-            // UInt32.MaxValue is passed as the file handle so the mapping is backed by the paging
-            // file rather than a disk file, sized to one TSharedMemory.
-            myHandleMap = Win32.CreateFileMapping(UInt32.MaxValue, IntPtr.Zero, Win32.PAGE_READWRITE, 0, (UInt32)Marshal.SizeOf(typeof(TSharedMemory)), FileName);
+            // INVALID_HANDLE_VALUE (-1) is passed as the file handle so the mapping is backed by the
+            // paging file rather than a disk file, sized to one TSharedMemory.
+            myHandleMap = Win32.CreateFileMapping(new IntPtr(-1), IntPtr.Zero, Win32.PAGE_READWRITE, 0, (UInt32)Marshal.SizeOf(typeof(TSharedMemory)), FileName);
             myPtrMessageMem = Win32.MapViewOfFile(myHandleMap, Win32.FILE_MAP_WRITE, 0, 0, (UInt32)Marshal.SizeOf(typeof(TSharedMemory)));
             Marshal.PtrToStructure(myPtrMessageMem, myMessageMem);
 
