@@ -110,6 +110,8 @@ namespace DraleNor
         }
         public void Close()
         {
+            if (myTimer != null)
+                myTimer.Dispose();
             Win32.CloseHandle(myHandleExec);
             Win32.CloseHandle(myHandleDone);
             Win32.UnmapViewOfFile(myPtrMessageMem);

@@ -112,7 +112,7 @@ namespace DraleNorTests {
 		public void SecondStartTakesVixWinsLanguageAndHandsOver() {
 			// Main as a second start, with VixWin's language German, this window being the first:
 			// it hands over its command line, which the first's timer answers here, and ends. The
-			// first stays open to the end of the run (MemMappedFile.Close leaves its timer running).
+			// first stays open to the end of the run.
 			RegistryKey preferences = Registry.CurrentUser.CreateSubKey(@"Software\Caldavo\VixWin32\Preferences");
 			preferences.SetValue("Language", "lnggermn.dll");
 			typeof(MainForm).GetMethod("CreateSelfConnection", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
