@@ -138,6 +138,20 @@ namespace AlvaDor
 		}
 
 		[Test]
+		public void PagesBeforeFromPage_AreNotEmitted()
+		{
+			dataHandler.QueryData("");
+			using (DlgPrint dlg = new DlgPrint())
+			{
+				Page[] all = Preview(dlg);
+				Document(dlg).PrinterSettings.FromPage = 2;
+				Page[] fromSecond = Preview(dlg);
+				Assert.AreEqual(all.Length - 1, fromSecond.Length);
+				Assert.AreEqual(all[1].Heading, fromSecond[0].Heading);
+			}
+		}
+
+		[Test]
 		public void Print_SendsOneDocumentToTheDefaultPrinter()
 		{
 			dataHandler.QueryData(TWO_PATIENTS);

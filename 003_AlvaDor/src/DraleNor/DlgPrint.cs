@@ -450,7 +450,7 @@ namespace DraleNor
 			// The first PrintPage call of a run lays out every page without drawing (Doprint
 			// false), only to count pages. This makes the "Page X of Y" total known before page 1
 			// is drawn. currentImageIndex is then rewound so real printing starts at the first
-			// image.
+			// image of FromPage.
 			if (_currentPage == 0)
 			{
 				// calculatin the total number of pages
@@ -488,6 +488,22 @@ namespace DraleNor
 				// initialize page numbering and data 
 				_currentPage = 1;
 				currentImageIndex = 0;
+
+				// Pages before FromPage are laid out without drawing, so currentImageIndex advances
+				// past their images and no sheet is emitted for them.
+				while (_currentPage < printDocument.PrinterSettings.FromPage && currentImageIndex < myImageList.Count)
+				{
+					_linePos = 0;
+					if (m_rdoGroupByPatient.Checked)
+					{
+						PrintByPatients(e, false);
+					}
+					else
+					{
+						PrintByImageTypes(e, false);
+					}
+					_currentPage++;
+				}
 				
 			}  
 
@@ -504,8 +520,6 @@ namespace DraleNor
 			
 			if (m_rdoGroupByPatient.Checked)
 			{
-				// Pages before FromPage are still laid out so currentImageIndex advances past
-				// their images, but nothing is drawn on them.
 				PrintByPatients(e, (_currentPage >= printDocument.PrinterSettings.FromPage));
 			}
 
