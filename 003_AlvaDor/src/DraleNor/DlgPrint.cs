@@ -110,6 +110,10 @@ namespace DraleNor
 			{
 				if( components != null )
 					components.Dispose();
+				printDocument.Dispose();
+				_printFontTitle.Dispose();
+				_printFontHeader.Dispose();
+				_printFontText.Dispose();
 			}
 			base.Dispose( disposing );
 		}

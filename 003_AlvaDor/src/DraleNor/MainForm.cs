@@ -657,6 +657,7 @@ namespace DraleNor {
 		private void buttonPrint_Click(object sender, EventArgs e) {
 			DlgPrint dlg = new DlgPrint();
 			dlg.ShowDialog();
+			dlg.Dispose();
 		}
 
 		private void buttonQuit_Click(object sender, EventArgs e) {
