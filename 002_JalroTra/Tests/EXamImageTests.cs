@@ -75,6 +75,21 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
         }
 
         [Test]
+        public void LockedDataGetsColoursAndSetsTheByteAtTheGivenOffset()
+        {
+            EXamImage img = ColourImage(), pal = new EXamImage();
+            pal.CreateJaehne(64, 48, EXamImage.ImageType.Pal8Bit);
+            EXamImageData d = img.LockBits(EXamImage.LockMode.ReadWrite), p = pal.LockBits(EXamImage.LockMode.Read);
+            Assert.AreEqual(Color.FromArgb(255, 0, 0, 255), d.GetColor(25, 5));
+            int v = Jaehne(10, 20, 64, 48, 255);
+            Assert.AreEqual(Color.FromArgb(255, v, v, v), p.GetColor(10, 20));
+            d.Set(0, 2, 1, 200);
+            img.UnlockBits(ref d);
+            pal.UnlockBits(ref p);
+            Assert.AreEqual(Color.FromArgb(255, 255, 200, 0), img.GetBitmap().GetPixel(0, 2));
+        }
+
+        [Test]
         public void TiffRoundTripThroughTheStorageKeepsPixelsAndAttributes()
         {
             EXamImage img = ColourImage();
@@ -277,5 +292,6 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
             Assert.AreEqual(Color.FromArgb(255, 0, 0, 255), b.GetPixel(30, 2));
             Assert.AreEqual(Color.FromArgb(255, 0, 0, 0), b.GetPixel(30, 30));
         }
+
     }
 }

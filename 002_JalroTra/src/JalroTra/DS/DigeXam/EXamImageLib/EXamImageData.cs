@@ -52,9 +52,22 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
         #endregion
 
         #region Methods
-        public Color GetColor(int x,int y)
+        public unsafe Color GetColor(int x,int y)
         {
-            return myBitmap.GetPixel(x,y);
+            // GetPixel throws on a locked bitmap, so locked pixels are read from the locked data
+            // (the whole image, so x and y are image coordinates as for GetPixel).
+            if (myBitmapData == null)
+                return myBitmap.GetPixel(x,y);
+            byte* p = (byte*)myBitmapData.Scan0.ToPointer() + (long)Pitch * y + x * BpP * Components;
+            switch (Type)
+            {
+                case EXamImage.ImageType.Pal8Bit:
+                    return Colors.Entries[*p];
+                case EXamImage.ImageType.Gray16Bit:
+                    return Colors.Entries[*(ushort*)p >> 8];
+                default:
+                    return Color.FromArgb(p[3], p[2], p[1], p[0]);
+            }
         }
 
         public unsafe byte* At(int x,int y)
@@ -70,8 +83,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 
         public unsafe void Set(int x, int y, int Offset, byte val)
         {
-            // set the byte at (x,y) to val.
-            ((byte*)DataPtr)[y * Pitch + x] = val;
+            // set the byte Offset bytes after (x,y) to val.
+            ((byte*)DataPtr)[y * Pitch + x + Offset] = val;
         }
         #endregion
 
