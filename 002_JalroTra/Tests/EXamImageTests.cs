@@ -293,5 +293,19 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
             Assert.AreEqual(Color.FromArgb(255, 0, 0, 0), b.GetPixel(30, 30));
         }
 
+        [Test]
+        public void ImageOutDrawsAgainAfterADisplayThatThrew()
+        {
+            EXamImage img = ColourImage();
+            EXamImageOut view = new EXamImageOut();
+            view.Image = img;
+            view.DrawMode = EXamImageOut.DrawingMode.Internal;
+            view.RectZoom = new Rectangle(0, 0, 40, 30);
+            view.RectWindow = new Rectangle(0, 0, 40, 30);
+            EXamImageData d = img.LockBits(EXamImage.LockMode.ReadWrite);
+            Assert.Catch(delegate { view.GetBitmap(); });
+            img.UnlockBits(ref d);
+            Assert.AreEqual(Color.FromArgb(255, 0, 0, 255), view.GetBitmap().GetPixel(25, 5));
+        }
     }
 }

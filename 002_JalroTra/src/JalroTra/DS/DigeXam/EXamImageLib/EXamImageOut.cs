@@ -141,57 +141,63 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			lock (this)
 			{
 				myInDisplay=true;
-				// This must run first so ImageInt matches the current window, zoom and modes.
-				CheckSetValid();
-
-				if (ImageInt!=null)
+				try
 				{
-					if (myDrawingMode==DrawingMode.Win) 
+					// This must run first so ImageInt matches the current window, zoom and modes.
+					CheckSetValid();
+
+					if (ImageInt!=null)
 					{
-						if ((myInterpolationMode==InterpolationMode.Low) && (g.InterpolationMode!=System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor))
-							g.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
-
-						if ((myInterpolationMode==InterpolationMode.High) && (g.InterpolationMode!=System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic))
-							g.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-
-						try 
+						if (myDrawingMode==DrawingMode.Win) 
 						{
-							// Exceptions from DrawImage are swallowed, so a failed draw leaves the
-							// target as it was.
-							g.DrawImage(ImageInt,myRectWindow,myRectZoom,GraphicsUnit.Pixel);
-						}
-						catch
+							if ((myInterpolationMode==InterpolationMode.Low) && (g.InterpolationMode!=System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor))
+								g.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+
+							if ((myInterpolationMode==InterpolationMode.High) && (g.InterpolationMode!=System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic))
+								g.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+
+							try 
+							{
+								// Exceptions from DrawImage are swallowed, so a failed draw leaves the
+								// target as it was.
+								g.DrawImage(ImageInt,myRectWindow,myRectZoom,GraphicsUnit.Pixel);
+							}
+							catch
+							{
+							}
+						} 
+						else if (myDrawingMode==DrawingMode.Internal) 
 						{
+							try 
+							{
+								// In Internal mode the scaled image is rebuilt at the device-to-image
+								// DPI ratio. For example, a 600 DPI printer with a 96 DPI image gives
+								// factor 6.25, so an 800 px wide window becomes 5000 px. SetResolution
+								// then stops the rebuild from repeating on the next call.
+								if ((ImageInt.HorizontalResolution!=g.DpiX) || (ImageInt.VerticalResolution!=g.DpiY))
+								{
+									CalcScaledImage(g.DpiX/myImage.HorizontalResolution,g.DpiY/myImage.VerticalResolution);
+									ImageInt.SetResolution(g.DpiX,g.DpiY);
+								}
+
+								// wenn eine hohe Auflösung vorliegt koennen wir DrawImage benutzen ansonsten
+								// DrawImageUnscaled benutzen.
+								if ((g.DpiX>=150) && (g.DpiY>=150))
+									g.DrawImage(ImageInt,myRectWindow,new Rectangle(0,0,ImageInt.Width,ImageInt.Height),GraphicsUnit.Pixel);
+								else
+									g.DrawImageUnscaled(ImageInt,myRectWindow.Location);
+							}
+							catch
+							{
+							}
 						}
 					} 
-					else if (myDrawingMode==DrawingMode.Internal) 
-					{
-						try 
-						{
-							// In Internal mode the scaled image is rebuilt at the device-to-image
-							// DPI ratio. For example, a 600 DPI printer with a 96 DPI image gives
-							// factor 6.25, so an 800 px wide window becomes 5000 px. SetResolution
-							// then stops the rebuild from repeating on the next call.
-							if ((ImageInt.HorizontalResolution!=g.DpiX) || (ImageInt.VerticalResolution!=g.DpiY))
-							{
-								CalcScaledImage(g.DpiX/myImage.HorizontalResolution,g.DpiY/myImage.VerticalResolution);
-								ImageInt.SetResolution(g.DpiX,g.DpiY);
-							}
-
-							// wenn eine hohe Auflösung vorliegt koennen wir DrawImage benutzen ansonsten
-							// DrawImageUnscaled benutzen.
-							if ((g.DpiX>=150) && (g.DpiY>=150))
-								g.DrawImage(ImageInt,myRectWindow,new Rectangle(0,0,ImageInt.Width,ImageInt.Height),GraphicsUnit.Pixel);
-							else
-								g.DrawImageUnscaled(ImageInt,myRectWindow.Location);
-						}
-						catch
-						{
-						}
-					}
-				} 
+				}
+				finally
+				{
+					myInDisplay=false;
+				}
 			} 
-			myInDisplay=false;
 		}
 
 		public Bitmap GetBitmap()
