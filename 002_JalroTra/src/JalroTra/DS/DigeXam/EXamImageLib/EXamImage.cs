@@ -348,6 +348,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
             if (tmp != null)
             {
                 Ok = this.FromBitmap(tmp);
+                // FromBitmap draws or copies tmp into a bitmap of its own.
+                tmp.Dispose();
                 // FromBitmap resets the resolution from the bitmap, so the native resolution is
                 // applied afterwards; zero means the bitmap's own value is kept.
                 if (DpiX != 0.0)
