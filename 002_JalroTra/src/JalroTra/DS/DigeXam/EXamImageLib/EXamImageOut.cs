@@ -243,6 +243,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					myImage8Bit.Width !=  myImage.Width ||
 					myImage8Bit.Height != myImage.Height)
 				{
+					if (myImage8Bit!=null) myImage8Bit.Dispose();
 					myImage8Bit=new Bitmap(myImage.Width,myImage.Height,PixelFormat.Format8bppIndexed);
 					EXamImage.SetPalGray(myImage8Bit);
 				}
@@ -256,6 +257,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						myImage8Bit.Width  != myImage.Width  ||
 						myImage8Bit.Height != myImage.Height   )
 					{
+						if (myImage8Bit!=null) myImage8Bit.Dispose();
 						myImage8Bit=new Bitmap(myImage.Width,myImage.Height,PixelFormat.Format8bppIndexed);
 						EXamImage.SetPalGray(myImage8Bit);
 					}
@@ -359,6 +361,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						myImageScale.PixelFormat!=DataBitmap.PixelFormat
 						)
 					{
+						if (myImageScale!=null) myImageScale.Dispose();
 						myImageScale=new Bitmap(myRectScale.Width,myRectScale.Height,DataBitmap.PixelFormat);
 						//bei 8 bpp die Graustufenpalette laden
 						if (DataBitmap.PixelFormat==PixelFormat.Format8bppIndexed)
@@ -382,7 +385,10 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						myImageScale.Height!=myRectScale.Height ||
 						myImageScale.PixelFormat!=PixelFormat.Format32bppArgb
 						)
+					{
+						if (myImageScale!=null) myImageScale.Dispose();
 						myImageScale=new Bitmap(myRectScale.Width,myRectScale.Height,PixelFormat.Format32bppArgb);
+					}
 
 					Graphics g;
 					g=Graphics.FromImage(myImageScale);
@@ -404,6 +410,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					catch 
 					{
 					}
+					g.Dispose();
 					return;
 				}
 
@@ -583,6 +590,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					if ((BitTemp!=null) && (DataImgTemp!=null)) 
 					{
 						BitTemp.UnlockBits(DataImgTemp);
+						BitTemp.Dispose();
 					} 
 					else { DataBitmap.UnlockBits(DataImgSrc); }
 
@@ -630,6 +638,12 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					//Remove this subscriber from the screen output list
 					if (myEXamImage != null)
 						myEXamImage.RemoveOutput(this);
+					if (myImageScale != null)
+						myImageScale.Dispose();
+					myImageScale = null;
+					if (myImage8Bit != null)
+						myImage8Bit.Dispose();
+					myImage8Bit = null;
 				}
 			}
 
