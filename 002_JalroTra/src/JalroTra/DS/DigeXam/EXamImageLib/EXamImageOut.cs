@@ -56,6 +56,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				if ((value!=myEXamImage) || myPixelsModified)
 					NewImage=true;
 
+				// The view leaves the list of the image it showed, unless the new one shares that list.
+				if (myEXamImage!=null && value!=myEXamImage && (value==null || value.myOutputs!=myEXamImage.myOutputs))
+					myEXamImage.RemoveOutput(this);
 				myEXamImage=value;
 				if (myEXamImage != null && myEXamImage.Info!=null)
 				{
