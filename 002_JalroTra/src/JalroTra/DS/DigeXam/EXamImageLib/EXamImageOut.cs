@@ -56,6 +56,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				if ((value!=myEXamImage) || myPixelsModified)
 					NewImage=true;
 
+				// The view leaves the list of the image it showed, unless the new one shares that list.
+				if (myEXamImage!=null && value!=myEXamImage && (value==null || value.myOutputs!=myEXamImage.myOutputs))
+					myEXamImage.RemoveOutput(this);
 				myEXamImage=value;
 				if (myEXamImage != null && myEXamImage.Info!=null)
 				{
@@ -141,57 +144,63 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			lock (this)
 			{
 				myInDisplay=true;
-				// This must run first so ImageInt matches the current window, zoom and modes.
-				CheckSetValid();
-
-				if (ImageInt!=null)
+				try
 				{
-					if (myDrawingMode==DrawingMode.Win) 
+					// This must run first so ImageInt matches the current window, zoom and modes.
+					CheckSetValid();
+
+					if (ImageInt!=null)
 					{
-						if ((myInterpolationMode==InterpolationMode.Low) && (g.InterpolationMode!=System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor))
-							g.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
-
-						if ((myInterpolationMode==InterpolationMode.High) && (g.InterpolationMode!=System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic))
-							g.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-
-						try 
+						if (myDrawingMode==DrawingMode.Win) 
 						{
-							// Exceptions from DrawImage are swallowed, so a failed draw leaves the
-							// target as it was.
-							g.DrawImage(ImageInt,myRectWindow,myRectZoom,GraphicsUnit.Pixel);
-						}
-						catch
+							if ((myInterpolationMode==InterpolationMode.Low) && (g.InterpolationMode!=System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor))
+								g.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+
+							if ((myInterpolationMode==InterpolationMode.High) && (g.InterpolationMode!=System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic))
+								g.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+
+							try 
+							{
+								// Exceptions from DrawImage are swallowed, so a failed draw leaves the
+								// target as it was.
+								g.DrawImage(ImageInt,myRectWindow,myRectZoom,GraphicsUnit.Pixel);
+							}
+							catch
+							{
+							}
+						} 
+						else if (myDrawingMode==DrawingMode.Internal) 
 						{
+							try 
+							{
+								// In Internal mode the scaled image is rebuilt at the device-to-image
+								// DPI ratio. For example, a 600 DPI printer with a 96 DPI image gives
+								// factor 6.25, so an 800 px wide window becomes 5000 px. SetResolution
+								// then stops the rebuild from repeating on the next call.
+								if ((ImageInt.HorizontalResolution!=g.DpiX) || (ImageInt.VerticalResolution!=g.DpiY))
+								{
+									CalcScaledImage(g.DpiX/myImage.HorizontalResolution,g.DpiY/myImage.VerticalResolution);
+									ImageInt.SetResolution(g.DpiX,g.DpiY);
+								}
+
+								// wenn eine hohe Auflösung vorliegt koennen wir DrawImage benutzen ansonsten
+								// DrawImageUnscaled benutzen.
+								if ((g.DpiX>=150) && (g.DpiY>=150))
+									g.DrawImage(ImageInt,myRectWindow,new Rectangle(0,0,ImageInt.Width,ImageInt.Height),GraphicsUnit.Pixel);
+								else
+									g.DrawImageUnscaled(ImageInt,myRectWindow.Location);
+							}
+							catch
+							{
+							}
 						}
 					} 
-					else if (myDrawingMode==DrawingMode.Internal) 
-					{
-						try 
-						{
-							// In Internal mode the scaled image is rebuilt at the device-to-image
-							// DPI ratio. For example, a 600 DPI printer with a 96 DPI image gives
-							// factor 6.25, so an 800 px wide window becomes 5000 px. SetResolution
-							// then stops the rebuild from repeating on the next call.
-							if ((ImageInt.HorizontalResolution!=g.DpiX) || (ImageInt.VerticalResolution!=g.DpiY))
-							{
-								CalcScaledImage(g.DpiX/myImage.HorizontalResolution,g.DpiY/myImage.VerticalResolution);
-								ImageInt.SetResolution(g.DpiX,g.DpiY);
-							}
-
-							// wenn eine hohe Auflösung vorliegt koennen wir DrawImage benutzen ansonsten
-							// DrawImageUnscaled benutzen.
-							if ((g.DpiX>=150) && (g.DpiY>=150))
-								g.DrawImage(ImageInt,myRectWindow,new Rectangle(0,0,ImageInt.Width,ImageInt.Height),GraphicsUnit.Pixel);
-							else
-								g.DrawImageUnscaled(ImageInt,myRectWindow.Location);
-						}
-						catch
-						{
-						}
-					}
-				} 
+				}
+				finally
+				{
+					myInDisplay=false;
+				}
 			} 
-			myInDisplay=false;
 		}
 
 		public Bitmap GetBitmap()
@@ -237,6 +246,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					myImage8Bit.Width !=  myImage.Width ||
 					myImage8Bit.Height != myImage.Height)
 				{
+					if (myImage8Bit!=null) myImage8Bit.Dispose();
 					myImage8Bit=new Bitmap(myImage.Width,myImage.Height,PixelFormat.Format8bppIndexed);
 					EXamImage.SetPalGray(myImage8Bit);
 				}
@@ -250,6 +260,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						myImage8Bit.Width  != myImage.Width  ||
 						myImage8Bit.Height != myImage.Height   )
 					{
+						if (myImage8Bit!=null) myImage8Bit.Dispose();
 						myImage8Bit=new Bitmap(myImage.Width,myImage.Height,PixelFormat.Format8bppIndexed);
 						EXamImage.SetPalGray(myImage8Bit);
 					}
@@ -353,6 +364,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						myImageScale.PixelFormat!=DataBitmap.PixelFormat
 						)
 					{
+						if (myImageScale!=null) myImageScale.Dispose();
 						myImageScale=new Bitmap(myRectScale.Width,myRectScale.Height,DataBitmap.PixelFormat);
 						//bei 8 bpp die Graustufenpalette laden
 						if (DataBitmap.PixelFormat==PixelFormat.Format8bppIndexed)
@@ -376,7 +388,10 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						myImageScale.Height!=myRectScale.Height ||
 						myImageScale.PixelFormat!=PixelFormat.Format32bppArgb
 						)
+					{
+						if (myImageScale!=null) myImageScale.Dispose();
 						myImageScale=new Bitmap(myRectScale.Width,myRectScale.Height,PixelFormat.Format32bppArgb);
+					}
 
 					Graphics g;
 					g=Graphics.FromImage(myImageScale);
@@ -398,6 +413,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					catch 
 					{
 					}
+					g.Dispose();
 					return;
 				}
 
@@ -577,6 +593,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					if ((BitTemp!=null) && (DataImgTemp!=null)) 
 					{
 						BitTemp.UnlockBits(DataImgTemp);
+						BitTemp.Dispose();
 					} 
 					else { DataBitmap.UnlockBits(DataImgSrc); }
 
@@ -624,6 +641,12 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					//Remove this subscriber from the screen output list
 					if (myEXamImage != null)
 						myEXamImage.RemoveOutput(this);
+					if (myImageScale != null)
+						myImageScale.Dispose();
+					myImageScale = null;
+					if (myImage8Bit != null)
+						myImage8Bit.Dispose();
+					myImage8Bit = null;
 				}
 			}
 
