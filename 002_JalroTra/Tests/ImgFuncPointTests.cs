@@ -211,6 +211,38 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
         }
 
         [Test]
+        public void AdjustLevelsGammaWithFewerLevelsComparesLevels()
+        {
+            // 64 levels: bin 8 is level 32, bin 25 level 100, bin 32 level 128, bin 50 level 200.
+            EXamImage img = Gray(4, 1, 32, 100, 128, 200);
+            EXamImgFuncAdjustLevels f = new EXamImgFuncAdjustLevels();
+            f.Param.Type = EXamImgFuncAdjustLevels.CalculationType.Gamma;
+            f.Param.Levels = 64;
+            f.Param.LowerLevel = 64;
+            f.Param.MidLevel = 128;    // halfway: gamma 1
+            f.Param.UpperLevel = 192;
+            f.SetInput(0, img);
+            f.Apply();
+            Assert.AreEqual(new byte[] { 0, 72, 128, 255 }, Bytes(img));
+        }
+
+        [Test]
+        public void AdjustLevelsGammaAutoAdjustOfABlackImageWithFewerLevels()
+        {
+            // No bin counts: the bounds fall back to bins 1 and 62, levels 4 and 248.
+            EXamImage img = Gray(2, 1, 0, 0);
+            EXamImgFuncAdjustLevels f = new EXamImgFuncAdjustLevels();
+            f.Param.Type = EXamImgFuncAdjustLevels.CalculationType.Gamma;
+            f.Param.AutoAdjust = true;
+            f.Param.Levels = 64;
+            f.SetInput(0, img);
+            f.Apply();
+            Assert.AreEqual(4, f.Param.LowerLevel);
+            Assert.AreEqual(248, f.Param.UpperLevel);
+            Assert.AreEqual(new byte[] { 0, 0 }, Bytes(img));
+        }
+
+        [Test]
         public void HistogramCountsKnownValues()
         {
             EXamImgFuncHistogram f = new EXamImgFuncHistogram();

@@ -279,7 +279,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						if(lMin > lMax)
 						{
 							lMin = 1;
-							lMax = (cMax-cMin + 1) / nLevels * (nLevels-2);
+							lMax = nLevels-2;
 
 						}
 
@@ -354,14 +354,14 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			int[] levelp =  new int[nLevels];
 
 			// levelr holds each bin's starting input value and levelp the output for that bin.
-			// Bins below lMin map to cMin and bins above lMax map to cMax.
+			// Bins whose level is below lMin map to cMin and those above lMax map to cMax.
 			for(cnt=0; cnt< nLevels; cnt++)
 			{
-				if(cnt<lMin)
+				if((double)cnt * (cMax-cMin+1) / nLevels < lMin)
 				{
 					levelp[cnt] = cMin;
 				}
-				else if(cnt > lMax)
+				else if((double)cnt * (cMax-cMin+1) / nLevels > lMax)
 				{
 					levelp[cnt] = cMax;
 				}
