@@ -174,6 +174,34 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
         }
 
         [Test]
+        public void BcgFullContrastThresholdsAtMidGrey()
+        {
+            EXamImage img = Gray(4, 1, 0, 100, 200, 255);
+            EXamImgFuncBCG f = new EXamImgFuncBCG();
+            f.Param.Contrast = 1;
+            f.SetInput(0, img);
+            f.Apply();
+            Assert.AreEqual(new byte[] { 0, 0, 255, 255 }, Bytes(img));
+        }
+
+        [Test]
+        public void BcgOnlyPaletteAgainAfterAPixelApply()
+        {
+            EXamImage img = Gray(1, 1, 100);
+            EXamImgFuncBCG f = new EXamImgFuncBCG();
+            f.Param.Brightness = 0.1;    // + 25.6
+            f.Param.OnlyPalette = true;
+            f.SetInput(0, img);
+            f.Apply();
+            f.Param.OnlyPalette = false;
+            f.Apply();    // the grey palette back, the pixel remapped
+            Assert.AreEqual(new byte[] { 125 }, Bytes(img));
+            f.Param.OnlyPalette = true;
+            f.Apply();
+            AreEqual(Color.FromArgb(150, 150, 150), Pixel(img, 0, 0));
+        }
+
+        [Test]
         public void HistEqSpreadsTwoLevelsToHalfAndFullScale()
         {
             EXamImage img = Gray(2, 2, 0, 0, 254, 254);

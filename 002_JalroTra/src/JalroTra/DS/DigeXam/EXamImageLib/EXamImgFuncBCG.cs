@@ -133,9 +133,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				 myInputs[0].image.Info.Type == EXamImage.ImageType.Gray16Bit)
 				)
 			{
-				// The source palette is captured only before the first application, so repeated
-				// applies start from it instead of compounding.
-				if(!Applied)
+				// The source palette is captured before the first application and again after a
+				// pixel apply restored it, so repeated applies start from it instead of compounding.
+				if(!Applied || myPalInput == null)
 					myPalInput = myInputs[0].image.Info.Colors;
 				DoApplyPalOnly();
 				// copy to result
@@ -310,8 +310,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				l1 = Max-Param.Brightness*nLevels,
 				l3 = Max,
 				pt,
-				m, 
-				o;
+				m;
 
 			//control
 			if(Param.Contrast > 0)
@@ -337,7 +336,6 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			{
 				m = (l3-l2)/(l1-l0);
 			}
-			o = l2-m*l0;
 			
 			//adjust for gamma
 			double gamma = 1;
@@ -352,7 +350,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			double val = 0;
 			for (int i = Min; i < (Max+1); i++)
 			{
-				pt = m*i+o;
+				// Measured from l0: for a collapsed span, an offset l2-m*l0 would be infinite and give NaN.
+				pt = m*(i-l0)+l2;
 				if(bGammaOnly)
 				{
 					val = Math.Pow((double) (i - Min) / nLevels, 1 / gamma);
