@@ -28,8 +28,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				myInputs[0].rect.Width == 0 || myInputs[0].rect.Height == 0)
 				return;
 
-			// In place needs a ReadWrite lock on the source.
-			bool DoInPlace = myOutputs[0] == null;
+			// In place needs a ReadWrite lock on the source. An output slot without an image is no
+			// output.
+			bool DoInPlace = myOutputs[0] == null || myOutputs[0].image == null;
 			EXamImageData dataSrc, dataDst = null;
 			IppiSize roiSize;
 
@@ -40,10 +41,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			if (!DoInPlace)
 				dataDst = myOutputs[0].image.LockBits(EXamImage.LockMode.Write, myOutputs[0].rect);
 
-			// The input size is used for both images, so the output rect must be at least as
-			// large.
-			roiSize.width  = myInputs[0].rect.Width;
-			roiSize.height = myInputs[0].rect.Height;
+			// The smaller of both rects bounds the work, so neither locked area is overrun.
+			roiSize.width  = DoInPlace ? myInputs[0].rect.Width : Math.Min(myInputs[0].rect.Width, myOutputs[0].rect.Width);
+			roiSize.height = DoInPlace ? myInputs[0].rect.Height : Math.Min(myInputs[0].rect.Height, myOutputs[0].rect.Height);
 
 			try
 			{
