@@ -198,11 +198,12 @@ namespace IPP
 
         /// <summary>
         /// Binds the same native ippiLUT_8u_AC4R export as the declaration above, under a different
-        /// managed name. Here Values and Levels are jagged arrays, one inner table per colour
-        /// channel. The three-element outer arrays match the three colour channels of an AC4 image.
+        /// managed name. Values and Levels hold the address of one pinned table per colour channel
+        /// (the marshaller cannot pass jagged arrays). The three elements match the three colour
+        /// channels of an AC4 image.
         /// </summary>
         [DllImport(LibI, EntryPoint = "ippiLUT_8u_AC4R")]
-        unsafe public static extern IppStatus XippiLUT_8u_AC4R(void* pSrc, int srcStep, void* pDst, int dstStep, IppiSize roiSize, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] Int32[][] Values, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] Int32[][] Levels, Int32[] nLevels);
+        unsafe public static extern IppStatus XippiLUT_8u_AC4R(void* pSrc, int srcStep, void* pDst, int dstStep, IppiSize roiSize, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] IntPtr[] Values, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] IntPtr[] Levels, Int32[] nLevels);
 
         /// <summary>
         /// Cubic interpolation between table points can overshoot the given values. Results are
