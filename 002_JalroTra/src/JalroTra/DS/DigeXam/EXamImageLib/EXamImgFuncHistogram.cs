@@ -237,6 +237,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 							myGraphics.DrawLine (penGraph, idxX, myHeight, idxX, myHeight-idxY);
 						OldIdxx = idxx+1;
 					}
+					penGraph.Dispose();
+					brushBackground.Dispose();
+					myGraphics.Dispose();
 					myOutputs[0].image.SetPixelsModified();
 				}
 				catch(System.Exception)

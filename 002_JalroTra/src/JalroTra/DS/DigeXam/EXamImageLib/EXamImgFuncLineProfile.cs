@@ -184,6 +184,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						myGraphics.DrawLine (penGraph, idxX, myImgHeight, idxX, myImgHeight-idxY);
 					OldIdxx = idxx+1;
 				}
+				penGraph.Dispose();
+				brushBackground.Dispose();
+				myGraphics.Dispose();
 				myOutputs[0].image.SetPixelsModified();
 			}
 			catch(System.Exception)
