@@ -186,8 +186,12 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					myInputs[0] = new FuncImageRect(origSource, myInputs[0].rect);
 					if (origDest != null)
 						myOutputs[0] = null;
+					tmpSource.Dispose();
 					tmpSource = null;
 				}
+				// The result image made here has been copied into the input.
+				if (origDest != null)
+					origDest.Dispose();
 			
 			}
 		}
