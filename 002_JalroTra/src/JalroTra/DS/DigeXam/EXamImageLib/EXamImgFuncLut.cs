@@ -144,8 +144,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			IPP.IppiSize _Size = new IPP.IppiSize (Math.Min (myInputs[0].rect.Width, myOutputs[0].rect.Width), 
 				Math.Min (myInputs[0].rect.Height, myOutputs[0].rect.Height));
 			// Values is passed with this same count, so it needs at least as many entries as
-			// Levels.
-			int _Levels = Param.Levels.Length;
+			// Levels. No Levels table passes no levels, which the lookup refuses.
+			int _Levels = Param.Levels == null ? 0 : Param.Levels.Length;
 			try 
 			{
 				// Image types other than these three are passed through unchanged.
@@ -211,7 +211,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			EXamImageData LutOut = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, myOutputs[0].rect);
 			IPP.IppiSize _Size = new IPP.IppiSize (Math.Min (myInputs[0].rect.Width, myOutputs[0].rect.Width), 
 				Math.Min (myInputs[0].rect.Height, myOutputs[0].rect.Height));
-			int _Levels = Param.Levels.Length;
+			int _Levels = Param.Levels == null ? 0 : Param.Levels.Length;
 			try 
 			{
 				switch (myInputs[0].image.Info.Type)
@@ -266,7 +266,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			EXamImageData LutOut = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, myOutputs[0].rect);
 			IPP.IppiSize _Size = new IPP.IppiSize (Math.Min (myInputs[0].rect.Width, myOutputs[0].rect.Width), 
 				Math.Min (myInputs[0].rect.Height, myOutputs[0].rect.Height));
-			int _Levels = Param.Levels.Length;
+			int _Levels = Param.Levels == null ? 0 : Param.Levels.Length;
 			try 
 			{
 				switch (myInputs[0].image.Info.Type)
