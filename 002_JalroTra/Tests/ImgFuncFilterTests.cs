@@ -179,6 +179,26 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
         }
 
         [Test]
+        public void FiltersWriteNoFurtherThanTheSmallerOfTheInputAndOutputRects()
+        {
+            EXamImgFuncWiener wiener = new EXamImgFuncWiener();
+            wiener.Param.KernelWidth = wiener.Param.KernelHeight = 3;
+            EXamImgFuncBlur fft = new EXamImgFuncBlur();
+            fft.Param.KernelSize = 9;
+            foreach (EXamImgFunc f in new EXamImgFunc[] { wiener, new EXamImgFuncMedian(), new EXamImgFuncSharpen(), new EXamImgFuncBlur(), fft, new EXamImgFuncMMSE(), new EXamImgFuncMirror(), new EXamImgFuncUnsharpenMask() })
+                // The input right of an output twice as wide, then an input twice as wide as the output.
+                foreach (Rectangle r in new Rectangle[] { new Rectangle(10, 0, 10, 10), new Rectangle(0, 0, 20, 10) })
+                {
+                    EXamImage output = Grey(20, 20, (x, y) => 0);
+                    f.SetInput(0, Grey(20, 20, (x, y) => 100), r);
+                    f.SetOutput(0, output, new Rectangle(0, 0, r.X == 0 ? 10 : 20, 12));
+                    f.Apply();
+                    Assert.AreNotEqual(0, Get(output, 5, 5), f.GetType().Name);
+                    Assert.AreEqual(0, Get(output, 15, 5), f.GetType().Name + " " + r);
+                }
+        }
+
+        [Test]
         public void ResizeDoublesTheSizeAndKeepsAPixelsValue()
         {
             EXamImage rgb = Colour(10, 10, Color.Black, Color.FromArgb(200, 100, 50), 3, 4);

@@ -206,6 +206,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                                                            myInputs[0].rect.Height + dstSize.height);
                 IPP.IppiSize ConvSize = new IPP.IppiSize(myInputs[0].rect.Width,
                                                            myInputs[0].rect.Height);
+                // The result is written over the part of ConvSize that the output rect holds.
+                IPP.IppiSize OutSize = new IPP.IppiSize(Math.Min(ConvSize.width, myOutputs[0].rect.Width), Math.Min(ConvSize.height, myOutputs[0].rect.Height));
                 EXamImageData SI = myInputs[0].image.LockBits(EXamImage.LockMode.Read, myInputs[0].rect);
                 EXamImageData DI = myOutputs[0].image.LockBits(EXamImage.LockMode.Write, myOutputs[0].rect);
 
@@ -315,10 +317,10 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                         switch (myInputs[0].image.Info.Type)
                         {
                             case EXamImage.ImageType.Pal8Bit:
-                                IPP.ippi.ippiConvert_32f8u_C1R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, ConvSize, IPP.IppRoundMode.ippRndNear);
+                                IPP.ippi.ippiConvert_32f8u_C1R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, OutSize, IPP.IppRoundMode.ippRndNear);
                                 break;
                             case EXamImage.ImageType.Gray16Bit:
-                                IPP.ippi.ippiConvert_32f16u_C1R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, ConvSize, IPP.IppRoundMode.ippRndNear);
+                                IPP.ippi.ippiConvert_32f16u_C1R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, OutSize, IPP.IppRoundMode.ippRndNear);
                                 break;
                         }
 
@@ -397,7 +399,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                         // bytes. For example, anchor 4 gives 64 bytes.
                         DataPtr += anchor.x * sizeof(float) * 4 + anchor.y * Pitch;
 
-                        IPP.ippi.ippiConvert_32f8u_AC4R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, ConvSize, IPP.IppRoundMode.ippRndNear);
+                        IPP.ippi.ippiConvert_32f8u_AC4R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, OutSize, IPP.IppRoundMode.ippRndNear);
 
                         IPP.ippi.ippiFree((void*)pMData);
                         IPP.ippi.ippiFree((void*)pMDataInput);
@@ -452,7 +454,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                 EXamImageData SI = myInputs[0].image.LockBits(EXamImage.LockMode.Read, ComputeInRect);
                 EXamImageData DI = myOutputs[0].image.LockBits(EXamImage.LockMode.Write, ComputeOutRect);
 
-                IPP.IppiSize DstSize = new IPP.IppiSize(ComputeOutRect.Width, ComputeOutRect.Height);
+                IPP.IppiSize DstSize = new IPP.IppiSize(Math.Min(ComputeInRect.Width, ComputeOutRect.Width), Math.Min(ComputeInRect.Height, ComputeOutRect.Height));
 
                 try
                 {

@@ -147,7 +147,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			EXamImageData ImageData = myInputs[0].image.LockBits (EXamImage.LockMode.Read, rectIn);
 			EXamImageData OutData = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, rectOut);
 
-			IppiSize _Size = new IppiSize (rectOut.Width, rectOut.Height);
+			IppiSize _Size = new IppiSize (Math.Min (rectIn.Width, rectOut.Width), Math.Min (rectIn.Height, rectOut.Height));
 
 			// Number of pixels under the mask, for example 9 for 3x3.
 			float fKernelElements = Param.KernelWidth*Param.KernelHeight;
@@ -173,9 +173,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 								Param.SigmaNoise = _fStdDev * 1.7;
 							}
 
-							for (int _y=0; _y<ImageData.Height; _y++)
+							for (int _y=0; _y<_Size.height; _y++)
 							{
-								for (int _x=0; _x<ImageData.Width; _x++)
+								for (int _x=0; _x<_Size.width; _x++)
 								{
 									int _nTemp = 0;
 									for (int _k=0; _k<Param.KernelHeight; _k++)
@@ -263,9 +263,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 								Param.SigmaNoise = Math.Sqrt(_StdDev/(ImageData.Width*ImageData.Height))* 1.7;
 							}
 
-							for (int _y=0; _y<ImageData.Height; _y++)
+							for (int _y=0; _y<_Size.height; _y++)
 							{
-								for (int _x=0; _x<ImageData.Width; _x++)
+								for (int _x=0; _x<_Size.width; _x++)
 								{
 									int _nTemp = 0;
 									for (int _k=0; _k<Param.KernelHeight; _k++)

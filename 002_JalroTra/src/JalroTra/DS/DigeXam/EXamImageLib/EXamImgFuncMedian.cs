@@ -140,9 +140,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			EXamImageData ImageData = myInputs[0].image.LockBits (EXamImage.LockMode.Read, rectIn);
 			EXamImageData OutData = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, rectOut);
 
-			// The output rect sets the size, so the input rect must be at least as large. In the
-			// in-place path, both start from the same rectangle.
-			IppiSize _Size = new IppiSize (rectOut.Width, rectOut.Height);
+			// The smaller of the two rects sets the size. In the in-place path, both start from the
+			// same rectangle.
+			IppiSize _Size = new IppiSize (Math.Min (rectIn.Width, rectOut.Width), Math.Min (rectIn.Height, rectOut.Height));
 
 			try 
 			{	

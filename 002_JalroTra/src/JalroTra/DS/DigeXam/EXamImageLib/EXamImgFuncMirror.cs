@@ -111,8 +111,10 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			if (!_InPlace)
 			   OutData = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, myOutputs[0].rect);
 
-			// The input rect alone sets the size, so an output rect must be at least as large.
+			// The input rect sets the size, cut to the output rect when that is smaller.
 			IPP.IppiSize _Size = new IPP.IppiSize (myInputs[0].rect.Width, myInputs[0].rect.Height);
+			if (!_InPlace)
+				_Size = new IPP.IppiSize (Math.Min (_Size.width, myOutputs[0].rect.Width), Math.Min (_Size.height, myOutputs[0].rect.Height));
 
 			try 
 			{	

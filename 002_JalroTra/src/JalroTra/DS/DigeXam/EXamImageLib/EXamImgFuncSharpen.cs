@@ -107,8 +107,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			rectIn.Y = Math.Max(kAnchor.y, rectIn.Y);
 			rectIn.Height = Math.Min (myInputs[0].image.Info.Height - kAnchor.y, rectIn.Bottom) - rectIn.Y;
 
-			// The output is clipped the same way. The filter reads the source over dstRoiSize, so
-			// both clipped rectangles should have the same size.
+			// The output is clipped the same way. The filter reads the source over dstRoiSize, the
+			// smaller of both clipped rectangles.
 			rectOut.X = Math.Max(kAnchor.x, rectOut.X);
 			rectOut.Width = Math.Min (myOutputs[0].image.Info.Width - kAnchor.x, rectOut.Right) - rectOut.X;
 			rectOut.Y = Math.Max(kAnchor.y, rectOut.Y);
@@ -116,7 +116,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			EXamImageData src = myInputs[0].image.LockBits (EXamImage.LockMode.Read, rectIn);
 			EXamImageData dst = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, rectOut);
 			
-			IPP.IppiSize dstRoiSize = new IPP.IppiSize (rectOut.Width, rectOut.Height);
+			IPP.IppiSize dstRoiSize = new IPP.IppiSize (Math.Min (rectIn.Width, rectOut.Width), Math.Min (rectIn.Height, rectOut.Height));
 			
 
 			try 

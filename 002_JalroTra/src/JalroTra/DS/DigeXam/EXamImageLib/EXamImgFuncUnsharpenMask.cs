@@ -126,8 +126,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			blur.Apply();
 			blur = null;
 				
-			// The ROI takes the input rectangle's size, so the output rectangle must be at least
-			// that large.
+			// The ROI takes the input rectangle's size, cut to the output rectangle's when that is
+			// smaller.
 			EXamImageData SourData = myInputs[0].image.LockBits(
 				EXamImage.LockMode.Read,
 				myInputs[0].rect
@@ -139,7 +139,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				EXamImage.LockMode.Write,
 				myOutputs[0].rect
 				);
-			IPP.IppiSize roi = new IPP.IppiSize(myInputs[0].rect.Width, myInputs[0].rect.Height);
+			IPP.IppiSize roi = new IPP.IppiSize(Math.Min(myInputs[0].rect.Width, myOutputs[0].rect.Width), Math.Min(myInputs[0].rect.Height, myOutputs[0].rect.Height));
 			try 
 			{
 				switch(myInputs[0].image.Info.Type)

@@ -137,8 +137,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			rectInput.Width = Math.Min(myInputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), rectInput.Right) - rectInput.X;
 			rectInput.Y = Math.Max(anchor.y, rectInput.Y);
 			rectInput.Height = Math.Min(myInputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), rectInput.Bottom) - rectInput.Y;
-			// The output is clipped by its own image size, so the ROI taken from it must not
-			// exceed the clipped input.
+			// The output is clipped by its own image size, so the ROI is the smaller of the two
+			// clipped rectangles.
 			rectOutput.X = Math.Max(anchor.x, rectOutput.X);
 			rectOutput.Width = Math.Min(myOutputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), rectOutput.Right) - rectOutput.X;
 			rectOutput.Y = Math.Max(anchor.y, rectOutput.Y);
@@ -152,7 +152,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				EXamImage.LockMode.Write,
 				rectOutput
 				);
-			IPP.IppiSize roi = new IPP.IppiSize(rectOutput.Width, rectOutput.Height);
+			IPP.IppiSize roi = new IPP.IppiSize(Math.Min(rectInput.Width, rectOutput.Width), Math.Min(rectInput.Height, rectOutput.Height));
 			try 
 			{
 				int		bufSize = 0;
