@@ -198,6 +198,26 @@ namespace JalroTra.DS.DigeXam.EXamImageLib.Tests
                 }
         }
 
+        private static object Reload(object o)
+        {
+            System.IO.MemoryStream m = new System.IO.MemoryStream();
+            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter b = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            b.Serialize(m, o);
+            m.Position = 0;
+            return b.Deserialize(m);
+        }
+
+        [Test]
+        public void WobbleAndWaterStartAfterADeserialization()
+        {
+            EXamImgFuncWobble wobble = (EXamImgFuncWobble)Reload(new EXamImgFuncWobble());
+            wobble.Start();
+            wobble.Stop();
+            EXamImgFuncWater water = (EXamImgFuncWater)Reload(new EXamImgFuncWater());
+            water.Start();
+            water.Stop();
+        }
+
         [Test]
         public void ResizeDoublesTheSizeAndKeepsAPixelsValue()
         {

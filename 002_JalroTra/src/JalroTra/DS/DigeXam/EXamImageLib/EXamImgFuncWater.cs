@@ -94,7 +94,10 @@ namespace JalroTra.DS.DigeXam.EXamImageLib {
 			myTimer.Interval = 20;
 		}
 
-		private EXamImgFuncWater(SerializationInfo info, StreamingContext context) : base(info, context) { }
+		private EXamImgFuncWater(SerializationInfo info, StreamingContext context) : base(info, context) {
+			myTimer = new System.Timers.Timer();
+			myTimer.Interval = 20;
+		}
 
 
 		public new Parameter Param {

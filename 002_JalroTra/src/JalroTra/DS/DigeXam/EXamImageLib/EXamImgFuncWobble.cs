@@ -98,6 +98,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 		}
 		private EXamImgFuncWobble(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
+			myTimer = new System.Timers.Timer();
+			myTimer.Interval = 10;
 		}
 		public new EXamImgFuncWobble.Parameter Param
 		{
