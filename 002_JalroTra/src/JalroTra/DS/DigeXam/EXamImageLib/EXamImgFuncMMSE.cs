@@ -267,7 +267,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 							{
 								for (int _x=0; _x<_Size.width; _x++)
 								{
-									int _nTemp = 0;
+									long _nTemp = 0;
 									for (int _k=0; _k<Param.KernelHeight; _k++)
 									{
 										for (int _l=0; _l<Param.KernelWidth; _l++)
@@ -281,7 +281,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 									{
 										for (int _l=0; _l<Param.KernelWidth; _l++)
 										{
-											_nTemp += (int)Math.Pow(*(UInt16 *)(p_ImageData+((_y+_k-_Center.y)*ImageData.Pitch+(_x+_l-_Center.x)*2)) - _Mean,2);
+											_nTemp += (long)Math.Pow(*(UInt16 *)(p_ImageData+((_y+_k-_Center.y)*ImageData.Pitch+(_x+_l-_Center.x)*2)) - _Mean,2);
 										}
 									}
 
