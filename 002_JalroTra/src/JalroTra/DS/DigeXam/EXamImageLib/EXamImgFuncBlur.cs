@@ -467,10 +467,14 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             // ippiFilter32f_16s works on signed 16-bit samples. XOR with 32768
                             // flips the top bit, which maps unsigned 0..65535 onto signed
                             // -32768..32767 in the same order. The source is flipped, filtered and
-                            // flipped back, and the result is flipped into unsigned form.
-                            IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)SI.DataPtr, SI.Pitch, DstSize);
+                            // flipped back, and the result is flipped into unsigned form. The
+                            // source is flipped with the kernel's border around DstSize, which the
+                            // filter reads too.
+                            byte* Border = SI.DataPtr == null ? null : (byte*)SI.DataPtr - anchor.y * SI.Pitch - anchor.x * 2;
+                            IPP.IppiSize BorderSize = new IPP.IppiSize(DstSize.width + dstSize.width - 1, DstSize.height + dstSize.height - 1);
+                            IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)Border, SI.Pitch, BorderSize);
                             IPP.ippi.ippiFilter32f_16s_C1R((void*)SI.DataPtr, SI.Pitch, (void*)DI.DataPtr, DI.Pitch, DstSize, KernelFilter, dstSize, anchor);
-                            IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)SI.DataPtr, SI.Pitch, DstSize);
+                            IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)Border, SI.Pitch, BorderSize);
                             IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)DI.DataPtr, DI.Pitch, DstSize);
                             break;
                         case EXamImage.ImageType.RGB32:

@@ -152,13 +152,15 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						unsafe
 						{						
 							// Bit 15 is flipped so the signed 16s filter orders unsigned pixels
-							// correctly. Afterwards the input is restored and the output is
-							// flipped back.
-							IPP.ippi.ippiXorC_16u_C1IR (32768, ImageData.DataPtr, ImageData.Pitch, _Size);
+							// correctly, over the mask's border around _Size too. Afterwards the
+							// input is restored and the output is flipped back.
+							byte* _Border = ImageData.DataPtr == null ? null : (byte*)ImageData.DataPtr - _Center.y * ImageData.Pitch - _Center.x * 2;
+							IppiSize _BorderSize = new IppiSize (_Size.width + _MaskSize.width - 1, _Size.height + _MaskSize.height - 1);
+							IPP.ippi.ippiXorC_16u_C1IR (32768, _Border, ImageData.Pitch, _BorderSize);
 							IPP.ippi.ippiFilterMedian_16s_C1R 
 								((void*)ImageData.DataPtr, ImageData.Pitch, (void*)OutData.DataPtr, OutData.Pitch, _Size,
 								_MaskSize, _Center);	
-							IPP.ippi.ippiXorC_16u_C1IR (32768, ImageData.DataPtr, ImageData.Pitch, _Size);
+							IPP.ippi.ippiXorC_16u_C1IR (32768, _Border, ImageData.Pitch, _BorderSize);
 							IPP.ippi.ippiXorC_16u_C1IR (32768, OutData.DataPtr, OutData.Pitch, _Size);
 						}
 						break;

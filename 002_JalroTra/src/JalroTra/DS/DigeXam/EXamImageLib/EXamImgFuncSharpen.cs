@@ -129,13 +129,16 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						break;
 					case EXamImage.ImageType.Gray16Bit:
 						// The 16-bit filter is signed. XOR with 32768 flips the top bit, so
-						// 0..65535 maps to -32768..32767 and the order of values is kept.
-						IPP.ippi.ippiXorC_16u_C1IR (32768, src.DataPtr, src.Pitch, dstRoiSize);
+						// 0..65535 maps to -32768..32767 and the order of values is kept. The
+						// kernel's border around the ROI is read too, so it is flipped as well.
+						byte* border = src.DataPtr == null ? null : (byte*)src.DataPtr - kAnchor.y * src.Pitch - kAnchor.x * 2;
+						IPP.IppiSize borderSize = new IPP.IppiSize (dstRoiSize.width + KSsize.width - 1, dstRoiSize.height + KSsize.height - 1);
+						IPP.ippi.ippiXorC_16u_C1IR (32768, border, src.Pitch, borderSize);
 						IPP.ippi.ippiFilter_16s_C1R (src.DataPtr, src.Pitch, dst.DataPtr, dst.Pitch,
 							dstRoiSize, iKernel, KSsize, kAnchor, divisor);
 						// This restores the source. The second XOR returns the result to the
 						// unsigned range.
-						IPP.ippi.ippiXorC_16u_C1IR (32768, src.DataPtr, src.Pitch, dstRoiSize);
+						IPP.ippi.ippiXorC_16u_C1IR (32768, border, src.Pitch, borderSize);
 						IPP.ippi.ippiXorC_16u_C1IR (32768, dst.DataPtr, dst.Pitch, dstRoiSize);
 						break;
 					case EXamImage.ImageType.RGB32:

@@ -182,8 +182,11 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				case EXamImage.ImageType.Gray16Bit:
 					// Flipping the top bit maps unsigned 0..65535 to signed −32768..32767 in the
 					// same order, so the 16s filter can be used. 0 becomes −32768 and 65535
-					// becomes 32767.
-					IPP.ippi.ippiXorC_16u_C1IR(0x8000,SourData.DataPtr, SourData.Pitch,roi);
+					// becomes 32767. The kernel's border around the ROI is read too, so it is
+					// flipped as well.
+					byte*			border = SourData.DataPtr == null ? null : (byte*)SourData.DataPtr - anchor.y * SourData.Pitch - anchor.x * 2;
+					IPP.IppiSize	borderSize = new IPP.IppiSize(roi.width + kernelSize.width - 1, roi.height + kernelSize.height - 1);
+					IPP.ippi.ippiXorC_16u_C1IR(0x8000,border, SourData.Pitch,borderSize);
 					IPP.ippi.ippiFilterWienerGetBufferSize(roi,kernelSize,1,ref bufSize);
 					unsafe
 					{
@@ -198,7 +201,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					}
 					// The source was changed in place and is flipped back. The output is flipped
 					// back to unsigned.
-					IPP.ippi.ippiXorC_16u_C1IR(0x8000,SourData.DataPtr, SourData.Pitch, roi);
+					IPP.ippi.ippiXorC_16u_C1IR(0x8000,border, SourData.Pitch, borderSize);
 					IPP.ippi.ippiXorC_16u_C1IR(0x8000,DestData.DataPtr, DestData.Pitch, roi);
 					break;
 					#endregion
