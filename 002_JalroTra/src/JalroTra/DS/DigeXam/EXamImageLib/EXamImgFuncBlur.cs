@@ -442,14 +442,14 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                 Rectangle ComputeInRect = myInputs[0].rect;
                 Rectangle ComputeOutRect = myOutputs[0].rect;
                 ComputeInRect.X = Math.Max(anchor.x, ComputeInRect.X);
-                ComputeInRect.Width = Math.Min(myInputs[0].image.Info.Width - (dstSize.width - anchor.x - 1), ComputeInRect.Right) - ComputeInRect.X;
+                ComputeInRect.Width = Math.Min(myInputs[0].image.Info.Width - (dstSize.width - anchor.x - 1), myInputs[0].rect.Right) - ComputeInRect.X;
                 ComputeInRect.Y = Math.Max(anchor.y, ComputeInRect.Y);
-                ComputeInRect.Height = Math.Min(myInputs[0].image.Info.Height - (dstSize.height - anchor.y - 1), ComputeInRect.Bottom) - ComputeInRect.Y;
+                ComputeInRect.Height = Math.Min(myInputs[0].image.Info.Height - (dstSize.height - anchor.y - 1), myInputs[0].rect.Bottom) - ComputeInRect.Y;
 
                 ComputeOutRect.X = Math.Max(anchor.x, ComputeOutRect.X);
-                ComputeOutRect.Width = Math.Min(myOutputs[0].image.Info.Width - (dstSize.width - anchor.x - 1), ComputeOutRect.Right) - ComputeOutRect.X;
+                ComputeOutRect.Width = Math.Min(myOutputs[0].image.Info.Width - (dstSize.width - anchor.x - 1), myOutputs[0].rect.Right) - ComputeOutRect.X;
                 ComputeOutRect.Y = Math.Max(anchor.y, ComputeOutRect.Y);
-                ComputeOutRect.Height = Math.Min(myOutputs[0].image.Info.Height - (dstSize.height - anchor.y - 1), ComputeOutRect.Bottom) - ComputeOutRect.Y;
+                ComputeOutRect.Height = Math.Min(myOutputs[0].image.Info.Height - (dstSize.height - anchor.y - 1), myOutputs[0].rect.Bottom) - ComputeOutRect.Y;
 
                 EXamImageData SI = myInputs[0].image.LockBits(EXamImage.LockMode.Read, ComputeInRect);
                 EXamImageData DI = myOutputs[0].image.LockBits(EXamImage.LockMode.Write, ComputeOutRect);

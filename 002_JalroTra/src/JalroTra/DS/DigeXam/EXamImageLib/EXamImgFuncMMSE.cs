@@ -134,15 +134,15 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			rectIn.X = Math.Max (_Center.x, rectIn.X);
 			// As in the median filter, the locked area is shrunk by the centre offset on each
 			// side. This keeps reads at negative mask offsets inside the image.
-			rectIn.Width = Math.Min(myInputs[0].image.Info.Width-_Center.x, rectIn.Right)-rectIn.X;
+			rectIn.Width = Math.Min(myInputs[0].image.Info.Width-_Center.x, myInputs[0].rect.Right)-rectIn.X;
 			rectIn.Y = Math.Max (_Center.y, rectIn.Y);
-			rectIn.Height = Math.Min(myInputs[0].image.Info.Height-_Center.y, rectIn.Bottom)-rectIn.Y;
+			rectIn.Height = Math.Min(myInputs[0].image.Info.Height-_Center.y, myInputs[0].rect.Bottom)-rectIn.Y;
 
 			//adjust OutData-rect to fit to ImageData-rect
 			rectOut.X = Math.Max (_Center.x, rectOut.X);
-			rectOut.Width = Math.Min(myOutputs[0].image.Info.Width-_Center.x, rectOut.Right)-rectOut.X;
+			rectOut.Width = Math.Min(myOutputs[0].image.Info.Width-_Center.x, myOutputs[0].rect.Right)-rectOut.X;
 			rectOut.Y = Math.Max (_Center.y, rectOut.Y);
-			rectOut.Height = Math.Min(myOutputs[0].image.Info.Height-_Center.y, rectOut.Bottom)-rectOut.Y;
+			rectOut.Height = Math.Min(myOutputs[0].image.Info.Height-_Center.y, myOutputs[0].rect.Bottom)-rectOut.Y;
 
 			EXamImageData ImageData = myInputs[0].image.LockBits (EXamImage.LockMode.Read, rectIn);
 			EXamImageData OutData = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, rectOut);

@@ -103,16 +103,16 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			// This keeps every kernel neighbour inside the image. Example: width 100, anchor 1 and
 			// a rectangle at X 0 with width 100 give X 1 and width 98, so the reads cover columns
 			// 0 to 99.
-			rectIn.Width = Math.Min (myInputs[0].image.Info.Width - kAnchor.x, rectIn.Right) - rectIn.X;
+			rectIn.Width = Math.Min (myInputs[0].image.Info.Width - kAnchor.x, myInputs[0].rect.Right) - rectIn.X;
 			rectIn.Y = Math.Max(kAnchor.y, rectIn.Y);
-			rectIn.Height = Math.Min (myInputs[0].image.Info.Height - kAnchor.y, rectIn.Bottom) - rectIn.Y;
+			rectIn.Height = Math.Min (myInputs[0].image.Info.Height - kAnchor.y, myInputs[0].rect.Bottom) - rectIn.Y;
 
 			// The output is clipped the same way. The filter reads the source over dstRoiSize, the
 			// smaller of both clipped rectangles.
 			rectOut.X = Math.Max(kAnchor.x, rectOut.X);
-			rectOut.Width = Math.Min (myOutputs[0].image.Info.Width - kAnchor.x, rectOut.Right) - rectOut.X;
+			rectOut.Width = Math.Min (myOutputs[0].image.Info.Width - kAnchor.x, myOutputs[0].rect.Right) - rectOut.X;
 			rectOut.Y = Math.Max(kAnchor.y, rectOut.Y);
-			rectOut.Height = Math.Min (myOutputs[0].image.Info.Height - kAnchor.y, rectOut.Bottom) - rectOut.Y;
+			rectOut.Height = Math.Min (myOutputs[0].image.Info.Height - kAnchor.y, myOutputs[0].rect.Bottom) - rectOut.Y;
 			EXamImageData src = myInputs[0].image.LockBits (EXamImage.LockMode.Read, rectIn);
 			EXamImageData dst = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, rectOut);
 			

@@ -134,15 +134,15 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			// kernel 11, X ≥ 5 and Right ≤ 100 − 5 = 95, so a full-width rectangle becomes X 5,
 			// Width 90.
 			rectInput.X = Math.Max(anchor.x, rectInput.X);
-			rectInput.Width = Math.Min(myInputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), rectInput.Right) - rectInput.X;
+			rectInput.Width = Math.Min(myInputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), myInputs[0].rect.Right) - rectInput.X;
 			rectInput.Y = Math.Max(anchor.y, rectInput.Y);
-			rectInput.Height = Math.Min(myInputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), rectInput.Bottom) - rectInput.Y;
+			rectInput.Height = Math.Min(myInputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), myInputs[0].rect.Bottom) - rectInput.Y;
 			// The output is clipped by its own image size, so the ROI is the smaller of the two
 			// clipped rectangles.
 			rectOutput.X = Math.Max(anchor.x, rectOutput.X);
-			rectOutput.Width = Math.Min(myOutputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), rectOutput.Right) - rectOutput.X;
+			rectOutput.Width = Math.Min(myOutputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), myOutputs[0].rect.Right) - rectOutput.X;
 			rectOutput.Y = Math.Max(anchor.y, rectOutput.Y);
-			rectOutput.Height = Math.Min(myOutputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), rectOutput.Bottom) - rectOutput.Y;
+			rectOutput.Height = Math.Min(myOutputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), myOutputs[0].rect.Bottom) - rectOutput.Y;
 		
 			EXamImageData SourData = myInputs[0].image.LockBits(
 				EXamImage.LockMode.Read,
