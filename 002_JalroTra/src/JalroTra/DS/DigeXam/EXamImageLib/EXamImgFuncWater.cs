@@ -278,7 +278,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib {
 			int height = myInputs[0].image.Info.Height;
 			int Damp = Param.Density;
 
-			Cur = width+1;
+			Cur = 2*width+2;
 			
 			if(myHpage == 0) 	{H = myHeightField1;Prv= myHeightField2;}
 			else				{H = myHeightField2;Prv= myHeightField1;}
