@@ -316,10 +316,11 @@ namespace JalroTra.DS.DigeXam.EXamImageLib {
 				indata = myInputs[0].image.LockBits(EXamImage.LockMode.Read, myInputs[0].rect);
 				outdata = myOutputs[0].image.LockBits(EXamImage.LockMode.Write, myOutputs[0].rect);
 			
-				// Limits rows and columns to the rect and to one less than the image size, because
-				// each pixel also reads its right and lower height neighbours.
-				int end_i = Math.Min(myInputs[0].rect.Height, myInputs[0].image.Info.Height-1);
-				int end_j = Math.Min(myInputs[0].rect.Width, myInputs[0].image.Info.Width-1);
+				// Limits rows and columns to both rects and to one less than the image size past
+				// the rect's origin, because each pixel also reads its right and lower height
+				// neighbours.
+				int end_i = Math.Min(Math.Min(myInputs[0].rect.Height, myOutputs[0].rect.Height), myInputs[0].image.Info.Height-1-myInputs[0].rect.Top);
+				int end_j = Math.Min(Math.Min(myInputs[0].rect.Width, myOutputs[0].rect.Width), myInputs[0].image.Info.Width-1-myInputs[0].rect.Left);
 				int width = myInputs[0].image.Info.Width;
 				int height = myInputs[0].image.Info.Height;
 				byte* pin,pout;
