@@ -206,6 +206,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                                                            myInputs[0].rect.Height + dstSize.height);
                 IPP.IppiSize ConvSize = new IPP.IppiSize(myInputs[0].rect.Width,
                                                            myInputs[0].rect.Height);
+                // The result is written over the part of ConvSize that the output rect holds.
+                IPP.IppiSize OutSize = new IPP.IppiSize(Math.Min(ConvSize.width, myOutputs[0].rect.Width), Math.Min(ConvSize.height, myOutputs[0].rect.Height));
                 EXamImageData SI = myInputs[0].image.LockBits(EXamImage.LockMode.Read, myInputs[0].rect);
                 EXamImageData DI = myOutputs[0].image.LockBits(EXamImage.LockMode.Write, myOutputs[0].rect);
 
@@ -315,10 +317,10 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                         switch (myInputs[0].image.Info.Type)
                         {
                             case EXamImage.ImageType.Pal8Bit:
-                                IPP.ippi.ippiConvert_32f8u_C1R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, ConvSize, IPP.IppRoundMode.ippRndNear);
+                                IPP.ippi.ippiConvert_32f8u_C1R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, OutSize, IPP.IppRoundMode.ippRndNear);
                                 break;
                             case EXamImage.ImageType.Gray16Bit:
-                                IPP.ippi.ippiConvert_32f16u_C1R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, ConvSize, IPP.IppRoundMode.ippRndNear);
+                                IPP.ippi.ippiConvert_32f16u_C1R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, OutSize, IPP.IppRoundMode.ippRndNear);
                                 break;
                         }
 
@@ -397,7 +399,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                         // bytes. For example, anchor 4 gives 64 bytes.
                         DataPtr += anchor.x * sizeof(float) * 4 + anchor.y * Pitch;
 
-                        IPP.ippi.ippiConvert_32f8u_AC4R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, ConvSize, IPP.IppRoundMode.ippRndNear);
+                        IPP.ippi.ippiConvert_32f8u_AC4R((float*)DataPtr, Pitch, DI.DataPtr, DI.Pitch, OutSize, IPP.IppRoundMode.ippRndNear);
 
                         IPP.ippi.ippiFree((void*)pMData);
                         IPP.ippi.ippiFree((void*)pMDataInput);
@@ -440,19 +442,19 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                 Rectangle ComputeInRect = myInputs[0].rect;
                 Rectangle ComputeOutRect = myOutputs[0].rect;
                 ComputeInRect.X = Math.Max(anchor.x, ComputeInRect.X);
-                ComputeInRect.Width = Math.Min(myInputs[0].image.Info.Width - (dstSize.width - anchor.x - 1), ComputeInRect.Right) - ComputeInRect.X;
+                ComputeInRect.Width = Math.Min(myInputs[0].image.Info.Width - (dstSize.width - anchor.x - 1), myInputs[0].rect.Right) - ComputeInRect.X;
                 ComputeInRect.Y = Math.Max(anchor.y, ComputeInRect.Y);
-                ComputeInRect.Height = Math.Min(myInputs[0].image.Info.Height - (dstSize.height - anchor.y - 1), ComputeInRect.Bottom) - ComputeInRect.Y;
+                ComputeInRect.Height = Math.Min(myInputs[0].image.Info.Height - (dstSize.height - anchor.y - 1), myInputs[0].rect.Bottom) - ComputeInRect.Y;
 
                 ComputeOutRect.X = Math.Max(anchor.x, ComputeOutRect.X);
-                ComputeOutRect.Width = Math.Min(myOutputs[0].image.Info.Width - (dstSize.width - anchor.x - 1), ComputeOutRect.Right) - ComputeOutRect.X;
+                ComputeOutRect.Width = Math.Min(myOutputs[0].image.Info.Width - (dstSize.width - anchor.x - 1), myOutputs[0].rect.Right) - ComputeOutRect.X;
                 ComputeOutRect.Y = Math.Max(anchor.y, ComputeOutRect.Y);
-                ComputeOutRect.Height = Math.Min(myOutputs[0].image.Info.Height - (dstSize.height - anchor.y - 1), ComputeOutRect.Bottom) - ComputeOutRect.Y;
+                ComputeOutRect.Height = Math.Min(myOutputs[0].image.Info.Height - (dstSize.height - anchor.y - 1), myOutputs[0].rect.Bottom) - ComputeOutRect.Y;
 
                 EXamImageData SI = myInputs[0].image.LockBits(EXamImage.LockMode.Read, ComputeInRect);
                 EXamImageData DI = myOutputs[0].image.LockBits(EXamImage.LockMode.Write, ComputeOutRect);
 
-                IPP.IppiSize DstSize = new IPP.IppiSize(ComputeOutRect.Width, ComputeOutRect.Height);
+                IPP.IppiSize DstSize = new IPP.IppiSize(Math.Min(ComputeInRect.Width, ComputeOutRect.Width), Math.Min(ComputeInRect.Height, ComputeOutRect.Height));
 
                 try
                 {
@@ -465,10 +467,14 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             // ippiFilter32f_16s works on signed 16-bit samples. XOR with 32768
                             // flips the top bit, which maps unsigned 0..65535 onto signed
                             // -32768..32767 in the same order. The source is flipped, filtered and
-                            // flipped back, and the result is flipped into unsigned form.
-                            IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)SI.DataPtr, SI.Pitch, DstSize);
+                            // flipped back, and the result is flipped into unsigned form. The
+                            // source is flipped with the kernel's border around DstSize, which the
+                            // filter reads too.
+                            byte* Border = SI.DataPtr == null ? null : (byte*)SI.DataPtr - anchor.y * SI.Pitch - anchor.x * 2;
+                            IPP.IppiSize BorderSize = new IPP.IppiSize(DstSize.width + dstSize.width - 1, DstSize.height + dstSize.height - 1);
+                            IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)Border, SI.Pitch, BorderSize);
                             IPP.ippi.ippiFilter32f_16s_C1R((void*)SI.DataPtr, SI.Pitch, (void*)DI.DataPtr, DI.Pitch, DstSize, KernelFilter, dstSize, anchor);
-                            IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)SI.DataPtr, SI.Pitch, DstSize);
+                            IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)Border, SI.Pitch, BorderSize);
                             IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)DI.DataPtr, DI.Pitch, DstSize);
                             break;
                         case EXamImage.ImageType.RGB32:

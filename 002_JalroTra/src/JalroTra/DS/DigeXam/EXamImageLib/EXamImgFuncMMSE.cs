@@ -134,20 +134,20 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			rectIn.X = Math.Max (_Center.x, rectIn.X);
 			// As in the median filter, the locked area is shrunk by the centre offset on each
 			// side. This keeps reads at negative mask offsets inside the image.
-			rectIn.Width = Math.Min(myInputs[0].image.Info.Width-_Center.x, rectIn.Right)-rectIn.X;
+			rectIn.Width = Math.Min(myInputs[0].image.Info.Width-_Center.x, myInputs[0].rect.Right)-rectIn.X;
 			rectIn.Y = Math.Max (_Center.y, rectIn.Y);
-			rectIn.Height = Math.Min(myInputs[0].image.Info.Height-_Center.y, rectIn.Bottom)-rectIn.Y;
+			rectIn.Height = Math.Min(myInputs[0].image.Info.Height-_Center.y, myInputs[0].rect.Bottom)-rectIn.Y;
 
 			//adjust OutData-rect to fit to ImageData-rect
 			rectOut.X = Math.Max (_Center.x, rectOut.X);
-			rectOut.Width = Math.Min(myOutputs[0].image.Info.Width-_Center.x, rectOut.Right)-rectOut.X;
+			rectOut.Width = Math.Min(myOutputs[0].image.Info.Width-_Center.x, myOutputs[0].rect.Right)-rectOut.X;
 			rectOut.Y = Math.Max (_Center.y, rectOut.Y);
-			rectOut.Height = Math.Min(myOutputs[0].image.Info.Height-_Center.y, rectOut.Bottom)-rectOut.Y;
+			rectOut.Height = Math.Min(myOutputs[0].image.Info.Height-_Center.y, myOutputs[0].rect.Bottom)-rectOut.Y;
 
 			EXamImageData ImageData = myInputs[0].image.LockBits (EXamImage.LockMode.Read, rectIn);
 			EXamImageData OutData = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, rectOut);
 
-			IppiSize _Size = new IppiSize (rectOut.Width, rectOut.Height);
+			IppiSize _Size = new IppiSize (Math.Min (rectIn.Width, rectOut.Width), Math.Min (rectIn.Height, rectOut.Height));
 
 			// Number of pixels under the mask, for example 9 for 3x3.
 			float fKernelElements = Param.KernelWidth*Param.KernelHeight;
@@ -173,9 +173,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 								Param.SigmaNoise = _fStdDev * 1.7;
 							}
 
-							for (int _y=0; _y<ImageData.Height; _y++)
+							for (int _y=0; _y<_Size.height; _y++)
 							{
-								for (int _x=0; _x<ImageData.Width; _x++)
+								for (int _x=0; _x<_Size.width; _x++)
 								{
 									int _nTemp = 0;
 									for (int _k=0; _k<Param.KernelHeight; _k++)
@@ -263,11 +263,11 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 								Param.SigmaNoise = Math.Sqrt(_StdDev/(ImageData.Width*ImageData.Height))* 1.7;
 							}
 
-							for (int _y=0; _y<ImageData.Height; _y++)
+							for (int _y=0; _y<_Size.height; _y++)
 							{
-								for (int _x=0; _x<ImageData.Width; _x++)
+								for (int _x=0; _x<_Size.width; _x++)
 								{
-									int _nTemp = 0;
+									long _nTemp = 0;
 									for (int _k=0; _k<Param.KernelHeight; _k++)
 									{
 										for (int _l=0; _l<Param.KernelWidth; _l++)
@@ -281,7 +281,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 									{
 										for (int _l=0; _l<Param.KernelWidth; _l++)
 										{
-											_nTemp += (int)Math.Pow(*(UInt16 *)(p_ImageData+((_y+_k-_Center.y)*ImageData.Pitch+(_x+_l-_Center.x)*2)) - _Mean,2);
+											_nTemp += (long)Math.Pow(*(UInt16 *)(p_ImageData+((_y+_k-_Center.y)*ImageData.Pitch+(_x+_l-_Center.x)*2)) - _Mean,2);
 										}
 									}
 

@@ -127,22 +127,22 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			rectIn.X = Math.Max (_Center.x, rectIn.X);
 			// Keeps the mask inside the image. With a 5-wide mask on a 100-pixel row, X becomes 2
 			// and Width becomes 96, so a border as wide as the centre offset is left unfiltered.
-			rectIn.Width = Math.Min(myInputs[0].image.Info.Width-_Center.x, rectIn.Right)-rectIn.X;
+			rectIn.Width = Math.Min(myInputs[0].image.Info.Width-_Center.x, myInputs[0].rect.Right)-rectIn.X;
 			rectIn.Y = Math.Max (_Center.y, rectIn.Y);
-			rectIn.Height = Math.Min(myInputs[0].image.Info.Height-_Center.y, rectIn.Bottom)-rectIn.Y;
+			rectIn.Height = Math.Min(myInputs[0].image.Info.Height-_Center.y, myInputs[0].rect.Bottom)-rectIn.Y;
 
 			//adjust OutData-rect to fit to ImageData-rect
 			rectOut.X = Math.Max (_Center.x, rectOut.X);
-			rectOut.Width = Math.Min(myOutputs[0].image.Info.Width-_Center.x, rectOut.Right)-rectOut.X;
+			rectOut.Width = Math.Min(myOutputs[0].image.Info.Width-_Center.x, myOutputs[0].rect.Right)-rectOut.X;
 			rectOut.Y = Math.Max (_Center.y, rectOut.Y);
-			rectOut.Height = Math.Min(myOutputs[0].image.Info.Height-_Center.y, rectOut.Bottom)-rectOut.Y;
+			rectOut.Height = Math.Min(myOutputs[0].image.Info.Height-_Center.y, myOutputs[0].rect.Bottom)-rectOut.Y;
 
 			EXamImageData ImageData = myInputs[0].image.LockBits (EXamImage.LockMode.Read, rectIn);
 			EXamImageData OutData = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, rectOut);
 
-			// The output rect sets the size, so the input rect must be at least as large. In the
-			// in-place path, both start from the same rectangle.
-			IppiSize _Size = new IppiSize (rectOut.Width, rectOut.Height);
+			// The smaller of the two rects sets the size. In the in-place path, both start from the
+			// same rectangle.
+			IppiSize _Size = new IppiSize (Math.Min (rectIn.Width, rectOut.Width), Math.Min (rectIn.Height, rectOut.Height));
 
 			try 
 			{	
@@ -152,13 +152,15 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						unsafe
 						{						
 							// Bit 15 is flipped so the signed 16s filter orders unsigned pixels
-							// correctly. Afterwards the input is restored and the output is
-							// flipped back.
-							IPP.ippi.ippiXorC_16u_C1IR (32768, ImageData.DataPtr, ImageData.Pitch, _Size);
+							// correctly, over the mask's border around _Size too. Afterwards the
+							// input is restored and the output is flipped back.
+							byte* _Border = ImageData.DataPtr == null ? null : (byte*)ImageData.DataPtr - _Center.y * ImageData.Pitch - _Center.x * 2;
+							IppiSize _BorderSize = new IppiSize (_Size.width + _MaskSize.width - 1, _Size.height + _MaskSize.height - 1);
+							IPP.ippi.ippiXorC_16u_C1IR (32768, _Border, ImageData.Pitch, _BorderSize);
 							IPP.ippi.ippiFilterMedian_16s_C1R 
 								((void*)ImageData.DataPtr, ImageData.Pitch, (void*)OutData.DataPtr, OutData.Pitch, _Size,
 								_MaskSize, _Center);	
-							IPP.ippi.ippiXorC_16u_C1IR (32768, ImageData.DataPtr, ImageData.Pitch, _Size);
+							IPP.ippi.ippiXorC_16u_C1IR (32768, _Border, ImageData.Pitch, _BorderSize);
 							IPP.ippi.ippiXorC_16u_C1IR (32768, OutData.DataPtr, OutData.Pitch, _Size);
 						}
 						break;

@@ -103,20 +103,20 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			// This keeps every kernel neighbour inside the image. Example: width 100, anchor 1 and
 			// a rectangle at X 0 with width 100 give X 1 and width 98, so the reads cover columns
 			// 0 to 99.
-			rectIn.Width = Math.Min (myInputs[0].image.Info.Width - kAnchor.x, rectIn.Right) - rectIn.X;
+			rectIn.Width = Math.Min (myInputs[0].image.Info.Width - kAnchor.x, myInputs[0].rect.Right) - rectIn.X;
 			rectIn.Y = Math.Max(kAnchor.y, rectIn.Y);
-			rectIn.Height = Math.Min (myInputs[0].image.Info.Height - kAnchor.y, rectIn.Bottom) - rectIn.Y;
+			rectIn.Height = Math.Min (myInputs[0].image.Info.Height - kAnchor.y, myInputs[0].rect.Bottom) - rectIn.Y;
 
-			// The output is clipped the same way. The filter reads the source over dstRoiSize, so
-			// both clipped rectangles should have the same size.
+			// The output is clipped the same way. The filter reads the source over dstRoiSize, the
+			// smaller of both clipped rectangles.
 			rectOut.X = Math.Max(kAnchor.x, rectOut.X);
-			rectOut.Width = Math.Min (myOutputs[0].image.Info.Width - kAnchor.x, rectOut.Right) - rectOut.X;
+			rectOut.Width = Math.Min (myOutputs[0].image.Info.Width - kAnchor.x, myOutputs[0].rect.Right) - rectOut.X;
 			rectOut.Y = Math.Max(kAnchor.y, rectOut.Y);
-			rectOut.Height = Math.Min (myOutputs[0].image.Info.Height - kAnchor.y, rectOut.Bottom) - rectOut.Y;
+			rectOut.Height = Math.Min (myOutputs[0].image.Info.Height - kAnchor.y, myOutputs[0].rect.Bottom) - rectOut.Y;
 			EXamImageData src = myInputs[0].image.LockBits (EXamImage.LockMode.Read, rectIn);
 			EXamImageData dst = myOutputs[0].image.LockBits (EXamImage.LockMode.Write, rectOut);
 			
-			IPP.IppiSize dstRoiSize = new IPP.IppiSize (rectOut.Width, rectOut.Height);
+			IPP.IppiSize dstRoiSize = new IPP.IppiSize (Math.Min (rectIn.Width, rectOut.Width), Math.Min (rectIn.Height, rectOut.Height));
 			
 
 			try 
@@ -129,13 +129,16 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						break;
 					case EXamImage.ImageType.Gray16Bit:
 						// The 16-bit filter is signed. XOR with 32768 flips the top bit, so
-						// 0..65535 maps to -32768..32767 and the order of values is kept.
-						IPP.ippi.ippiXorC_16u_C1IR (32768, src.DataPtr, src.Pitch, dstRoiSize);
+						// 0..65535 maps to -32768..32767 and the order of values is kept. The
+						// kernel's border around the ROI is read too, so it is flipped as well.
+						byte* border = src.DataPtr == null ? null : (byte*)src.DataPtr - kAnchor.y * src.Pitch - kAnchor.x * 2;
+						IPP.IppiSize borderSize = new IPP.IppiSize (dstRoiSize.width + KSsize.width - 1, dstRoiSize.height + KSsize.height - 1);
+						IPP.ippi.ippiXorC_16u_C1IR (32768, border, src.Pitch, borderSize);
 						IPP.ippi.ippiFilter_16s_C1R (src.DataPtr, src.Pitch, dst.DataPtr, dst.Pitch,
 							dstRoiSize, iKernel, KSsize, kAnchor, divisor);
 						// This restores the source. The second XOR returns the result to the
 						// unsigned range.
-						IPP.ippi.ippiXorC_16u_C1IR (32768, src.DataPtr, src.Pitch, dstRoiSize);
+						IPP.ippi.ippiXorC_16u_C1IR (32768, border, src.Pitch, borderSize);
 						IPP.ippi.ippiXorC_16u_C1IR (32768, dst.DataPtr, dst.Pitch, dstRoiSize);
 						break;
 					case EXamImage.ImageType.RGB32:

@@ -134,15 +134,15 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			// kernel 11, X ≥ 5 and Right ≤ 100 − 5 = 95, so a full-width rectangle becomes X 5,
 			// Width 90.
 			rectInput.X = Math.Max(anchor.x, rectInput.X);
-			rectInput.Width = Math.Min(myInputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), rectInput.Right) - rectInput.X;
+			rectInput.Width = Math.Min(myInputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), myInputs[0].rect.Right) - rectInput.X;
 			rectInput.Y = Math.Max(anchor.y, rectInput.Y);
-			rectInput.Height = Math.Min(myInputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), rectInput.Bottom) - rectInput.Y;
-			// The output is clipped by its own image size, so the ROI taken from it must not
-			// exceed the clipped input.
+			rectInput.Height = Math.Min(myInputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), myInputs[0].rect.Bottom) - rectInput.Y;
+			// The output is clipped by its own image size, so the ROI is the smaller of the two
+			// clipped rectangles.
 			rectOutput.X = Math.Max(anchor.x, rectOutput.X);
-			rectOutput.Width = Math.Min(myOutputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), rectOutput.Right) - rectOutput.X;
+			rectOutput.Width = Math.Min(myOutputs[0].image.Info.Width - (kernelSize.width  - anchor.x - 1), myOutputs[0].rect.Right) - rectOutput.X;
 			rectOutput.Y = Math.Max(anchor.y, rectOutput.Y);
-			rectOutput.Height = Math.Min(myOutputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), rectOutput.Bottom) - rectOutput.Y;
+			rectOutput.Height = Math.Min(myOutputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), myOutputs[0].rect.Bottom) - rectOutput.Y;
 		
 			EXamImageData SourData = myInputs[0].image.LockBits(
 				EXamImage.LockMode.Read,
@@ -152,7 +152,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				EXamImage.LockMode.Write,
 				rectOutput
 				);
-			IPP.IppiSize roi = new IPP.IppiSize(rectOutput.Width, rectOutput.Height);
+			IPP.IppiSize roi = new IPP.IppiSize(Math.Min(rectInput.Width, rectOutput.Width), Math.Min(rectInput.Height, rectOutput.Height));
 			try 
 			{
 				int		bufSize = 0;
@@ -182,8 +182,11 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				case EXamImage.ImageType.Gray16Bit:
 					// Flipping the top bit maps unsigned 0..65535 to signed −32768..32767 in the
 					// same order, so the 16s filter can be used. 0 becomes −32768 and 65535
-					// becomes 32767.
-					IPP.ippi.ippiXorC_16u_C1IR(0x8000,SourData.DataPtr, SourData.Pitch,roi);
+					// becomes 32767. The kernel's border around the ROI is read too, so it is
+					// flipped as well.
+					byte*			border = SourData.DataPtr == null ? null : (byte*)SourData.DataPtr - anchor.y * SourData.Pitch - anchor.x * 2;
+					IPP.IppiSize	borderSize = new IPP.IppiSize(roi.width + kernelSize.width - 1, roi.height + kernelSize.height - 1);
+					IPP.ippi.ippiXorC_16u_C1IR(0x8000,border, SourData.Pitch,borderSize);
 					IPP.ippi.ippiFilterWienerGetBufferSize(roi,kernelSize,1,ref bufSize);
 					unsafe
 					{
@@ -198,7 +201,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					}
 					// The source was changed in place and is flipped back. The output is flipped
 					// back to unsigned.
-					IPP.ippi.ippiXorC_16u_C1IR(0x8000,SourData.DataPtr, SourData.Pitch, roi);
+					IPP.ippi.ippiXorC_16u_C1IR(0x8000,border, SourData.Pitch, borderSize);
 					IPP.ippi.ippiXorC_16u_C1IR(0x8000,DestData.DataPtr, DestData.Pitch, roi);
 					break;
 					#endregion
