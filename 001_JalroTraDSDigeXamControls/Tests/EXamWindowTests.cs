@@ -23,8 +23,9 @@ namespace JalroTra.DS.DigeXam.Controls.Tests
 		}
 
 		[Test]
-		public void DialogSetPasswordReturnsThePasswordsTyped()
+		public void DialogSetPasswordReturnsThePasswordsTypedAndMasksThem()
 		{
+			Bitmap[] shots = null;
 			using (EXamDialogSetPassword dialog = new EXamDialogSetPassword())
 			{
 				dialog.StartPosition = FormStartPosition.Manual;
@@ -33,6 +34,7 @@ namespace JalroTra.DS.DigeXam.Controls.Tests
 					Type(dialog.Controls["textBoxExistingPassword"], "old");
 					Type(dialog.Controls["textBoxNewPassword"], "new");
 					Type(dialog.Controls["textBoxNewApprove"], "new");
+					shots = new Bitmap[] { Shot(dialog.Controls["textBoxExistingPassword"]), Shot(dialog.Controls["textBoxNewPassword"]) };
 					ControlInput.Click(dialog.Controls["buttonYes"], 30, 30);
 					if (dialog.Visible)
 						dialog.Close();
@@ -41,6 +43,18 @@ namespace JalroTra.DS.DigeXam.Controls.Tests
 				Assert.AreEqual("old", dialog.ExistingPassword);
 				Assert.AreEqual("new", dialog.NewPassword);
 			}
+			// Masked, "old" and "new" look the same.
+			for (int x = 0; x < shots[0].Width; x++)
+				for (int y = 0; y < shots[0].Height; y++)
+					Assert.AreEqual(shots[0].GetPixel(x, y), shots[1].GetPixel(x, y));
+		}
+
+		private static Bitmap Shot(Control control)
+		{
+			Bitmap bmp = new Bitmap(control.Width, control.Height);
+			using (Graphics g = Graphics.FromImage(bmp))
+				g.CopyFromScreen(control.PointToScreen(Point.Empty), Point.Empty, bmp.Size);
+			return bmp;
 		}
 
 		[Test]

@@ -98,6 +98,7 @@ namespace JalroTra.DS.DigeXam.Controls
 			// 
 			this.textBoxExistingPassword.Location = new System.Drawing.Point(176, 8);
 			this.textBoxExistingPassword.Name = "textBoxExistingPassword";
+			this.textBoxExistingPassword.PasswordChar = '*';
 			this.textBoxExistingPassword.Size = new System.Drawing.Size(112, 22);
 			this.textBoxExistingPassword.TabIndex = 1;
 			this.textBoxExistingPassword.Text = "";
@@ -106,6 +107,7 @@ namespace JalroTra.DS.DigeXam.Controls
 			// 
 			this.textBoxNewApprove.Location = new System.Drawing.Point(176, 56);
 			this.textBoxNewApprove.Name = "textBoxNewApprove";
+			this.textBoxNewApprove.PasswordChar = '*';
 			this.textBoxNewApprove.Size = new System.Drawing.Size(112, 22);
 			this.textBoxNewApprove.TabIndex = 5;
 			this.textBoxNewApprove.Text = "";
@@ -114,6 +116,7 @@ namespace JalroTra.DS.DigeXam.Controls
 			// 
 			this.textBoxNewPassword.Location = new System.Drawing.Point(176, 32);
 			this.textBoxNewPassword.Name = "textBoxNewPassword";
+			this.textBoxNewPassword.PasswordChar = '*';
 			this.textBoxNewPassword.Size = new System.Drawing.Size(112, 22);
 			this.textBoxNewPassword.TabIndex = 3;
 			this.textBoxNewPassword.Text = "";
