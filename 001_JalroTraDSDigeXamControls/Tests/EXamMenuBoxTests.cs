@@ -68,6 +68,14 @@ namespace JalroTra.DS.DigeXam.Controls.Tests
 		}
 
 		[Test]
+		public void SecondTextWithoutItsOwnFontIsPainted()
+		{
+			a1.Text2 = "second";
+			using (Bitmap bmp = new Bitmap(a1.Width, a1.Height))
+				Assert.DoesNotThrow(delegate { a1.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size)); });
+		}
+
+		[Test]
 		public void PaneColourSetAfterLoadIsPainted()
 		{
 			boxA.Spacing = 10;

@@ -253,6 +253,7 @@ namespace JalroTra.DS.DigeXam.Controls
 
 		/// <summary>
 		/// Gets/Sets font for the second text to be drawn on this control.
+		/// Without one the second text is drawn in Font.
 		/// </summary>
 		[
 		Browsable(true),
@@ -264,7 +265,7 @@ namespace JalroTra.DS.DigeXam.Controls
 		{
 			get 
 			{ 
-				return _font2; 
+				return (_font2 != null) ? _font2 : Font; 
 			}
 			set 
 			{ 
