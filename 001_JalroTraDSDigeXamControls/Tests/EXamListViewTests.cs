@@ -188,6 +188,49 @@ namespace JalroTra.DS.DigeXam.Controls.Tests
 			Assert.AreEqual(1, list.SortIndex);
 		}
 
+		/// <summary>
+		/// Throws where a collection grows past ten items.
+		/// </summary>
+		private class SmallItemCollection : EXamItemCollection
+		{
+			public SmallItemCollection() : base(null) {}
+
+			protected override void OnInsert(int nIndex, object oValue)
+			{
+				if(this.Count >= 10)
+					throw new InvalidOperationException("more than ten items");
+			}
+		}
+
+		[Test]
+		public void MoveAllOntoItselfKeepsTheItems()
+		{
+			SmallItemCollection oItems = new SmallItemCollection();
+			EXamItem oFirst = oItems.Add("a");
+			EXamItem oSecond = oItems.Add("b");
+			oItems.MoveAll(oItems);
+			Assert.AreEqual(2, oItems.Count);
+			Assert.AreSame(oFirst, oItems[0]);
+			Assert.AreSame(oSecond, oItems[1]);
+		}
+
+		[Test]
+		public void MovedRowReportsToItsNewList()
+		{
+			EXamItem oItem = AddRow("a", "x", DateTime.MinValue);
+			ArrayList oOtherSenders = new ArrayList();
+			using(EXamListView oOther = new EXamListView())
+			{
+				oOther.ItemChangedEvent += delegate(object source, ChangedEventArgs e) { oOtherSenders.Add(source); };
+				list.Items.Move(oOther.Items, 0);
+				Assert.AreEqual(1, oOtherSenders.Count);
+				senders.Clear();
+				oItem.SubItems[1].Text = "y";
+				Assert.AreEqual(2, oOtherSenders.Count);
+				Assert.AreEqual(0, senders.Count);
+			}
+		}
+
 		[Test]
 		public void ClearResetsFocus()
 		{

@@ -39,6 +39,11 @@ namespace JalroTra.DS.DigeXam.Controls.ListView
 		#endregion Construction
 
 		#region Properties
+		internal EXamListView Parent
+		{
+			set { m_Parent = value; }
+		}
+
 		public bool Selected
 		{
 			get { return m_bSelected; }

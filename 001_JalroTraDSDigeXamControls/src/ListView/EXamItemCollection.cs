@@ -234,11 +234,14 @@ namespace JalroTra.DS.DigeXam.Controls.ListView // für dieses Projekt
 
 			// The item is appended to the target before it is removed here, so with the target
 			// equal to this collection the item ends up at the end.
+			this.HandOver(this[nItemIndex], target);
 			target.List.Add(this[nItemIndex]);
 			this.List.RemoveAt(nItemIndex);
 
 			if(this.ChangedEvent != null)
 				this.ChangedEvent(this,new ChangedEventArgs(ChangedTypes.ItemCollectionChanged,""));
+			if(target != this && target.ChangedEvent != null)
+				target.ChangedEvent(target,new ChangedEventArgs(ChangedTypes.ItemCollectionChanged,""));
 		}
 
 		/// <summary>
@@ -247,10 +250,17 @@ namespace JalroTra.DS.DigeXam.Controls.ListView // für dieses Projekt
 		/// <param name="target">Zielliste</param>
 		public void MoveAll(EXamItemCollection target)
 		{
+			// Onto itself every item stays where it is.
+			if(target == this)
+			{
+				return;
+			}
+
 			// Every item is copied first and the source is emptied once afterwards, so the loop
 			// indices stay valid while copying.
 			for(int nIndex=0; nIndex < this.Count; nIndex++)
 			{
+				this.HandOver(this[nIndex], target);
 				target.List.Add(this[nIndex]);
 			}
 
@@ -258,6 +268,18 @@ namespace JalroTra.DS.DigeXam.Controls.ListView // für dieses Projekt
 
 			if(this.ChangedEvent != null)
 				this.ChangedEvent(this,new ChangedEventArgs(ChangedTypes.ItemCollectionChanged,""));
+			if(target.ChangedEvent != null)
+				target.ChangedEvent(target,new ChangedEventArgs(ChangedTypes.ItemCollectionChanged,""));
+		}
+
+		/// <summary>
+		/// A moved item reports its changes to the target and sorts by the target's view.
+		/// </summary>
+		private void HandOver(EXamItem oItem, EXamItemCollection target)
+		{
+			oItem.ChangedEvent -= new ChangedEventHandler(this.Item_Changed);
+			oItem.ChangedEvent += new ChangedEventHandler(target.Item_Changed);
+			oItem.Parent = target.Parent;
 		}
 
 		/// <summary>
