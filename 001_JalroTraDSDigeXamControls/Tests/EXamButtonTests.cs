@@ -46,6 +46,17 @@ namespace JalroTra.DS.DigeXam.Controls.Tests
 		}
 
 		[Test]
+		public void ClearingTheHoverImageUnderTheMouseShowsTheNormalImage()
+		{
+			ControlInput.MoveTo(button, 30, 30);
+			Assert.AreEqual(ButtonState.Over, button.ButtonState);
+			button.ImageOver = null;
+			Assert.AreEqual(ButtonState.Normal, button.ButtonState);
+			using (Bitmap bmp = new Bitmap(64, 64))
+				Assert.DoesNotThrow(delegate { button.DrawToBitmap(bmp, new Rectangle(0, 0, 64, 64)); });
+		}
+
+		[Test]
 		public void ClickRegionBoundsHoverAndClicks()
 		{
 			button.SetClickRegion(0, 0, 32, 32);
