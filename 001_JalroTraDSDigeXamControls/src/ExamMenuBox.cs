@@ -502,6 +502,14 @@ namespace JalroTra.DS.DigeXam.Controls // für dieses Projekt
         protected override void OnControlRemoved(ControlEventArgs e)
         {
             base.OnControlRemoved(e);
+
+            // The handlers attached in OnControlAdded are detached again.
+            if (e.Control is EXamMenuBoxCaption)
+                (e.Control as EXamMenuBoxCaption).Click -= new EventHandler(EXamMenuBoxCaption_Click);
+            if (e.Control is EXamMenuBoxItem)
+                (e.Control as EXamMenuBoxItem).SelectChanged -= new EventHandler(EXamMenuBoxItem_SelectChanged);
+            e.Control.EnabledChanged -= new EventHandler(EXamMenuBoxItem_EnabledChanged);
+            e.Control.VisibleChanged -= new EventHandler(EXamMenuBoxItem_VisibleChanged);
             this.RepositionControls();
         }
 
