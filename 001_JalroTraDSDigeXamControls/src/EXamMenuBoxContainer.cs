@@ -276,7 +276,8 @@ namespace JalroTra.DS.DigeXam.Controls
             else
             {
                 // Any other control type is rejected, which the casts elsewhere in this class rely
-                // on.
+                // on. It is in Controls already, so it is taken out again.
+                Controls.Remove(e.Control);
                 throw new InvalidOperationException("Can only add EXamMenuBox Controls");
             }
         }
