@@ -253,13 +253,15 @@ namespace JalroTra.DS.DigeXam.Controls
 		/// </summary>
 		public void NextState()
 		{
-			// The incremented value comes from the expression, not from a re-read of State. Going
-			// from 2, setting 3 stores 0 and raises StateChanged, then the value 3 sends it to 1,
-			// raising StateChanged again. The mouse and keyboard cycle is 0→1→2→1→2…, so user
-			// input never returns to 0.
-			if (++State > 2)
+			// From 2 the state goes straight to 1, with one StateChanged. The mouse and keyboard
+			// cycle is 0→1→2→1→2…, so user input never returns to 0.
+			if (State >= 2)
 			{
 				State = 1;
+			}
+			else
+			{
+				State++;
 			}
 			// The State setter already repaints on change; this repaints again even without a
 			// change.

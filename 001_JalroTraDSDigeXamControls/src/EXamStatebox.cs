@@ -228,10 +228,9 @@ namespace JalroTra.DS.DigeXam.Controls
         /// </summary>
         public void NextState()
         {
-            // Adding 1 to state 4 gives 5, which the setter stores as 0, and the expression's
-            // value of 5 then forces state 1. The cycle is 1, 2, 3, 4, 1. State 0 is only ever
-            // visited in passing, and that step raises StateChanged twice.
-            if ((State += 1) > 4) State = 1;
+            // From 4 the state goes straight to 1, with one StateChanged. The cycle is 1, 2, 3,
+            // 4, 1.
+            if (State >= 4) State = 1; else State += 1;
 
             this.Invalidate(true);
         }
