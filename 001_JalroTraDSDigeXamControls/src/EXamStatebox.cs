@@ -129,6 +129,7 @@ namespace JalroTra.DS.DigeXam.Controls
             set
             {
                 _PictureState1 = value;
+                this.Invalidate(true);
             }
         }
 
@@ -144,6 +145,7 @@ namespace JalroTra.DS.DigeXam.Controls
             set
             {
                 _PictureState2 = value;
+                this.Invalidate(true);
             }
         }
 
@@ -159,6 +161,7 @@ namespace JalroTra.DS.DigeXam.Controls
             set
             {
                 _PictureState3 = value;
+                this.Invalidate(true);
             }
         }
 
@@ -174,6 +177,7 @@ namespace JalroTra.DS.DigeXam.Controls
             set
             {
                 _PictureState4 = value;
+                this.Invalidate(true);
             }
         }
 
