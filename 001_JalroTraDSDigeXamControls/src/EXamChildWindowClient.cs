@@ -183,8 +183,8 @@ namespace JalroTra.DS.DigeXam.Controls
 			set
 			{
 				_GripperPosition = value;
-				// GripperDisplay is recomputed only on SizeChanged, so a new position is not shown
-				// until the next resize.
+				// GripperDisplay follows the new position at once, as it does each resize.
+				EXamChildWindowClient_SizeChanged(this, System.EventArgs.Empty);
 				this.Invalidate();
 			}
 		}
