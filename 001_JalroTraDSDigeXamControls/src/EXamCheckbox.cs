@@ -271,9 +271,11 @@ namespace JalroTra.DS.DigeXam.Controls
 		private void EXamCheckbox_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			// paint black border around control
-			e.Graphics.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), 0,0,this.Width,this.Height);
+			using (SolidBrush brush = new System.Drawing.SolidBrush(this.BackColor))
+				e.Graphics.FillRectangle(brush, 0,0,this.Width,this.Height);
 			// paint colored rectangle
-            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(this.Color), 1, 1, this.Width - 2, this.Height - 2);
+            using (SolidBrush brush = new System.Drawing.SolidBrush(this.Color))
+                e.Graphics.FillRectangle(brush, 1, 1, this.Width - 2, this.Height - 2);
 
 			// draw symbol for current state
 			switch (_State)

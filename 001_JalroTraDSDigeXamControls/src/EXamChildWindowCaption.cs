@@ -395,6 +395,7 @@ namespace JalroTra.DS.DigeXam.Controls
 			}
 			path.CloseFigure();
 			Region = new Region(path);
+			path.Dispose();
 		}
 	}
 }

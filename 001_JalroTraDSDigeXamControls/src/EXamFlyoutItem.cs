@@ -48,6 +48,7 @@ namespace JalroTra.DS.DigeXam.Controls
                     SolidBrush brBack = new SolidBrush(this.Parent.BackColor);
                     Rectangle rectBack = new Rectangle(_rectText.Left, _rectText.Top, size + 3 * offset, _rectText.Height);
                     e.Graphics.FillRectangle(brBack, rectBack);
+                    brBack.Dispose();
                 }
                 
                 if (this.Enabled)
@@ -60,6 +61,7 @@ namespace JalroTra.DS.DigeXam.Controls
                     // A disabled entry draws its image with gamma 0.3 to appear dimmed.
                     ia.SetGamma(0.3f, ColorAdjustType.Bitmap);
                     e.Graphics.DrawImage(Image, rectSymbol, 0, 0, Image.Width, Image.Height, GraphicsUnit.Pixel, ia);
+                    ia.Dispose();
                 }
 
                 // The caption area moves right by the symbol width plus 12 pixels, so with a

@@ -154,6 +154,8 @@ namespace JalroTra.DS.DigeXam.Controls
             // Anti-aliasing smooths the rounded corners against the transparent background.
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.FillPath(brush, path);
+            brush.Dispose();
+            path.Dispose();
         }
 
     }

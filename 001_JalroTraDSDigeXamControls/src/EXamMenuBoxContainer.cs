@@ -257,6 +257,7 @@ namespace JalroTra.DS.DigeXam.Controls
 
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.FillRectangle(brush, this.DisplayRectangle);
+            brush.Dispose();
         }
         #endregion
 

@@ -631,6 +631,7 @@ namespace JalroTra.DS.DigeXam.Controls
 				LinearGradientBrush brush = new LinearGradientBrush(_rectText, SelectedBackColor, SelectedBackColor, LinearGradientMode.Horizontal);
 				e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 				e.Graphics.FillRectangle(brush, _rectText);
+				brush.Dispose();
 			}
 		}
 
@@ -660,6 +661,7 @@ namespace JalroTra.DS.DigeXam.Controls
 					// needing a separate image.
 					imgAttr.SetGamma(0.3F, ColorAdjustType.Bitmap);
 					e.Graphics.DrawImage(this.Image, bitmapDimension, 0, 0, this.Image.Width, this.Image.Height, GraphicsUnit.Pixel, imgAttr);
+					imgAttr.Dispose();
 				}
 				_rectText.X += imageDimension + 2 * outerSpace;
 				_rectText.Width -= (imageDimension + 2 * outerSpace);
@@ -792,6 +794,7 @@ namespace JalroTra.DS.DigeXam.Controls
 			LinearGradientBrush brush = new LinearGradientBrush(shadowRect, shadowColorIn, Color.Transparent, LinearGradientMode.Vertical);
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			e.Graphics.FillRectangle(brush, shadowRect.Left, shadowRect.Top, shadowRect.Width, shadowRect.Height - 1);
+			brush.Dispose();
 			
 			// Left shadow
 			shadowRect = new Rectangle(rect.Left, rect.Top, shadow, rect.Height);
@@ -799,6 +802,7 @@ namespace JalroTra.DS.DigeXam.Controls
 			brush = new LinearGradientBrush(shadowRect, shadowColorIn, Color.Transparent, LinearGradientMode.Horizontal);
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			e.Graphics.FillRectangle(brush, shadowRect.Left, shadowRect.Top, shadowRect.Width - 1, shadowRect.Height);
+			brush.Dispose();
 
 			// Lower shadow
 			shadowRect = new Rectangle(rect.Left, rect.Bottom - shadow, rect.Right, shadow);
@@ -806,6 +810,7 @@ namespace JalroTra.DS.DigeXam.Controls
 			brush = new LinearGradientBrush(shadowRect, Color.Transparent, shadowColorOut, LinearGradientMode.Vertical);
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			e.Graphics.FillRectangle(brush, shadowRect.Left, shadowRect.Top, shadowRect.Right, shadowRect.Bottom);
+			brush.Dispose();
 			
 			// Right shadow
 			shadowRect = new Rectangle(rect.Right - shadow, rect.Top, shadow, rect.Bottom);
@@ -813,6 +818,7 @@ namespace JalroTra.DS.DigeXam.Controls
 			brush = new LinearGradientBrush(shadowRect, Color.Transparent, shadowColorOut, LinearGradientMode.Horizontal);
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			e.Graphics.FillRectangle(brush, shadowRect.Left, shadowRect.Top, shadowRect.Right, shadowRect.Bottom);
+			brush.Dispose();
 		}
 
 		/// <summary>

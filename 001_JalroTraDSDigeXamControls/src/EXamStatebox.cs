@@ -244,8 +244,10 @@ namespace JalroTra.DS.DigeXam.Controls
             
             // BackColor fills the whole control and Color fills the inner area. The result is a
             // one-pixel frame in BackColor.
-            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), 0, 0, this.Width, this.Height);
-            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(Color), 1, 1, this.Width - 2, this.Height - 2);
+            using (SolidBrush brush = new System.Drawing.SolidBrush(this.BackColor))
+                e.Graphics.FillRectangle(brush, 0, 0, this.Width, this.Height);
+            using (SolidBrush brush = new System.Drawing.SolidBrush(Color))
+                e.Graphics.FillRectangle(brush, 1, 1, this.Width - 2, this.Height - 2);
             // Images are stretched to the inner area. A state with no image shows only the Color
             // fill.
             switch (_State)

@@ -421,6 +421,7 @@ namespace JalroTra.DS.DigeXam.Controls // für dieses Projekt
                 oGradient = new LinearGradientBrush(oLeftGradient, this._paneleftcolor, this._panerightcolor, LinearGradientMode.Horizontal);
                 e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                 e.Graphics.FillRectangle(oGradient, oLeftGradient);
+                oGradient.Dispose();
             }
 
             Color oShadowColor;
@@ -445,11 +446,13 @@ namespace JalroTra.DS.DigeXam.Controls // für dieses Projekt
                     oGradient = new LinearGradientBrush(rectTopShadow, oShadowColor, oShadowColor, LinearGradientMode.Horizontal);
                     e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                     e.Graphics.FillRectangle(oGradient, rectTopShadow);
+                    oGradient.Dispose();
 
                     Rectangle oLeftShadow = new Rectangle(ClientRectangle.Left, nShadowTopTemp, this.ItemsSunken, ClientRectangle.Height);
                     oGradient = new LinearGradientBrush(oLeftShadow, oShadowColor, oShadowColor, LinearGradientMode.Vertical);
                     e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                     e.Graphics.FillRectangle(oGradient, oLeftShadow);
+                    oGradient.Dispose();
                 }
             }
         }
