@@ -253,13 +253,15 @@ namespace JalroTra.DS.DigeXam.Controls
 		/// </summary>
 		public void NextState()
 		{
-			// The incremented value comes from the expression, not from a re-read of State. Going
-			// from 2, setting 3 stores 0 and raises StateChanged, then the value 3 sends it to 1,
-			// raising StateChanged again. The mouse and keyboard cycle is 0→1→2→1→2…, so user
-			// input never returns to 0.
-			if (++State > 2)
+			// From 2 the state goes straight to 1, with one StateChanged. The mouse and keyboard
+			// cycle is 0→1→2→1→2…, so user input never returns to 0.
+			if (State >= 2)
 			{
 				State = 1;
+			}
+			else
+			{
+				State++;
 			}
 			// The State setter already repaints on change; this repaints again even without a
 			// change.
@@ -269,9 +271,11 @@ namespace JalroTra.DS.DigeXam.Controls
 		private void EXamCheckbox_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			// paint black border around control
-			e.Graphics.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), 0,0,this.Width,this.Height);
+			using (SolidBrush brush = new System.Drawing.SolidBrush(this.BackColor))
+				e.Graphics.FillRectangle(brush, 0,0,this.Width,this.Height);
 			// paint colored rectangle
-            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(this.Color), 1, 1, this.Width - 2, this.Height - 2);
+            using (SolidBrush brush = new System.Drawing.SolidBrush(this.Color))
+                e.Graphics.FillRectangle(brush, 1, 1, this.Width - 2, this.Height - 2);
 
 			// draw symbol for current state
 			switch (_State)

@@ -257,6 +257,7 @@ namespace JalroTra.DS.DigeXam.Controls
 
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.FillRectangle(brush, this.DisplayRectangle);
+            brush.Dispose();
         }
         #endregion
 
@@ -276,7 +277,8 @@ namespace JalroTra.DS.DigeXam.Controls
             else
             {
                 // Any other control type is rejected, which the casts elsewhere in this class rely
-                // on.
+                // on. It is in Controls already, so it is taken out again.
+                Controls.Remove(e.Control);
                 throw new InvalidOperationException("Can only add EXamMenuBox Controls");
             }
         }

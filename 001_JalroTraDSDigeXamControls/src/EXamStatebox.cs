@@ -129,6 +129,7 @@ namespace JalroTra.DS.DigeXam.Controls
             set
             {
                 _PictureState1 = value;
+                this.Invalidate(true);
             }
         }
 
@@ -144,6 +145,7 @@ namespace JalroTra.DS.DigeXam.Controls
             set
             {
                 _PictureState2 = value;
+                this.Invalidate(true);
             }
         }
 
@@ -159,6 +161,7 @@ namespace JalroTra.DS.DigeXam.Controls
             set
             {
                 _PictureState3 = value;
+                this.Invalidate(true);
             }
         }
 
@@ -174,6 +177,7 @@ namespace JalroTra.DS.DigeXam.Controls
             set
             {
                 _PictureState4 = value;
+                this.Invalidate(true);
             }
         }
 
@@ -228,10 +232,9 @@ namespace JalroTra.DS.DigeXam.Controls
         /// </summary>
         public void NextState()
         {
-            // Adding 1 to state 4 gives 5, which the setter stores as 0, and the expression's
-            // value of 5 then forces state 1. The cycle is 1, 2, 3, 4, 1. State 0 is only ever
-            // visited in passing, and that step raises StateChanged twice.
-            if ((State += 1) > 4) State = 1;
+            // From 4 the state goes straight to 1, with one StateChanged. The cycle is 1, 2, 3,
+            // 4, 1.
+            if (State >= 4) State = 1; else State += 1;
 
             this.Invalidate(true);
         }
@@ -241,8 +244,10 @@ namespace JalroTra.DS.DigeXam.Controls
             
             // BackColor fills the whole control and Color fills the inner area. The result is a
             // one-pixel frame in BackColor.
-            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(this.BackColor), 0, 0, this.Width, this.Height);
-            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(Color), 1, 1, this.Width - 2, this.Height - 2);
+            using (SolidBrush brush = new System.Drawing.SolidBrush(this.BackColor))
+                e.Graphics.FillRectangle(brush, 0, 0, this.Width, this.Height);
+            using (SolidBrush brush = new System.Drawing.SolidBrush(Color))
+                e.Graphics.FillRectangle(brush, 1, 1, this.Width - 2, this.Height - 2);
             // Images are stretched to the inner area. A state with no image shows only the Color
             // fill.
             switch (_State)
