@@ -2,7 +2,7 @@
 SLN = DigeXam.slnx
 
 # The NUnit test assemblies that `make test` runs, each from its own folder.
-TESTS = 001_JalroTraDSDigeXamControls/Tests/bin/Debug/JalroTra.DS.DigeXam.Controls.Tests.dll
+TESTS = JalroTra.DS.DigeXam.Controls/Tests/bin/Debug/JalroTra.DS.DigeXam.Controls.Tests.dll
 TESTS += 002_JalroTra/Tests/bin/Debug/JalroTra.DS.DigeXam.EXamImageLib.Tests.dll
 TESTS += 003_AlvaDor/src/AlvaDor/bin/Debug/AlvaDor.dll
 TESTS += 003_AlvaDor/src/DraleNorTests/bin/Debug/DraleNorTests.dll
@@ -94,7 +94,7 @@ run: vixwin-link
 
 # The controls library's example (under Xvfb when there is no display).
 example-controls: build
-	cd 001_JalroTraDSDigeXamControls/example/bin && $(if $(DISPLAY),,xvfb-run -a -s "-screen 0 1280x1024x24") mono ControlsExample.exe
+	cd JalroTra.DS.DigeXam.Controls/example/bin && $(if $(DISPLAY),,xvfb-run -a -s "-screen 0 1280x1024x24") mono ControlsExample.exe
 
 # The image library's example: IMAGE (default sample.jpg, written first from a test pattern) is
 # processed into RESULT (default result.png) and both are shown (under Xvfb when there is no display).
