@@ -3,7 +3,7 @@ SLN = DigeXam.slnx
 
 # The NUnit test assemblies that `make test` runs, each from its own folder.
 TESTS = JalroTra.DS.DigeXam.Controls/Tests/bin/Debug/JalroTra.DS.DigeXam.Controls.Tests.dll
-TESTS += 002_JalroTra/Tests/bin/Debug/JalroTra.DS.DigeXam.EXamImageLib.Tests.dll
+TESTS += JalroTra.DS.DigeXam.EXamImageLib/Tests/bin/Debug/JalroTra.DS.DigeXam.EXamImageLib.Tests.dll
 TESTS += 003_AlvaDor/src/AlvaDor/bin/Debug/AlvaDor.dll
 TESTS += 003_AlvaDor/src/DraleNorTests/bin/Debug/DraleNorTests.dll
 
@@ -99,4 +99,4 @@ example-controls: build
 # The image library's example: IMAGE (default sample.jpg, written first from a test pattern) is
 # processed into RESULT (default result.png) and both are shown (under Xvfb when there is no display).
 example-imagelib: build
-	cd 002_JalroTra/example/bin && $(if $(DISPLAY),,xvfb-run -a -s "-screen 0 1280x1024x24") mono ImageLibExample.exe $(or $(IMAGE),sample.jpg) $(or $(RESULT),result.png)
+	cd JalroTra.DS.DigeXam.EXamImageLib/example/bin && $(if $(DISPLAY),,xvfb-run -a -s "-screen 0 1280x1024x24") mono ImageLibExample.exe $(or $(IMAGE),sample.jpg) $(or $(RESULT),result.png)

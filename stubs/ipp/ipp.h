@@ -1,5 +1,6 @@
 /* Stand-in for Intel IPP 2.0 (ippi20.dll, ippcv20.dll), which cannot be had here: the shared
- * types of the C replacement, as the C# declarations in 002_JalroTra/src/IPP declare them.
+ * types of the C replacement, as the C# declarations in JalroTra.DS.DigeXam.EXamImageLib/src/IPP
+ * declare them.
  * libippi20.so is built from every ippi_*.c in this folder and libippcv20.so from every
  * ippcv_*.c (see the Makefile):
  *   ippi_core.c    memory, ReduceBits, Jaehne, Copy, Convert, Scale, Set, Filter32f, Resize (all 4)
