@@ -4,8 +4,8 @@ SLN = DigeXam.slnx
 # The NUnit test assemblies that `make test` runs, each from its own folder.
 TESTS = JalroTra.DS.DigeXam.Controls/Tests/bin/Debug/JalroTra.DS.DigeXam.Controls.Tests.dll
 TESTS += JalroTra.DS.DigeXam.EXamImageLib/Tests/bin/Debug/JalroTra.DS.DigeXam.EXamImageLib.Tests.dll
-TESTS += 003_AlvaDor/src/AlvaDor/bin/Debug/AlvaDor.dll
-TESTS += 003_AlvaDor/src/DraleNorTests/bin/Debug/DraleNorTests.dll
+TESTS += AlvaDor/bin/Debug/AlvaDor.dll
+TESTS += DraleNorTests/bin/Debug/DraleNorTests.dll
 
 # Native stand-ins (stubs/), built with gcc.
 STUBS = stubs/ipp/libippi20.so stubs/ipp/libippcv20.so
@@ -90,7 +90,7 @@ run: vixwin-link
 	@if ! grep -qs $(RUNIMAGES) /proc/$$(cat $(VIXWIN)/VixWin.pid 2>/dev/null)/cmdline; then \
 	  rm -rf $(RUNIMAGES); $(call start-vixwin,$(RUNIMAGES) stubs/VixWin/TestImages.csv); \
 	fi
-	cd 003_AlvaDor/src/DraleNor/bin/Debug/net48 && mono DraleNor.exe
+	cd DraleNor/bin/Debug/net48 && mono DraleNor.exe
 
 # The controls library's example (under Xvfb when there is no display).
 example-controls: build

@@ -77,7 +77,7 @@ namespace DraleNorTests {
 		public void Start() {
 			// VixWin runs and has written its sample images and settings (LastPath, Patient\Last):
 			// the stand-in under make's link to mono named VixWin, the name IsRunning looks for.
-			string stubs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/VixWin/");
+			string stubs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../stubs/VixWin/");
 			folder = Path.Combine(Path.GetTempPath(), "DraleNorTests." + Process.GetCurrentProcess().Id);
 			ProcessStartInfo info = new ProcessStartInfo(stubs + "bin/VixWin", string.Format("\"{0}bin/Debug/VixWin.exe\" \"{1}\" \"{0}TestImages.csv\"", stubs, folder));
 			info.UseShellExecute = false;

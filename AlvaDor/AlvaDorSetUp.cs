@@ -18,7 +18,7 @@ namespace AlvaDor
 		[SetUp]
 		public void StartVixWin()
 		{
-			string stubs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/VixWin/");
+			string stubs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../stubs/VixWin/");
 			string data = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../Test"));
 			string test = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../Test"));
 			foreach (string folder in new string[] { data, test })
