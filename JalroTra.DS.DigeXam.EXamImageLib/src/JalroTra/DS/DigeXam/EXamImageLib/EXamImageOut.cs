@@ -520,8 +520,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 								int PixelBytes = System.Drawing.Image.GetPixelFormatSize(DataBitmap.PixelFormat) / 8;
 								DataImgTemp	= BitTemp.LockBits(RectBitmapSrc, ImageLockMode.WriteOnly, BitTemp.PixelFormat);
 								DataImgSrc	= DataBitmap.LockBits(RectBitmapSrc, ImageLockMode.ReadOnly, DataBitmap.PixelFormat);
-								byte* pSrcTemp =  (byte*)DataImgTemp.Scan0.ToPointer() + RectTempBitmap.Y * DataImgTemp.Stride + RectTempBitmap.X * PixelBytes;
-								byte* pDstTemp =  (byte*)DataImgSrc.Scan0.ToPointer() + RectTempBitmap.Y * DataImgSrc.Stride + RectTempBitmap.X * PixelBytes;
+								byte* pDstTemp =  (byte*)DataImgTemp.Scan0.ToPointer() + RectTempBitmap.Y * DataImgTemp.Stride + RectTempBitmap.X * PixelBytes;
+								byte* pSrcTemp =  (byte*)DataImgSrc.Scan0.ToPointer() + RectTempBitmap.Y * DataImgSrc.Stride + RectTempBitmap.X * PixelBytes;
 
 								try
 								{
@@ -529,17 +529,17 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 									{
 											// 8Bit-Gray
 										case PixelFormat.Format8bppIndexed:
-											IPP.ippi.ippiFilter32f_8u_C1R(pDstTemp, DataImgSrc.Stride, pSrcTemp, DataImgTemp.Stride,oSrcSizeTemp, popKernel,
+											IPP.ippi.ippiFilter32f_8u_C1R(pSrcTemp, DataImgSrc.Stride, pDstTemp, DataImgTemp.Stride,oSrcSizeTemp, popKernel,
 												popSize,anchor);
 											break;
 											// 16Bit-Gray
 										case PixelFormat.Format16bppGrayScale:
-											IPP.ippi.ippiFilter32f_16s_C1R(pDstTemp, DataImgSrc.Stride, pSrcTemp, DataImgTemp.Stride,oSrcSizeTemp, popKernel,
+											IPP.ippi.ippiFilter32f_16s_C1R(pSrcTemp, DataImgSrc.Stride, pDstTemp, DataImgTemp.Stride,oSrcSizeTemp, popKernel,
 												popSize,anchor);
 											break;
 											// 32Bit-ARGB
 										case PixelFormat.Format32bppArgb:
-											IPP.ippi.ippiFilter32f_8u_AC4R(pDstTemp, DataImgSrc.Stride, pSrcTemp, DataImgTemp.Stride,oSrcSizeTemp, popKernel,
+											IPP.ippi.ippiFilter32f_8u_AC4R(pSrcTemp, DataImgSrc.Stride, pDstTemp, DataImgTemp.Stride,oSrcSizeTemp, popKernel,
 												popSize,anchor);
 											break;
 									} // switch
