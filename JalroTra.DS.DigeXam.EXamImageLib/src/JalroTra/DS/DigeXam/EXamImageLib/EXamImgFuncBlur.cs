@@ -167,13 +167,13 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
             }
 
             float[] KernelFilter = new float[1];
-            IPP.IppiSize dstSize;
+            IPP.IppiSize kernelSize;
             IPP.IppiPoint anchor;
             switch (Param.Type)
             {
                 case BlurType.Uniform:
                     {
-                        KernelFilter = genUniformFilter(Param.KernelSize, out dstSize, out anchor);
+                        KernelFilter = genUniformFilter(Param.KernelSize, out kernelSize, out anchor);
 
                         break;
                     }
@@ -182,7 +182,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                     {
                         int KernelLen = Param.KernelSize;
                         // Sigma is a quarter of the kernel size, so size 9 gives 2.25.
-                        KernelFilter = genGaussFilter(KernelLen / 4.0f, ref KernelLen, out dstSize, out anchor);
+                        KernelFilter = genGaussFilter(KernelLen / 4.0f, ref KernelLen, out kernelSize, out anchor);
 
                         break;
                     }
@@ -202,8 +202,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                 // The transform plane is the rect plus the kernel size in each direction. The
                 // circular convolution then wraps into zero padding instead of onto the opposite
                 // edge. For example, a 1000x800 rect with kernel 9 gives a 1009x809 plane.
-                IPP.IppiSize srcSize = new IPP.IppiSize(myInputs[0].rect.Width + dstSize.width,
-                                                           myInputs[0].rect.Height + dstSize.height);
+                IPP.IppiSize srcSize = new IPP.IppiSize(myInputs[0].rect.Width + kernelSize.width,
+                                                           myInputs[0].rect.Height + kernelSize.height);
                 IPP.IppiSize ConvSize = new IPP.IppiSize(myInputs[0].rect.Width,
                                                            myInputs[0].rect.Height);
                 // The result is written over the part of ConvSize that the output rect holds.
@@ -283,7 +283,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 
                         fixed (float* pKernelFilter = &KernelFilter[0])
                         {
-                            IPP.ippi.ippiCopy_32f_C1R(pKernelFilter, dstSize.width * sizeof(float), pMFilter, Pitch, dstSize);
+                            IPP.ippi.ippiCopy_32f_C1R(pKernelFilter, kernelSize.width * sizeof(float), pMFilter, Pitch, kernelSize);
                             if (bFFT)
                             {
                                 IPP.ippi.ippiFFTFwd_RToPack_32f_C1R(pMFilter, Pitch, pMFilterInput, Pitch, pFFTSpec, pBuffer);
@@ -369,9 +369,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             // The single-channel kernel is copied into B, G and R by offsetting
                             // the destination 0, 4 and 8 bytes, one float per channel. Alpha stays
                             // zero.
-                            IPP.ippi.ippiCopy_32f_C1C4R(pKernelFilter, dstSize.width * sizeof(float), pMFilter, Pitch, dstSize);
-                            IPP.ippi.ippiCopy_32f_C1C4R(pKernelFilter, dstSize.width * sizeof(float), (float*)((byte*)pMFilter + 4), Pitch, dstSize);
-                            IPP.ippi.ippiCopy_32f_C1C4R(pKernelFilter, dstSize.width * sizeof(float), (float*)((byte*)pMFilter + 8), Pitch, dstSize);
+                            IPP.ippi.ippiCopy_32f_C1C4R(pKernelFilter, kernelSize.width * sizeof(float), pMFilter, Pitch, kernelSize);
+                            IPP.ippi.ippiCopy_32f_C1C4R(pKernelFilter, kernelSize.width * sizeof(float), (float*)((byte*)pMFilter + 4), Pitch, kernelSize);
+                            IPP.ippi.ippiCopy_32f_C1C4R(pKernelFilter, kernelSize.width * sizeof(float), (float*)((byte*)pMFilter + 8), Pitch, kernelSize);
 
                             if (bFFT)
                             {
@@ -436,20 +436,20 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                 #region Filter
                 // The direct filter reads a full kernel window around each output pixel. The rects
                 // are clamped so the window stays inside the image: X is at least anchor.x, and
-                // the right edge leaves dstSize.width - anchor.x - 1 columns. For example, a
+                // the right edge leaves kernelSize.width - anchor.x - 1 columns. For example, a
                 // 512-wide image with kernel 5 and anchor 2 computes X from 2 up to 509. Pixels
                 // outside the clamped rect are not written.
                 Rectangle ComputeInRect = myInputs[0].rect;
                 Rectangle ComputeOutRect = myOutputs[0].rect;
                 ComputeInRect.X = Math.Max(anchor.x, ComputeInRect.X);
-                ComputeInRect.Width = Math.Min(myInputs[0].image.Info.Width - (dstSize.width - anchor.x - 1), myInputs[0].rect.Right) - ComputeInRect.X;
+                ComputeInRect.Width = Math.Min(myInputs[0].image.Info.Width - (kernelSize.width - anchor.x - 1), myInputs[0].rect.Right) - ComputeInRect.X;
                 ComputeInRect.Y = Math.Max(anchor.y, ComputeInRect.Y);
-                ComputeInRect.Height = Math.Min(myInputs[0].image.Info.Height - (dstSize.height - anchor.y - 1), myInputs[0].rect.Bottom) - ComputeInRect.Y;
+                ComputeInRect.Height = Math.Min(myInputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), myInputs[0].rect.Bottom) - ComputeInRect.Y;
 
                 ComputeOutRect.X = Math.Max(anchor.x, ComputeOutRect.X);
-                ComputeOutRect.Width = Math.Min(myOutputs[0].image.Info.Width - (dstSize.width - anchor.x - 1), myOutputs[0].rect.Right) - ComputeOutRect.X;
+                ComputeOutRect.Width = Math.Min(myOutputs[0].image.Info.Width - (kernelSize.width - anchor.x - 1), myOutputs[0].rect.Right) - ComputeOutRect.X;
                 ComputeOutRect.Y = Math.Max(anchor.y, ComputeOutRect.Y);
-                ComputeOutRect.Height = Math.Min(myOutputs[0].image.Info.Height - (dstSize.height - anchor.y - 1), myOutputs[0].rect.Bottom) - ComputeOutRect.Y;
+                ComputeOutRect.Height = Math.Min(myOutputs[0].image.Info.Height - (kernelSize.height - anchor.y - 1), myOutputs[0].rect.Bottom) - ComputeOutRect.Y;
 
                 EXamImageData SI = myInputs[0].image.LockBits(EXamImage.LockMode.Read, ComputeInRect);
                 EXamImageData DI = myOutputs[0].image.LockBits(EXamImage.LockMode.Write, ComputeOutRect);
@@ -461,7 +461,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                     switch (myInputs[0].image.Info.Type)
                     {
                         case EXamImage.ImageType.Pal8Bit:
-                            IPP.ippi.ippiFilter32f_8u_C1R((byte*)SI.DataPtr, SI.Pitch, (byte*)DI.DataPtr, DI.Pitch, DstSize, KernelFilter, dstSize, anchor);
+                            IPP.ippi.ippiFilter32f_8u_C1R((byte*)SI.DataPtr, SI.Pitch, (byte*)DI.DataPtr, DI.Pitch, DstSize, KernelFilter, kernelSize, anchor);
                             break;
                         case EXamImage.ImageType.Gray16Bit:
                             // ippiFilter32f_16s works on signed 16-bit samples. XOR with 32768
@@ -471,14 +471,14 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             // source is flipped with the kernel's border around DstSize, which the
                             // filter reads too.
                             byte* Border = SI.DataPtr == null ? null : (byte*)SI.DataPtr - anchor.y * SI.Pitch - anchor.x * 2;
-                            IPP.IppiSize BorderSize = new IPP.IppiSize(DstSize.width + dstSize.width - 1, DstSize.height + dstSize.height - 1);
+                            IPP.IppiSize BorderSize = new IPP.IppiSize(DstSize.width + kernelSize.width - 1, DstSize.height + kernelSize.height - 1);
                             IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)Border, SI.Pitch, BorderSize);
-                            IPP.ippi.ippiFilter32f_16s_C1R((void*)SI.DataPtr, SI.Pitch, (void*)DI.DataPtr, DI.Pitch, DstSize, KernelFilter, dstSize, anchor);
+                            IPP.ippi.ippiFilter32f_16s_C1R((void*)SI.DataPtr, SI.Pitch, (void*)DI.DataPtr, DI.Pitch, DstSize, KernelFilter, kernelSize, anchor);
                             IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)Border, SI.Pitch, BorderSize);
                             IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)DI.DataPtr, DI.Pitch, DstSize);
                             break;
                         case EXamImage.ImageType.RGB32:
-                            IPP.ippi.ippiFilter32f_8u_AC4R((byte*)SI.DataPtr, SI.Pitch, (byte*)DI.DataPtr, DI.Pitch, DstSize, KernelFilter, dstSize, anchor);
+                            IPP.ippi.ippiFilter32f_8u_AC4R((byte*)SI.DataPtr, SI.Pitch, (byte*)DI.DataPtr, DI.Pitch, DstSize, KernelFilter, kernelSize, anchor);
                             break;
                     }
                 }
