@@ -66,15 +66,15 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             case EXamImage.ImageType.RGB32:
                                 for (int x, y = 0; y < SI.Height; y++)
                                 {
-                                    uint* DummyDISrc = (uint*)((byte*)DI.DataPtr + y * (int)DI.Pitch);
-                                    byte* DummySI = (byte*)SI.DataPtr;
+                                    uint* DstRow = (uint*)((byte*)DI.DataPtr + y * (int)DI.Pitch);
+                                    byte* Src = (byte*)SI.DataPtr;
                                     for (x = 0; x < SI.Width; x++)
                                     {
                                         // The palette colour keeps its RGB. The result's alpha is
                                         // the palette alpha ANDed with the alpha already in the
                                         // destination, so a palette alpha of 0xFF leaves the
                                         // destination alpha as it was.
-                                        DummyDISrc[x] = (uint)SI.Colors.Entries[DummySI[y * SI.Pitch + x]].ToArgb() & ((DummyDISrc[x] & 0xff000000) | 0x00ffffff);
+                                        DstRow[x] = (uint)SI.Colors.Entries[Src[y * SI.Pitch + x]].ToArgb() & ((DstRow[x] & 0xff000000) | 0x00ffffff);
                                     }
                                 }
                                 break;
@@ -94,15 +94,15 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             case EXamImage.ImageType.RGB32:
                                 for (int x, y = 0; y < SI.Height; y++)
                                 {
-                                    uint* DummyDISrc = (uint*)((byte*)DI.DataPtr + y * (int)DI.Pitch);
-                                    ushort* DummySI = (ushort*)((byte*)SI.DataPtr + y * (int)SI.Pitch);
+                                    uint* DstRow = (uint*)((byte*)DI.DataPtr + y * (int)DI.Pitch);
+                                    ushort* SrcRow = (ushort*)((byte*)SI.DataPtr + y * (int)SI.Pitch);
                                     for (x = 0; x < SI.Width; x++)
                                     {
                                         // Keeps the top 8 bits of each sample, so 0xABCD becomes
                                         // 0xAB. That value is written to R, G and B, and the
                                         // destination's alpha is kept.
-                                        byte DummyPix = (byte)(DummySI[x] >> 8);
-                                        DummyDISrc[x] = ((uint)(DummyPix & 0xff) << 16) | ((uint)(DummyPix & 0xff) << 8) | DummyPix | (DummyDISrc[x] & 0xff000000);
+                                        byte Grey = (byte)(SrcRow[x] >> 8);
+                                        DstRow[x] = ((uint)(Grey & 0xff) << 16) | ((uint)(Grey & 0xff) << 8) | Grey | (DstRow[x] & 0xff000000);
                                     }
                                 }
                                 break;
