@@ -97,22 +97,22 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						break;
 					case EXamImage.ImageType.RGB32:
 					{
-						int[] histLevelsRed   = new int[Levels];
-						int[] histLevelsGreen = new int[Levels];
-						int[] histLevelsBlue  = new int[Levels];
+						int[] histValuesRed   = new int[Levels];
+						int[] histValuesGreen = new int[Levels];
+						int[] histValuesBlue  = new int[Levels];
 						unsafe
 						{
-							fixed (int* pHL0 = &histLevelsRed[0], pHL1 = &histLevelsGreen[0], pHL2 = &histLevelsBlue[0])
+							fixed (int* pHV0 = &histValuesRed[0], pHV1 = &histValuesGreen[0], pHV2 = &histValuesBlue[0])
 							{
 								// The routine takes per-channel arrays. Counts land in the
 								// Red/Green/Blue arrays, and all three channels write their level
 								// bounds into the shared histLevels, since their ranges are equal.
 								// AC4 skips alpha.
-								IntPtr[] pHistLevelsARGB = {(IntPtr)pHL0, (IntPtr)pHL1, (IntPtr)pHL2};
-								fixed (int* pHV = &histLevels[0])
+								IntPtr[] pHistValuesARGB = {(IntPtr)pHV0, (IntPtr)pHV1, (IntPtr)pHV2};
+								fixed (int* pHL = &histLevels[0])
 								{
-									IntPtr[] pHistValuesARGB = {(IntPtr)pHV, (IntPtr)pHV, (IntPtr)pHV};
-									int[] pHistLevels     = {Levels + 1, Levels + 1, Levels + 1};
+									IntPtr[] pHistLevelsARGB = {(IntPtr)pHL, (IntPtr)pHL, (IntPtr)pHL};
+									int[] nHistLevels     = {Levels + 1, Levels + 1, Levels + 1};
 
 									if (Param.LowerLevel == -1) Param.LowerLevel = 0;
 									int[] pLowerLevels = {Param.LowerLevel, Param.LowerLevel, Param.LowerLevel};
@@ -121,14 +121,14 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 									int[] pUpperLevels = {Param.UpperLevel, Param.UpperLevel, Param.UpperLevel};
 
 									ippi.ippiHistogramEven_8u_AC4R(dataSrc.DataPtr, dataSrc.Pitch, roiSize,
-																   pHistLevelsARGB, pHistValuesARGB, pHistLevels,
+																   pHistValuesARGB, pHistLevelsARGB, nHistLevels,
 																   pLowerLevels, pUpperLevels);
 									// The channel counts are averaged per bin with integer
 									// division, e.g. 10, 11, 13 gives 11.
 									for (i = 0; i < Levels; i++)
-										histValues[i] = (histLevelsRed[i] +
-														 histLevelsGreen[i] +
-														 histLevelsBlue[i]) / 3;
+										histValues[i] = (histValuesRed[i] +
+														 histValuesGreen[i] +
+														 histValuesBlue[i]) / 3;
 								}
 							}
 						}
