@@ -185,11 +185,11 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 							IntPtr[] _Values = new IntPtr[3] {(IntPtr)pTableValues, (IntPtr)pTableValues, (IntPtr)pTableValues};
 							fixed (int * pTableLevels = &Param.Levels[0])
 							{
-								IntPtr[] _Levels_ = new IntPtr[3] {(IntPtr)pTableLevels, (IntPtr)pTableLevels, (IntPtr)pTableLevels};
-								int[] _Levels__ =  new int[3]{_Levels, _Levels, _Levels};
+								IntPtr[] _LevelTables = new IntPtr[3] {(IntPtr)pTableLevels, (IntPtr)pTableLevels, (IntPtr)pTableLevels};
+								int[] _LevelCounts =  new int[3]{_Levels, _Levels, _Levels};
 
 								IPP.ippi.ippiLUT_Cubic_8u_AC4R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-									(void *)LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _Levels_, _Levels__); 
+									(void *)LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _LevelTables, _LevelCounts); 
 							}
 						}
 					}
@@ -241,11 +241,11 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 								IntPtr[] _Values = new IntPtr[3] {(IntPtr)pTableValues, (IntPtr)pTableValues, (IntPtr)pTableValues};
 								fixed (int * pTableLevels = &Param.Levels[0])
 								{
-									IntPtr[] _Levels_ = new IntPtr[3] {(IntPtr)pTableLevels, (IntPtr)pTableLevels, (IntPtr)pTableLevels};
-									int[] _Levels__ =  new int[3]{_Levels, _Levels, _Levels};
+									IntPtr[] _LevelTables = new IntPtr[3] {(IntPtr)pTableLevels, (IntPtr)pTableLevels, (IntPtr)pTableLevels};
+									int[] _LevelCounts =  new int[3]{_Levels, _Levels, _Levels};
 
 									IPP.ippi.ippiLUT_Linear_8u_AC4R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-										(void *)LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _Levels_, _Levels__); 
+										(void *)LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _LevelTables, _LevelCounts); 
 								}
 							}
 						}
@@ -296,11 +296,11 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 								IntPtr[] _Values = new IntPtr[3] {(IntPtr)pTableValues, (IntPtr)pTableValues, (IntPtr)pTableValues};
 								fixed (int * pTableLevels = &Param.Levels[0])
 								{
-									IntPtr[] _Levels_ = new IntPtr[3] {(IntPtr)pTableLevels, (IntPtr)pTableLevels, (IntPtr)pTableLevels};
-									int[] _Levels__ =  new int[3]{_Levels, _Levels, _Levels};
+									IntPtr[] _LevelTables = new IntPtr[3] {(IntPtr)pTableLevels, (IntPtr)pTableLevels, (IntPtr)pTableLevels};
+									int[] _LevelCounts =  new int[3]{_Levels, _Levels, _Levels};
 
 									IPP.ippi.ippiLUT_8u_AC4R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-									(void *)LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _Levels_, _Levels__); 
+									(void *)LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _LevelTables, _LevelCounts); 
 								}
 							}
 						}
