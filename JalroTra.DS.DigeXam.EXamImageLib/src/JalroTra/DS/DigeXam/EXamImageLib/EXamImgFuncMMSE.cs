@@ -237,7 +237,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 
 							if (Param.SigmaNoise==0.0)
 							{
-								double _k = 0.0;
+								double _Sum = 0.0;
 								double _StdDev = 0.0;
 								// Two passes compute the mean of the locked area, then the root of
 								// the mean squared deviation. The result is scaled by 1.7, as for
@@ -246,11 +246,11 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 								{
 									for (int _x=0; _x<ImageData.Width; _x++)
 									{
-										_k += *(UInt16 *)(p_ImageData+((_y-_Center.y)*ImageData.Pitch+(_x-_Center.x)*2));
+										_Sum += *(UInt16 *)(p_ImageData+((_y-_Center.y)*ImageData.Pitch+(_x-_Center.x)*2));
 									}
 								}
-								Double _Mean = _k / (ImageData.Width*ImageData.Height);
-								_k = 0.0;
+								Double _Mean = _Sum / (ImageData.Width*ImageData.Height);
+								_Sum = 0.0;
 								
 								for (int _y=0; _y<ImageData.Height; _y++)
 								{
