@@ -331,8 +331,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib {
 				int OrgX = myInputs[0].rect.Left;
 				int OrgY = myInputs[0].rect.Top;
 
-				int dummyx = 0;
-				int dummyy = 0, dummyz = 0;
+				int blue = 0;
+				int green = 0, red = 0;
 
 				int CurLine;
 				for(y=0; y<end_i; y++) {
@@ -355,12 +355,12 @@ namespace JalroTra.DS.DigeXam.EXamImageLib {
 
 							// Subtracting the slope shades the pixel, and the clamp keeps it
 							// within 0..255. For example, 250 - (-10) becomes 255.
-							dummyx = pin[Offset2] - dy;
-							pout[Offset1] = (byte)(dummyx < 0 ? 0 : dummyx > 255 ? 255 : dummyx);
-							dummyy = pin[Offset2+1] - dy;
-							pout[Offset1+1] = (byte)(dummyy < 0 ? 0 : dummyy > 255 ? 255 : dummyy);
-							dummyz = pin[Offset2+2] - dy;
-							pout[Offset1+2] = (byte)(dummyz < 0 ? 0 : dummyz > 255 ? 255 : dummyz);
+							blue = pin[Offset2] - dy;
+							pout[Offset1] = (byte)(blue < 0 ? 0 : blue > 255 ? 255 : blue);
+							green = pin[Offset2+1] - dy;
+							pout[Offset1+1] = (byte)(green < 0 ? 0 : green > 255 ? 255 : green);
+							red = pin[Offset2+2] - dy;
+							pout[Offset1+2] = (byte)(red < 0 ? 0 : red > 255 ? 255 : red);
 						}
 
 						CurLine++;
