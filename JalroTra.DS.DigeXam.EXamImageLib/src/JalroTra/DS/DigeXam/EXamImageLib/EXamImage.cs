@@ -173,7 +173,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                     IPP.IppiSize size = new IPP.IppiSize(Info.Width, Info.Height);
                     switch (Info.Type)
                     {
-                        case 1:
+                        case EXamImageStorage.ImageType.Ind8:
                             // Type values follow ImageType: 1 is Pal8Bit (1 byte per pixel here),
                             // 3 is RGB32 (4 bytes per pixel).
                             if (!RowsFit(Info.Width, Info.Height, Info.Stride, 1))
@@ -204,7 +204,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                                 tmp.Palette = Pal;
                             }
                             break;
-                        case 3:
+                        case EXamImageStorage.ImageType.RGB32:
                             if (!RowsFit(Info.Width, Info.Height, Info.Stride, 4))
                                 break;
                             tmp = new Bitmap(Info.Width, Info.Height, PixelFormat.Format32bppArgb);
@@ -250,7 +250,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                     IPP.IppiSize size = new IPP.IppiSize(Info.Width, Info.Height);
                     switch (Info.Type)
                     {
-                        case 1:
+                        case EXamImageStorage.ImageType.Ind8:
                             // Type 1 from this loader holds 16-bit samples (2 bytes per pixel)
                             // that are converted to 8-bit indices.
                             if (!RowsFit(Info.Width, Info.Height, Info.Stride, 2))
@@ -289,7 +289,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                                 tmp.Palette = Pal;
                             }
                             break;
-                        case 2:
+                        case EXamImageStorage.ImageType.Gray16:
                             if (!RowsFit(Info.Width, Info.Height, Info.Stride, 2))
                                 break;
                             tmp = new Bitmap(Info.Width, Info.Height, PixelFormat.Format16bppGrayScale);
@@ -303,7 +303,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             }
                             tmp.UnlockBits(BmpData);
                             break;
-                        case 3:
+                        case EXamImageStorage.ImageType.RGB32:
                             // Type 3 from this loader holds four 16-bit channels, so a row needs 8
                             // bytes per pixel; they are scaled down to four 8-bit channels.
                             if (!RowsFit(Info.Width, Info.Height, Info.Stride, 8))
