@@ -683,22 +683,22 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
         /// <returns></returns>
         public EXamImageData LockBits(LockMode Lock, Rectangle Rect)
         {
-            ImageLockMode C;
+            ImageLockMode Mode;
             switch (Lock)
             {
                 case LockMode.Read:
                 default:
-                    C = ImageLockMode.ReadOnly;
+                    Mode = ImageLockMode.ReadOnly;
                     // myLockWrite records only the most recent LockBits call; UnlockBits uses it
                     // to decide whether views are marked modified.
                     this.myLockWrite = false;
                     break;
                 case LockMode.Write:
-                    C = ImageLockMode.WriteOnly;
+                    Mode = ImageLockMode.WriteOnly;
                     this.myLockWrite = true;
                     break;
                 case LockMode.ReadWrite:
-                    C = ImageLockMode.ReadWrite;
+                    Mode = ImageLockMode.ReadWrite;
                     this.myLockWrite = true;
                     break;
             }
@@ -718,7 +718,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                 // As GDI+ does for a rectangle that leaves the bitmap.
                 if (Rect.Right > this.myImage.Width || Rect.Bottom > this.myImage.Height)
                     throw new ArgumentException("Rect");
-                TmpBmpData = this.myImage.LockBits(new Rectangle(0, 0, this.myImage.Width, this.myImage.Height), C, this.myImage.PixelFormat);
+                TmpBmpData = this.myImage.LockBits(new Rectangle(0, 0, this.myImage.Width, this.myImage.Height), Mode, this.myImage.PixelFormat);
             }
             // Pitch is the full image stride, also when only part of the image is locked.
             EXamImageData D = new EXamImageData(Rect.Width, Rect.Height, this.myInfo.BpP, this.myInfo.Pitch, this.myInfo.Components, this.myInfo.Type, this.myInfo.Colors, TmpBmpData, this.myImage);
