@@ -268,7 +268,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                                 IPP.ippi.ippiConvert_8u32f_C1R((byte*)SI.DataPtr, SI.Pitch, pMData, Pitch, ConvSize);
                                 break;
                             case EXamImage.ImageType.Gray16Bit:
-                                IPP.ippi.ippiConvert_16u32f_C1R((void*)SI.DataPtr, SI.Pitch, pMData, Pitch, ConvSize);
+                                IPP.ippi.ippiConvert_16u32f_C1R(SI.DataPtr, SI.Pitch, pMData, Pitch, ConvSize);
                                 break;
                         }
 
@@ -353,7 +353,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                         IPP.ippi.ippiSet_32f_AC4R(Zeros, pMFilter, Pitch, srcSize);
                         IPP.ippi.ippiSet_32f_AC4R(Zeros, pMFilterInput, Pitch, srcSize);
 
-                        IPP.ippi.ippiConvert_8u32f_AC4R((void*)SI.DataPtr, SI.Pitch, pMData, Pitch, ConvSize);
+                        IPP.ippi.ippiConvert_8u32f_AC4R(SI.DataPtr, SI.Pitch, pMData, Pitch, ConvSize);
 
                         if (bFFT)
                         {
@@ -473,9 +473,9 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             byte* Border = SI.DataPtr == null ? null : (byte*)SI.DataPtr - anchor.y * SI.Pitch - anchor.x * 2;
                             IPP.IppiSize BorderSize = new IPP.IppiSize(DstSize.width + kernelSize.width - 1, DstSize.height + kernelSize.height - 1);
                             IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)Border, SI.Pitch, BorderSize);
-                            IPP.ippi.ippiFilter32f_16s_C1R((void*)SI.DataPtr, SI.Pitch, (void*)DI.DataPtr, DI.Pitch, DstSize, KernelFilter, kernelSize, anchor);
+                            IPP.ippi.ippiFilter32f_16s_C1R(SI.DataPtr, SI.Pitch, DI.DataPtr, DI.Pitch, DstSize, KernelFilter, kernelSize, anchor);
                             IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)Border, SI.Pitch, BorderSize);
-                            IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)DI.DataPtr, DI.Pitch, DstSize);
+                            IPP.ippi.ippiXorC_16u_C1IR(32768, DI.DataPtr, DI.Pitch, DstSize);
                             break;
                         case EXamImage.ImageType.RGB32:
                             IPP.ippi.ippiFilter32f_8u_AC4R((byte*)SI.DataPtr, SI.Pitch, (byte*)DI.DataPtr, DI.Pitch, DstSize, KernelFilter, kernelSize, anchor);

@@ -102,10 +102,10 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                         // XOR 32768 maps unsigned samples onto the signed range the 16s LUT
                         // expects. The source is then restored, and the output is flipped back to
                         // unsigned.
-                        IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)SI.DataPtr, SI.Pitch, ROI);
-                        IPP.ippi.ippiLUT_16s_C1R((void*)SI.DataPtr, SI.Pitch, (void*)DI.DataPtr, DI.Pitch, ROI, LevelsOut, LevelsIn, Levels);
-                        IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)SI.DataPtr, SI.Pitch, ROI);
-                        IPP.ippi.ippiXorC_16u_C1IR(32768, (void*)DI.DataPtr, DI.Pitch, ROI);
+                        IPP.ippi.ippiXorC_16u_C1IR(32768, SI.DataPtr, SI.Pitch, ROI);
+                        IPP.ippi.ippiLUT_16s_C1R(SI.DataPtr, SI.Pitch, DI.DataPtr, DI.Pitch, ROI, LevelsOut, LevelsIn, Levels);
+                        IPP.ippi.ippiXorC_16u_C1IR(32768, SI.DataPtr, SI.Pitch, ROI);
+                        IPP.ippi.ippiXorC_16u_C1IR(32768, DI.DataPtr, DI.Pitch, ROI);
                         break;
                     case EXamImage.ImageType.RGB32:
                         // The same table is applied to R, G and B. The arrays stay pinned by fixed

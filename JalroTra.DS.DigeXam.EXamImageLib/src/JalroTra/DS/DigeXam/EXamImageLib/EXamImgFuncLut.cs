@@ -158,8 +158,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						IPP.ippi.ippiXorC_16u_C1IR (32768, ImageData.DataPtr, ImageData.Pitch, _Size);
 						unsafe
 						{						
-							IPP.ippi.ippiLUT_Cubic_16s_C1R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-								(void *)LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
+							IPP.ippi.ippiLUT_Cubic_16s_C1R (ImageData.DataPtr, ImageData.Pitch, 
+								LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
 						}
 						// The input buffer was changed in place above, so it is flipped back. The
 						// output is then flipped to return to unsigned pixels.
@@ -169,8 +169,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					case EXamImage.ImageType.Pal8Bit:
 						unsafe
 						{						
-							IPP.ippi.ippiLUT_Cubic_8u_C1R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-								(void *)LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
+							IPP.ippi.ippiLUT_Cubic_8u_C1R (ImageData.DataPtr, ImageData.Pitch, 
+								LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
 						}
 						break;
 					case EXamImage.ImageType.RGB32:
@@ -188,8 +188,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 								IntPtr[] _LevelTables = new IntPtr[3] {(IntPtr)pTableLevels, (IntPtr)pTableLevels, (IntPtr)pTableLevels};
 								int[] _LevelCounts =  new int[3]{_Levels, _Levels, _Levels};
 
-								IPP.ippi.ippiLUT_Cubic_8u_AC4R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-									(void *)LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _LevelTables, _LevelCounts); 
+								IPP.ippi.ippiLUT_Cubic_8u_AC4R (ImageData.DataPtr, ImageData.Pitch, 
+									LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _LevelTables, _LevelCounts); 
 							}
 						}
 					}
@@ -220,8 +220,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						IPP.ippi.ippiXorC_16u_C1IR (32768, ImageData.DataPtr, ImageData.Pitch, _Size);
 						unsafe
 						{						
-							IPP.ippi.ippiLUT_Linear_16s_C1R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-							(void *)LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
+							IPP.ippi.ippiLUT_Linear_16s_C1R (ImageData.DataPtr, ImageData.Pitch, 
+							LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
 						}
 						IPP.ippi.ippiXorC_16u_C1IR (32768, ImageData.DataPtr, ImageData.Pitch, _Size);
 						IPP.ippi.ippiXorC_16u_C1IR (32768, LutOut.DataPtr, LutOut.Pitch, _Size);
@@ -229,8 +229,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					case EXamImage.ImageType.Pal8Bit:
 						unsafe
 						{						
-							IPP.ippi.ippiLUT_Linear_8u_C1R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-							(void *)LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
+							IPP.ippi.ippiLUT_Linear_8u_C1R (ImageData.DataPtr, ImageData.Pitch, 
+							LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
 						}
 						break;
 					case EXamImage.ImageType.RGB32:
@@ -244,8 +244,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 									IntPtr[] _LevelTables = new IntPtr[3] {(IntPtr)pTableLevels, (IntPtr)pTableLevels, (IntPtr)pTableLevels};
 									int[] _LevelCounts =  new int[3]{_Levels, _Levels, _Levels};
 
-									IPP.ippi.ippiLUT_Linear_8u_AC4R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-										(void *)LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _LevelTables, _LevelCounts); 
+									IPP.ippi.ippiLUT_Linear_8u_AC4R (ImageData.DataPtr, ImageData.Pitch, 
+										LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _LevelTables, _LevelCounts); 
 								}
 							}
 						}
@@ -275,8 +275,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						IPP.ippi.ippiXorC_16u_C1IR (32768, ImageData.DataPtr, ImageData.Pitch, _Size);
 						unsafe
 						{						
-						IPP.ippi.ippiLUT_16s_C1R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-							(void *)LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
+						IPP.ippi.ippiLUT_16s_C1R (ImageData.DataPtr, ImageData.Pitch, 
+							LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
 						}
 						IPP.ippi.ippiXorC_16u_C1IR (32768, ImageData.DataPtr, ImageData.Pitch, _Size);
 						IPP.ippi.ippiXorC_16u_C1IR (32768, LutOut.DataPtr, LutOut.Pitch, _Size);
@@ -284,8 +284,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					case EXamImage.ImageType.Pal8Bit:
 						unsafe
 						{						
-						IPP.ippi.ippiLUT_8u_C1R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-							(void *)LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
+						IPP.ippi.ippiLUT_8u_C1R (ImageData.DataPtr, ImageData.Pitch, 
+							LutOut.DataPtr, LutOut.Pitch, _Size, Param.Values, Param.Levels, _Levels);
 						}
 						break;
 					case EXamImage.ImageType.RGB32:
@@ -299,8 +299,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 									IntPtr[] _LevelTables = new IntPtr[3] {(IntPtr)pTableLevels, (IntPtr)pTableLevels, (IntPtr)pTableLevels};
 									int[] _LevelCounts =  new int[3]{_Levels, _Levels, _Levels};
 
-									IPP.ippi.ippiLUT_8u_AC4R ((void *)ImageData.DataPtr, ImageData.Pitch, 
-									(void *)LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _LevelTables, _LevelCounts); 
+									IPP.ippi.ippiLUT_8u_AC4R (ImageData.DataPtr, ImageData.Pitch, 
+									LutOut.DataPtr, LutOut.Pitch, _Size, _Values, _LevelTables, _LevelCounts); 
 								}
 							}
 						}

@@ -158,7 +158,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 							IppiSize _BorderSize = new IppiSize (_Size.width + _MaskSize.width - 1, _Size.height + _MaskSize.height - 1);
 							IPP.ippi.ippiXorC_16u_C1IR (32768, _Border, ImageData.Pitch, _BorderSize);
 							IPP.ippi.ippiFilterMedian_16s_C1R 
-								((void*)ImageData.DataPtr, ImageData.Pitch, (void*)OutData.DataPtr, OutData.Pitch, _Size,
+								(ImageData.DataPtr, ImageData.Pitch, OutData.DataPtr, OutData.Pitch, _Size,
 								_MaskSize, _Center);	
 							IPP.ippi.ippiXorC_16u_C1IR (32768, _Border, ImageData.Pitch, _BorderSize);
 							IPP.ippi.ippiXorC_16u_C1IR (32768, OutData.DataPtr, OutData.Pitch, _Size);
@@ -168,7 +168,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						unsafe
 						{
 							IPP.ippi.ippiFilterMedian_8u_C1R
-								((void*)ImageData.DataPtr, ImageData.Pitch, (void*)OutData.DataPtr, OutData.Pitch, _Size,
+								(ImageData.DataPtr, ImageData.Pitch, OutData.DataPtr, OutData.Pitch, _Size,
 								_MaskSize, _Center);
 						}
 						break;
