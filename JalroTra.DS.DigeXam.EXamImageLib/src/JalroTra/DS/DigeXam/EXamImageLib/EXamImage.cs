@@ -284,7 +284,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                                 // negative.
                                 for (int i = Math.Max(0, iMax); i < Pal.Entries.Length; i++)
                                 {
-                                    Pal.Entries[i] = Color.FromArgb((int)0xff, (int)0xff, (int)0xff, (int)0xff);
+                                    Pal.Entries[i] = Color.FromArgb(0xff, 0xff, 0xff, 0xff);
                                 }
                                 tmp.Palette = Pal;
                             }

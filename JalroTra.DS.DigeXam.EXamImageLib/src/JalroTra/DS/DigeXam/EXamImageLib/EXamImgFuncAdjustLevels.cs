@@ -367,7 +367,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				}
 				else
 				{
-					dVal = (double)(cnt * (double)(cMax-cMin+1) / nLevels - lMin) / (lMax - lMin);
+					dVal = (cnt * (double)(cMax-cMin+1) / nLevels - lMin) / (lMax - lMin);
 					if(gamma != 1 && gamma != 0)
 						dVal = Math.Pow(dVal, 1 / gamma);
 
@@ -377,7 +377,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				}
 
 				// Example: 16-bit with 65536 levels gives levelr[cnt] = cnt - 32768.
-				dIndex = (double)(cnt * (double)(cMax-cMin + 1) / nLevels + cMin);
+				dIndex = cnt * (double)(cMax-cMin + 1) / nLevels + cMin;
 				intIndex = (int) dIndex;
 				levelr[cnt] = intIndex;
 			}

@@ -66,7 +66,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             case EXamImage.ImageType.RGB32:
                                 for (int x, y = 0; y < SI.Height; y++)
                                 {
-                                    uint* DstRow = (uint*)((byte*)DI.DataPtr + y * (int)DI.Pitch);
+                                    uint* DstRow = (uint*)((byte*)DI.DataPtr + y * DI.Pitch);
                                     byte* Src = (byte*)SI.DataPtr;
                                     for (x = 0; x < SI.Width; x++)
                                     {
@@ -94,8 +94,8 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             case EXamImage.ImageType.RGB32:
                                 for (int x, y = 0; y < SI.Height; y++)
                                 {
-                                    uint* DstRow = (uint*)((byte*)DI.DataPtr + y * (int)DI.Pitch);
-                                    ushort* SrcRow = (ushort*)((byte*)SI.DataPtr + y * (int)SI.Pitch);
+                                    uint* DstRow = (uint*)((byte*)DI.DataPtr + y * DI.Pitch);
+                                    ushort* SrcRow = (ushort*)((byte*)SI.DataPtr + y * SI.Pitch);
                                     for (x = 0; x < SI.Width; x++)
                                     {
                                         // Keeps the top 8 bits of each sample, so 0xABCD becomes

@@ -174,14 +174,14 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						if (histValues[i] != 0)
 							break;
 					}
-					LowIndex = (int)Math.Min (histValues.Length-1, (i+1));
+					LowIndex = Math.Min (histValues.Length-1, (i+1));
 
 					for (i = Levels-1; i >= 0; i--)
 					{
 						if (histValues[i] != 0)
 							break;
 					}
-					HighIndex = (int)Math.Min (histValues.Length-1, (i-1));
+					HighIndex = Math.Min (histValues.Length-1, (i-1));
 				}
 
 				// HighIndex itself is excluded here, matching the drawing loop. A Max of 0 returns
@@ -228,7 +228,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					{
 						// Bin i fills the columns after the previous bin up to myWidth*i/Levels,
 						// e.g. width 512 with 256 levels ends bin 10 at column 20.
-						idxx = (int)myWidth * i / Levels;
+						idxx = myWidth * i / Levels;
 						// The height is logarithmic. A count of Max reaches full height, 0 draws
 						// nothing, and Max/9 gives log10(2), about 30%.
 						idxY = (int)(Math.Log10(9.0*histValues[i]/Max + 1) * myHeight);

@@ -174,7 +174,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 				int OldIdxx = 0;
 				for (counter = 0; counter < myWidth; counter++)
 				{
-					idxx = (int)myImgWidth * counter / myWidth;
+					idxx = myImgWidth * counter / myWidth;
 					// The height is linear, e.g. 32768 on 16-bit with height 200 gives 100. The
 					// product value*height is int and overflows for 16-bit data once the height
 					// passes 32768.

@@ -195,7 +195,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 			private Parameter(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 			{
 				// The keys must match those written in GetObjectData.
-				myAngle = (double)info.GetDouble("Angle");
+				myAngle = info.GetDouble("Angle");
 				myType = (RotationType)info.GetInt32("Type");
 			}
 			#endregion
