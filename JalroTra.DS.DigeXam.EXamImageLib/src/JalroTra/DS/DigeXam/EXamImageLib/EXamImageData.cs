@@ -36,8 +36,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
         }
 
         /// <summary>
-        /// Returns null when no locked data is held. The existing German comment says that only the
-        /// top-down layout is returned.
+        /// Returns null when no locked data is held. Only the top-down layout is returned.
         /// </summary>
         public unsafe void* DataPtr
         {
