@@ -5,7 +5,7 @@
  * ippcv_*.c (see the Makefile):
  *   ippi_core.c    memory, ReduceBits, Jaehne, Copy, Convert, Scale, Set, Filter32f, Resize (all 4)
  *   ippi_point.c   ippcv_point.c   the point functions (Not, XorC, LUT, Histogram, Mirror, statistics, ...)
- *   ippi_filter.c  ippcv_filter.c   the neighbourhood filters (Median, Filter, Wiener, DFT, ...)
+ *   ippi_filter.c                  the neighbourhood filters (Median, Filter, Wiener, DFT, ...)
  * Each function does what IPP defines for it and returns ippStsNoErr unless it fails. */
 #ifndef STUB_IPP_H
 #define STUB_IPP_H
