@@ -298,7 +298,7 @@ namespace IPP
         unsafe public static extern IppStatus ippiSub_32f_C1R(void* pSrc1, Int32 src1Step, void* pSrc2, Int32 src2Step, void* pDst, Int32 dstStep, IppiSize roiSize);
 
         [DllImport(LibI)]
-        unsafe public static extern IppStatus ippiSubC_32f_C1R(void* pSrc, Int32 srcStep, float DivC, void* pDst, Int32 dstStep, IppiSize roiSize);
+        unsafe public static extern IppStatus ippiSubC_32f_C1R(void* pSrc, Int32 srcStep, float SubC, void* pDst, Int32 dstStep, IppiSize roiSize);
 
         [DllImport(LibI)]
         unsafe public static extern IppStatus ippiAdd_32f_C1R(void* pSrc1, Int32 src1Step, void* pSrc2, Int32 src2Step, void* pDst, Int32 dstStep, IppiSize roiSize);
@@ -414,14 +414,14 @@ namespace IPP
         unsafe public static extern IppStatus ippiMean_StdDev_8u_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref double mean, ref double stddev);
 
         [DllImport(LibCV)]
-        unsafe public static extern IppStatus ippiMean_StdDev_32f_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref double pSum, ref double pStdDev);
+        unsafe public static extern IppStatus ippiMean_StdDev_32f_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref double pMean, ref double pStdDev);
 
         // min & max
         [DllImport(LibI)]
-        unsafe public static extern IppStatus ippiMin_8u_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref byte pSum);
+        unsafe public static extern IppStatus ippiMin_8u_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref byte pMin);
 
         [DllImport(LibI)]
-        unsafe public static extern IppStatus ippiMin_32f_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref float pSum);
+        unsafe public static extern IppStatus ippiMin_32f_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref float pMin);
 
         [DllImport(LibI)]
         unsafe public static extern IppStatus ippiMinMax_32f_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref float pMin, ref float pMax);
@@ -430,17 +430,17 @@ namespace IPP
         unsafe public static extern IppStatus ippiMinMax_8u_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref byte pMin, ref byte pMax);
 
         [DllImport(LibI)]
-        unsafe public static extern IppStatus ippiMin_8u_AC4R(void* pSrc, int srcStep, IppiSize roiSize, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] byte[] sum);
+        unsafe public static extern IppStatus ippiMin_8u_AC4R(void* pSrc, int srcStep, IppiSize roiSize, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] byte[] min);
 
         // min & max
         [DllImport(LibI)]
-        unsafe public static extern IppStatus ippiMax_8u_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref byte pSum);
+        unsafe public static extern IppStatus ippiMax_8u_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref byte pMax);
 
         [DllImport(LibI)]
-        unsafe public static extern IppStatus ippiMax_32f_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref float pSum);
+        unsafe public static extern IppStatus ippiMax_32f_C1R(void* pSrc, int srcStep, IppiSize roiSize, ref float pMax);
 
         [DllImport(LibI)]
-        unsafe public static extern IppStatus ippiMax_8u_AC4R(void* pSrc, int srcStep, IppiSize roiSize, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] byte[] sum);
+        unsafe public static extern IppStatus ippiMax_8u_AC4R(void* pSrc, int srcStep, IppiSize roiSize, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] byte[] max);
 
 
         // Image index 
@@ -454,7 +454,7 @@ namespace IPP
         /// Fills one index per colour channel.
         /// </summary>
         [DllImport(LibI)]
-        unsafe public static extern IppStatus ippiQualityIndex_8u32f_AC4R(void* pSrc, Int32 srcStep, void* pSrc2, Int32 src2Step, IppiSize roiSize, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] float[] sum);
+        unsafe public static extern IppStatus ippiQualityIndex_8u32f_AC4R(void* pSrc, Int32 srcStep, void* pSrc2, Int32 src2Step, IppiSize roiSize, [MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] float[] pQualityIndex);
 
 
 
