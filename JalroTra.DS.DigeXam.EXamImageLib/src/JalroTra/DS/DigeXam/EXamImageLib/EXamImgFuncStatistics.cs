@@ -75,22 +75,22 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 					case EXamImage.ImageType.Gray16Bit:
 					{
 						//First we need to convert to 32f
-						int tmpH = 0;
+						int tmpStep = 0;
 						unsafe
 						{
-							// tmpH receives the row step of the float buffer. The buffer is freed
+							// tmpStep receives the row step of the float buffer. The buffer is freed
 							// at the end of this block, after the last statistic.
-							float* tmp = IPP.ippi.ippiMalloc_32f_C1(myInputs[0].rect.Width, myInputs[0].rect.Height, ref(tmpH));
-							IPP.ippi.ippiConvert_16u32f_C1R (src.DataPtr, src.Pitch, tmp, tmpH, srcRoiSize);
+							float* tmp = IPP.ippi.ippiMalloc_32f_C1(myInputs[0].rect.Width, myInputs[0].rect.Height, ref(tmpStep));
+							IPP.ippi.ippiConvert_16u32f_C1R (src.DataPtr, src.Pitch, tmp, tmpStep, srcRoiSize);
 							//Sum
-							IPP.ippi.ippiSum_32f_C1R ((void*)tmp, tmpH, srcRoiSize, ref Param.mySum);
+							IPP.ippi.ippiSum_32f_C1R ((void*)tmp, tmpStep, srcRoiSize, ref Param.mySum);
 							//Mean, StdDev 
-							IPP.ippi.ippiMean_StdDev_32f_C1R ((void*)tmp, tmpH, srcRoiSize, ref Param.myMean, ref Param.myStdDev);
+							IPP.ippi.ippiMean_StdDev_32f_C1R ((void*)tmp, tmpStep, srcRoiSize, ref Param.myMean, ref Param.myStdDev);
 							//Min & Max
 							float tmp2 = 0;
-							IPP.ippi.ippiMin_32f_C1R((void*)tmp, tmpH, srcRoiSize, ref tmp2);
+							IPP.ippi.ippiMin_32f_C1R((void*)tmp, tmpStep, srcRoiSize, ref tmp2);
 							Param.myMin = tmp2;
-							IPP.ippi.ippiMax_32f_C1R((void*)tmp, tmpH, srcRoiSize, ref tmp2);
+							IPP.ippi.ippiMax_32f_C1R((void*)tmp, tmpStep, srcRoiSize, ref tmp2);
 							Param.myMax = tmp2;
 							IPP.ippi.ippiFree((void*)tmp);
 						}
@@ -105,13 +105,13 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
 						// Example: 10, 20 and 30 give 20.
 						Param.mySum = (adSum[0]+adSum[1]+adSum[2])/3;
 						//Mean, StdDev on the grayscale conversion
-						int tmpH2 = 0;
+						int tmpStep2 = 0;
 						unsafe
 						{
 							// Mean and StdDev come from a grayscale copy, not per channel.
-							byte* tmp2 = IPP.ippi.ippiMalloc_8u_C1 (src.Width, src.Height, ref(tmpH2));
-							IPP.ippi.ippiColorToGray_8u_AC4C1R (src.DataPtr, src.Pitch, tmp2, tmpH2, srcRoiSize, new float[] {0.114f, 0.587f, 0.299f});
-							IPP.ippi.ippiMean_StdDev_8u_C1R ((void*)tmp2, tmpH2, srcRoiSize, ref Param.myMean, ref Param.myStdDev);
+							byte* tmp2 = IPP.ippi.ippiMalloc_8u_C1 (src.Width, src.Height, ref(tmpStep2));
+							IPP.ippi.ippiColorToGray_8u_AC4C1R (src.DataPtr, src.Pitch, tmp2, tmpStep2, srcRoiSize, new float[] {0.114f, 0.587f, 0.299f});
+							IPP.ippi.ippiMean_StdDev_8u_C1R ((void*)tmp2, tmpStep2, srcRoiSize, ref Param.myMean, ref Param.myStdDev);
 							IPP.ippi.ippiFree((void*)tmp2);
 						}
 						//Min & Max
