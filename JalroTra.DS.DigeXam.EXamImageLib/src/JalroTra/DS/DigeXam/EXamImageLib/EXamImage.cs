@@ -173,7 +173,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                     IPP.IppiSize size = new IPP.IppiSize(Info.Width, Info.Height);
                     switch (Info.Type)
                     {
-                        case 1:
+                        case EXamImageStorage.ImageType.Ind8:
                             // Type values follow ImageType: 1 is Pal8Bit (1 byte per pixel here),
                             // 3 is RGB32 (4 bytes per pixel).
                             if (!RowsFit(Info.Width, Info.Height, Info.Stride, 1))
@@ -204,7 +204,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                                 tmp.Palette = Pal;
                             }
                             break;
-                        case 3:
+                        case EXamImageStorage.ImageType.RGB32:
                             if (!RowsFit(Info.Width, Info.Height, Info.Stride, 4))
                                 break;
                             tmp = new Bitmap(Info.Width, Info.Height, PixelFormat.Format32bppArgb);
@@ -250,7 +250,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                     IPP.IppiSize size = new IPP.IppiSize(Info.Width, Info.Height);
                     switch (Info.Type)
                     {
-                        case 1:
+                        case EXamImageStorage.ImageType.Ind8:
                             // Type 1 from this loader holds 16-bit samples (2 bytes per pixel)
                             // that are converted to 8-bit indices.
                             if (!RowsFit(Info.Width, Info.Height, Info.Stride, 2))
@@ -284,12 +284,12 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                                 // negative.
                                 for (int i = Math.Max(0, iMax); i < Pal.Entries.Length; i++)
                                 {
-                                    Pal.Entries[i] = Color.FromArgb((int)0xff, (int)0xff, (int)0xff, (int)0xff);
+                                    Pal.Entries[i] = Color.FromArgb(0xff, 0xff, 0xff, 0xff);
                                 }
                                 tmp.Palette = Pal;
                             }
                             break;
-                        case 2:
+                        case EXamImageStorage.ImageType.Gray16:
                             if (!RowsFit(Info.Width, Info.Height, Info.Stride, 2))
                                 break;
                             tmp = new Bitmap(Info.Width, Info.Height, PixelFormat.Format16bppGrayScale);
@@ -303,7 +303,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                             }
                             tmp.UnlockBits(BmpData);
                             break;
-                        case 3:
+                        case EXamImageStorage.ImageType.RGB32:
                             // Type 3 from this loader holds four 16-bit channels, so a row needs 8
                             // bytes per pixel; they are scaled down to four 8-bit channels.
                             if (!RowsFit(Info.Width, Info.Height, Info.Stride, 8))
@@ -683,22 +683,22 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
         /// <returns></returns>
         public EXamImageData LockBits(LockMode Lock, Rectangle Rect)
         {
-            ImageLockMode C;
+            ImageLockMode Mode;
             switch (Lock)
             {
                 case LockMode.Read:
                 default:
-                    C = ImageLockMode.ReadOnly;
+                    Mode = ImageLockMode.ReadOnly;
                     // myLockWrite records only the most recent LockBits call; UnlockBits uses it
                     // to decide whether views are marked modified.
                     this.myLockWrite = false;
                     break;
                 case LockMode.Write:
-                    C = ImageLockMode.WriteOnly;
+                    Mode = ImageLockMode.WriteOnly;
                     this.myLockWrite = true;
                     break;
                 case LockMode.ReadWrite:
-                    C = ImageLockMode.ReadWrite;
+                    Mode = ImageLockMode.ReadWrite;
                     this.myLockWrite = true;
                     break;
             }
@@ -718,7 +718,7 @@ namespace JalroTra.DS.DigeXam.EXamImageLib
                 // As GDI+ does for a rectangle that leaves the bitmap.
                 if (Rect.Right > this.myImage.Width || Rect.Bottom > this.myImage.Height)
                     throw new ArgumentException("Rect");
-                TmpBmpData = this.myImage.LockBits(new Rectangle(0, 0, this.myImage.Width, this.myImage.Height), C, this.myImage.PixelFormat);
+                TmpBmpData = this.myImage.LockBits(new Rectangle(0, 0, this.myImage.Width, this.myImage.Height), Mode, this.myImage.PixelFormat);
             }
             // Pitch is the full image stride, also when only part of the image is locked.
             EXamImageData D = new EXamImageData(Rect.Width, Rect.Height, this.myInfo.BpP, this.myInfo.Pitch, this.myInfo.Components, this.myInfo.Type, this.myInfo.Colors, TmpBmpData, this.myImage);
