@@ -41,7 +41,7 @@ namespace JalroTra.DS.DigeXam.Controls // für dieses Projekt
 
         public int GetItemIndex(String strName)
         {
-            for (int i = 0; i < ((IList)this.List).Count; i++)
+            for (int i = 0; i < this.List.Count; i++)
             {
                 // The name match is exact and case-sensitive; the first of several boxes with the
                 // same name wins.

@@ -287,7 +287,7 @@ namespace JalroTra.DS.DigeXam.Controls.ListView // für dieses Projekt
 		/// </summary>
 		public void ClearSelection()
 		{
-			for(int nIndex=0 ; nIndex < ((IList)this.List).Count; nIndex++)
+			for(int nIndex=0 ; nIndex < this.List.Count; nIndex++)
 			{
 				this[nIndex].Selected = false;
 			}
@@ -299,7 +299,7 @@ namespace JalroTra.DS.DigeXam.Controls.ListView // für dieses Projekt
 		/// <param name="itemIgnore">ignoriertes Item</param>
 		public void ClearSelection(EXamItem itemIgnore)
 		{
-			for(int nIndex = 0 ; nIndex < ((IList)this.List).Count; nIndex++)
+			for(int nIndex = 0 ; nIndex < this.List.Count; nIndex++)
 			{
 				EXamItem oItem = this[nIndex];
 
