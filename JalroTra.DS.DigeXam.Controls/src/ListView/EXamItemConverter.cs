@@ -48,8 +48,6 @@ namespace JalroTra.DS.DigeXam.Controls.ListView // für dieses Projekt
 		{ 
 			if (destinationType == typeof(InstanceDescriptor) && obj is EXamItem) 
 			{ 
-				EXamItem oItem = (EXamItem) obj; 
-
 				// rufe standardmäßig den parameterlosen Konstruktor auf
 				Type[] oTypes = new Type[0]; 
 				ConstructorInfo ctor = typeof(EXamItem).GetConstructor(oTypes); 
