@@ -27,10 +27,10 @@ namespace JalroTra.DS.DigeXam.Controls.ListView // für dieses Projekt
 		public override Object EditValue(ITypeDescriptorContext context, IServiceProvider isp, Object obj)
 		{
 			// context.Instance must be an EXamListView; any other owner makes this cast throw.
-			EXamListView oTest = (EXamListView)context.Instance;
+			EXamListView oListView = (EXamListView)context.Instance;
 			Object oResult = base.EditValue (context, isp, obj);
 			// Repaints the list after the dialog closes so the edits show at once.
-			oTest.Refresh();
+			oListView.Refresh();
 			return oResult;
 		}
 	}
