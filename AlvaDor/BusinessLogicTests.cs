@@ -23,7 +23,7 @@ namespace AlvaDor
 		{
 			get 
 			{ 
-				int a = 0;
+				int dbmode = 0;
 				try 
 				{
 					RegistryKey myKey = Registry.CurrentUser.OpenSubKey(REG_VIXWIN_DB);
@@ -31,7 +31,7 @@ namespace AlvaDor
 					{
 						// The cast needs a DWORD value; a Dbmode stored as another registry type
 						// makes it throw. A missing key or value leaves 0.
-						a = (int) myKey.GetValue("Dbmode", a);
+						dbmode = (int) myKey.GetValue("Dbmode", dbmode);
 						myKey.Close();
 					}
 				} 
@@ -40,7 +40,7 @@ namespace AlvaDor
 					// Rethrowing this way resets the stack trace to this line.
 					throw e;
 				}
-				return a;
+				return dbmode;
 			}
 			set
 			{
@@ -72,7 +72,7 @@ namespace AlvaDor
 		{
 			get 
 			{ 
-				string a = "";
+				string lastPath = "";
 				try 
 				{
 					RegistryKey myKey = Registry.CurrentUser.OpenSubKey(REG_VIXWIN_DB);
@@ -80,7 +80,7 @@ namespace AlvaDor
 					{
 						// A missing key or value yields an empty string; a non-string value makes
 						// the cast throw.
-						a = (string) myKey.GetValue("LastPath", a);
+						lastPath = (string) myKey.GetValue("LastPath", lastPath);
 						myKey.Close();
 					}
 				} 
@@ -88,7 +88,7 @@ namespace AlvaDor
 				{
 					throw e;
 				}
-				return a;
+				return lastPath;
 			}
 			set
 			{
@@ -254,13 +254,13 @@ namespace AlvaDor
 		[Test]
 		public void GetImage()
 		{
-			DataView Delta  = Bl.Images;
+			DataView view  = Bl.Images;
 			// Find needs the view sorted on the searched column; without this Sort it throws.
-			Delta.Sort = "Filename";
+			view.Sort = "Filename";
 			// Find returns -1 when the file is missing, which makes the indexer below throw
 			// instead of failing an assertion.
-			int ix = Delta.Find(ImagePath + @"\7JHGKT02.JIF");
-			DraleNor.VxImage vxi = Bl.GetImage(Delta[ix]);
+			int ix = view.Find(ImagePath + @"\7JHGKT02.JIF");
+			DraleNor.VxImage vxi = Bl.GetImage(view[ix]);
 			
 			Assert.AreEqual(0, vxi.Contrast, "Contrast");
 			Assert.AreEqual(0, vxi.CRC, "CRC");
@@ -310,15 +310,15 @@ namespace AlvaDor
 		[Test]
 		public void Init()
 		{
-			DataView Delta = Bl.Patients;
-			Assert.AreEqual(18, Delta.Count);
+			DataView view = Bl.Patients;
+			Assert.AreEqual(18, view.Count);
 
-			Delta = Bl.Images;
+			view = Bl.Images;
 			// 123 images across the 18 patients, and 5 image types, in the sample folder.
-			Assert.AreEqual(123, Delta.Count);
+			Assert.AreEqual(123, view.Count);
 
-			Delta = Bl.ImageTypes;
-			Assert.AreEqual(5, Delta.Count);
+			view = Bl.ImageTypes;
+			Assert.AreEqual(5, view.Count);
 		}
 
 		[Test]
