@@ -44,7 +44,6 @@ namespace AlvaDor
 			}
 			set
 			{
-				int a = value;
 				try 
 				{
 					// Opened writable; if the key does not exist nothing is written and the
@@ -52,7 +51,7 @@ namespace AlvaDor
 					RegistryKey myKey = Registry.CurrentUser.OpenSubKey(REG_VIXWIN_DB, true);
 					if(myKey != null) 
 					{
-						myKey.SetValue("Dbmode", a);
+						myKey.SetValue("Dbmode", value);
 						myKey.Close();
 					}
 				} 
@@ -92,13 +91,12 @@ namespace AlvaDor
 			}
 			set
 			{
-				string a = value;
 				try 
 				{
 					RegistryKey myKey = Registry.CurrentUser.OpenSubKey(REG_VIXWIN_DB, true);
 					if(myKey != null) 
 					{
-						myKey.SetValue("LastPath", a);
+						myKey.SetValue("LastPath", value);
 						myKey.Close();
 					}
 				} 

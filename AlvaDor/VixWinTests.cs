@@ -48,7 +48,6 @@ namespace AlvaDor
 			}
 			set 
 			{
-				int val = value;
 				try 
 				{
 					// This opens the key writable. The setter writes nothing when the key is
@@ -56,7 +55,7 @@ namespace AlvaDor
 					Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(REG_VIXWIN_DB, true);
 					if (key != null)
 					{
-						key.SetValue("Dbmode", val);
+						key.SetValue("Dbmode", value);
 						key.Close();
 					}
 				}
@@ -92,7 +91,6 @@ namespace AlvaDor
 			}
 			set 
 			{
-				string val = value;
 				try 
 				{
 					Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(REG_VIXWIN_DB, true);
@@ -101,7 +99,7 @@ namespace AlvaDor
 						// The value name here is lowercase but the getter reads "Dbdrive". Windows
 						// registry value names are case-insensitive, so both refer to the same
 						// value.
-						key.SetValue("dbdrive", val);
+						key.SetValue("dbdrive", value);
 						key.Close();
 					}
 				}
@@ -136,13 +134,12 @@ namespace AlvaDor
 			}
 			set 
 			{
-				string val = value;
 				try 
 				{
 					Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(REG_VIXWIN_DB, true);
 					if (key != null)
 					{
-						key.SetValue("LastPath", val);
+						key.SetValue("LastPath", value);
 						key.Close();
 					}
 				}
