@@ -106,14 +106,14 @@ namespace DraleNor
                 PatientOrientation = ReadStringTag("PATORIENTATION", 3);
 
                 DentistName = ReadStringTag("DENTISTNAME", 64);
-                DateTime ld = ReadDateTag("IMAGEDATE");
-                TimeSpan lts = ReadTimeTag("IMAGETIME");
+                DateTime imageDate = ReadDateTag("IMAGEDATE");
+                TimeSpan imageTime = ReadTimeTag("IMAGETIME");
                 // The date and time come from separate tags and are joined here. A missing or
                 // unparsable date gives DateTime.MinValue's date with the tag time. A missing time
                 // gives midnight.
                 ImageCaptureDate =
-                    new DateTime(ld.Year, ld.Month, ld.Day,
-                        lts.Hours, lts.Minutes, lts.Seconds);
+                    new DateTime(imageDate.Year, imageDate.Month, imageDate.Day,
+                        imageTime.Hours, imageTime.Minutes, imageTime.Seconds);
                 // The raw integer is cast without checking. A value with no matching VxProjection
                 // member is kept as a bare number.
                 Projection = (VxProjection)ReadIntTag("PROJECTION");
