@@ -762,16 +762,16 @@ namespace DraleNor
 		/// <param name="e"></param>
 		void PrintTitle(string text, PrintPageEventArgs e, bool Doprint)
 		{
-			float spin = 6;
+			float spacing = 6;
 
 			// print title at new line
 			if (Doprint)
 				e.Graphics.DrawString(text, _printFontTitle, Brushes.Black, 
-					e.MarginBounds.Left, (e.MarginBounds.Top  + _linePos + spin / 2));
+					e.MarginBounds.Left, (e.MarginBounds.Top  + _linePos + spacing / 2));
 
-			// The advance is the font height plus 6; drawing at spin / 2 centres the text in that
+			// The advance is the font height plus 6; drawing at spacing / 2 centres the text in that
 			// gap.
-			_linePos = _linePos + (_printFontTitle.GetHeight(100) + spin); 
+			_linePos = _linePos + (_printFontTitle.GetHeight(100) + spacing); 
 		}
 		
 		/// <summary>
@@ -781,14 +781,14 @@ namespace DraleNor
 		/// <param name="e"></param>
 		void PrintHeader(string text, PrintPageEventArgs e, bool Doprint)
 		{
-			float spin = 6;
+			float spacing = 6;
 
 			// print title at new line
 			if (Doprint)
 				e.Graphics.DrawString(text, _printFontHeader, Brushes.Black, 
-					e.MarginBounds.Left, (e.MarginBounds.Top  + _linePos + spin / 2));
+					e.MarginBounds.Left, (e.MarginBounds.Top  + _linePos + spacing / 2));
 
-			_linePos = _linePos + (_printFontHeader.GetHeight(100) + spin); 
+			_linePos = _linePos + (_printFontHeader.GetHeight(100) + spacing); 
 		}
 
 		/// <summary>
@@ -824,21 +824,21 @@ namespace DraleNor
 		/// <param name="e"></param>
 		void PrintText(string caption, float indentCaption, string text, float indentText, PrintPageEventArgs e, bool Doprint)
 		{
-			float spin = 0;
+			float spacing = 0;
 
 			if (Doprint)
 			{
 				e.Graphics.DrawString(caption, _printFontText, Brushes.Black, 
-					e.MarginBounds.Left + indentCaption, (e.MarginBounds.Top  + _linePos + spin / 2));
+					e.MarginBounds.Left + indentCaption, (e.MarginBounds.Top  + _linePos + spacing / 2));
 
 				e.Graphics.DrawString(text, _printFontText, Brushes.Black, 
-					e.MarginBounds.Left + indentText, (e.MarginBounds.Top  + _linePos + spin / 2));
+					e.MarginBounds.Left + indentText, (e.MarginBounds.Top  + _linePos + spacing / 2));
 			}
 
 			// The line advance uses the taller of caption and text. For example, caption "x" and
 			// text "a\nb" advance by 2 font heights.
 			int addLines = Math.Max(text.Split('\n').Length, caption.Split('\n').Length);
-			_linePos = _linePos + (addLines * _printFontText.GetHeight(100)) + spin;
+			_linePos = _linePos + (addLines * _printFontText.GetHeight(100)) + spacing;
 		}
 		#endregion
 	}
