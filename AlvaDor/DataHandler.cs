@@ -91,7 +91,7 @@ namespace AlvaDor
         private void DataHandler_Error(VxErrorEventArgs e)
         {
             state = (int)DATAHANDLER_STATE.ERROR;
-            Assert.Fail(e.Message.ToString());
+            Assert.Fail(e.Message);
         }
 
         private void DataHandler_DataLoaded()

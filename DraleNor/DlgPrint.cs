@@ -573,7 +573,7 @@ namespace DraleNor
 				{
 					// This scales the page width to the preview width with a 2% margin. For
 					// example, a width of 600 over bounds of 850 gives 600 / 850 * 0.98 ≈ 0.69.
-					m_printPreview.Zoom =  ((double)m_printPreview.Width / (double)printDocument.DefaultPageSettings.Bounds.Width) * 0.98;
+					m_printPreview.Zoom =  ((double)m_printPreview.Width / printDocument.DefaultPageSettings.Bounds.Width) * 0.98;
 				}
 			}
 		}
