@@ -80,15 +80,15 @@ namespace DraleNor
         internal VxImage AddImage(string fileName)
         {
             string extension = Path.GetExtension(fileName).ToUpper(CultureInfo.InvariantCulture);
-            string filename = m_imageDirectory + @"\" + fileName;
-            if (((extension != ".JIF") && (extension != ".TIF")) || Tables["Images"].Rows.Contains(filename))
+            string path = m_imageDirectory + @"\" + fileName;
+            if (((extension != ".JIF") && (extension != ".TIF")) || Tables["Images"].Rows.Contains(path))
                 return null;
 
             VxImage image;
             try
             {
                 lock (s_headerLock)
-                    image = new VxImage(filename);
+                    image = new VxImage(path);
             }
             catch (FileLoadException)
             {
@@ -117,7 +117,7 @@ namespace DraleNor
             }
 
             Tables["Images"].Rows.Add(new object[] {
-                image.PatientID, filename, image.ImageCaptureDate, image.Teeth.Teeth, image.DisplayAsChildTeeth,
+                image.PatientID, path, image.ImageCaptureDate, image.Teeth.Teeth, image.DisplayAsChildTeeth,
                 image.ImageType, image.ImageSource, image.ImageNotes, image.ExposureVoltage, image.ExposureCurrent,
                 image.ExposureTime, image.ExposureDose, image.PatientFirstName, image.PatientLastName,
                 image.PatientBirthdate, image.PatientGender, image.PatientIsPregnant, image.IsRealXray,
